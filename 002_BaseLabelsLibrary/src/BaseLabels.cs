@@ -161,15 +161,11 @@ namespace BaseLabelsLibrary
         public IList<string> DuplicatedEcusNames
             => _ecuTable.duplicatedEcus.Select(x => x.EcuName).ToList().AsReadOnly();
 
-        /// <summary>
-        /// Starts from the same resource header as DisplayWrongsEcus, so both texts open with
-        /// ERR_ecuWrong.
-        /// </summary>
         public string DisplayDuplicatedEcus
         {
             get
             {
-                string display = Properties.Resources.ERR_ecuWrong;
+                string display = Properties.Resources.WAR_ecuDuplicated;
                 foreach (RefEcu lbl in _ecuTable.duplicatedEcus)
                 {
                     display = TString.Messages.AddLineFeed(display, lbl.EcuName);
@@ -286,12 +282,12 @@ namespace BaseLabelsLibrary
                     else if (xElemRoot.Attribute(BaseLabels.ATTRIBUTES.NAMES.Version) == null)
                     {
                         this.Status |= StatusValues.OffLineFileError;
-                        this.ErrorMessage = TString.Messages.AddLineFeed(this.ErrorMessage, TXml.Messages.Attributes.MissingMandatory(xElemRoot, BaseLabels.ATTRIBUTES.NAMES.Version));
+                        this.ErrorMessage = TString.Messages.AddLineFeed(this.ErrorMessage, TXml.Messages.Attributes.MissingMandatory(xElemRoot, BaseLabels.ATTRIBUTES.NAMES.Version, null));
                     }
                     else if (string.Empty == (string)xElemRoot.Attribute(BaseLabels.ATTRIBUTES.NAMES.Version))
                     {
                         this.Status |= StatusValues.OffLineFileError;
-                        this.ErrorMessage = TString.Messages.AddLineFeed(this.ErrorMessage, TXml.Messages.Attributes.Empty(xElemRoot, BaseLabels.ATTRIBUTES.NAMES.Version));
+                        this.ErrorMessage = TString.Messages.AddLineFeed(this.ErrorMessage, TXml.Messages.Attributes.Empty(xElemRoot, BaseLabels.ATTRIBUTES.NAMES.Version, null));
                     }
                     else
                     {
@@ -300,10 +296,10 @@ namespace BaseLabelsLibrary
                         TXsdValidation xsdValidation = new TXsdValidation();
                         TXsdValidation.XsdState xsdState = xsdValidation.AddSchema(Path.Combine(stApplicationFolder, @"XsdFiles\" + XsdRootName + (string)xElemRoot.Attribute(BaseLabels.ATTRIBUTES.NAMES.Version) + @".xsd"));
 
-                        if (TXsdValidation.XsdState.StatusValues.Ok == xsdState.Status)
+                        if (TXsdValidation.XsdState.StatusValues.NoError == xsdState.Status)
                         {
                             TXsdValidation.XmlState xmlState = xsdValidation.Validate(xDocOffLine);
-                            if (TXsdValidation.XmlState.StatusValues.Ok != xmlState.Status)
+                            if (TXsdValidation.XmlState.StatusValues.NoError != xmlState.Status)
                             {
                                 this.Status |= StatusValues.OffLineFileError;
                                 this.ErrorMessage = TString.Messages.AddLineFeed(this.ErrorMessage, Properties.Resources.INF_localDataBase);

@@ -49,7 +49,7 @@ namespace BaseLabelsLibrary
         private void CheckAndAddNewRefEcu(RefEcu newRefEcu)
         //------------------------------
         {
-            if (RefEcu.ReferenceLabelStatusValues.Ok != newRefEcu.Status)
+            if (RefEcu.StatusValues.NoError != newRefEcu.Status)
             {
                 this.status |= BaseLabels.StatusValues.EcuError;
                 errorEcus.Add(newRefEcu);
@@ -87,7 +87,11 @@ namespace BaseLabelsLibrary
                 accessTime.Start();
                 WebResponse response = request.GetResponse();
                 accessTime.Stop();
-                Stream data = response.GetResponseStream();
+                // The body is copied, so the response is closed before the next request.
+                Stream data = new MemoryStream();
+                response.GetResponseStream().CopyTo(data);
+                response.Close();
+                data.Position = 0;
 
                 _stream = new StreamReader(data, Encoding.GetEncoding("utf-8"));
 
@@ -129,10 +133,7 @@ namespace BaseLabelsLibrary
                         string headerCheck = RefEcu.CheckHeader(_header);
                         if (String.Empty != headerCheck)
                         {
-                            // Header problems set OffLineFileError, not OnLineFileError, so the
-                            // constructor does not treat them as an online failure; online mode
-                            // can still be chosen.
-                            this.status |= BaseLabels.StatusValues.OffLineFileError;
+                            this.status |= BaseLabels.StatusValues.OnLineFileError;
                             this.errorMessage = headerCheck;
                         }
                     }
@@ -160,7 +161,7 @@ namespace BaseLabelsLibrary
         internal void Load(XElement nodeEcuTable)
         //------------------
         {
-            foreach (XElement e in nodeEcuTable.Elements(RefEcu.XML_ELEMENT_NAME))
+            foreach (XElement e in nodeEcuTable.Elements(RefEcu.ELEMENT_NAME))
             {
                 RefEcu newRefEcu = new RefEcu(e);
                 CheckAndAddNewRefEcu(newRefEcu);

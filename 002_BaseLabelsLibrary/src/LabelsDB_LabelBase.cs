@@ -182,7 +182,11 @@ namespace BaseLabelsLibrary
 				WebResponse response = request.GetResponse();
 				accessTime.Stop();
 
-				Stream stream = response.GetResponseStream();
+				// The body is copied, so the response is closed before the next request.
+				Stream stream = new MemoryStream();
+				response.GetResponseStream().CopyTo(stream);
+				response.Close();
+				stream.Position = 0;
 
 				_stream = new StreamReader(stream, Encoding.GetEncoding("utf-8"));
 

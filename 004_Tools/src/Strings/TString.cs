@@ -266,7 +266,7 @@ namespace Tools.Strings
 
             if (NewLine == LINE_FEED)
             {
-               return originalMessage + LINE_FEED;
+               return originalMessage + LINE_FEED + messageToAdd;
             }
             else
             {
