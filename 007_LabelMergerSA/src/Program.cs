@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Xml;
 using System.Resources;
 
@@ -303,8 +304,7 @@ namespace LabelMergerSA
 		}
 		/// <summary>
 		/// Data-based flat DCAL read. DataLinks whose DDTLink names a Data are updated in place. A
-		/// DataLink with empty DDTLink is expanded from its whole service into the scratch
-		/// VariantLink.
+		/// DataLink with empty DDTLink is replaced by one DataLink per Data of its whole service.
 		/// </summary>
 		private static void LabelLinkFlatDCALReadByData(XmlDocument xmlLabel, XmlNodeList NodeRsc, XmlNodeList NodeLabel,String type,String NomVariantDDT,String NomVariantODX)
 		{
@@ -344,7 +344,7 @@ namespace LabelMergerSA
 							XmlNodeList NodeLabelDataLinks = NodeLabelVariantLink.SelectNodes("DataLink");
 							int pubSubNameIndex = 1;
 							pubTrouve = 0;
-							foreach (XmlNode NodeLabelDataLink in NodeLabelDataLinks)
+							foreach (XmlNode NodeLabelDataLink in NodeLabelDataLinks.Cast<XmlNode>().ToList())
 							{
 								String strRsc = NodeLabelDataLink.Attributes.GetNamedItem("DDTLink").Value;
 								String strRqLink = "DataRead." + NodeLabelDataLink.Attributes.GetNamedItem("DDTRQLink").Value;
@@ -388,20 +388,20 @@ namespace LabelMergerSA
 												foreach (XmlNode diagRscData in diagRscDatas)
 												{
 													String diagRscDataName = diagRscData.Attributes.GetNamedItem("Name").Value;
-													strSN = NodeRscData.Attributes.GetNamedItem("OdxRef").Value;
+													strSN = diagRscData.Attributes.GetNamedItem("OdxRef").Value;
 
-													XmlNode NewElem2 = NewDoc.CreateNode(XmlNodeType.Element, "DataLink", null);
-													NewElem.AppendChild(NewElem2);
+													XmlNode NewElem2 = xmlLabel.CreateNode(XmlNodeType.Element, "DataLink", null);
+													NodeLabelVariantLink.InsertBefore(NewElem2, NodeLabelDataLink);
 
-													XmlNode VariantLinkAttr2 = NewDoc.CreateNode(XmlNodeType.Attribute, "Subname", null);
+													XmlNode VariantLinkAttr2 = xmlLabel.CreateNode(XmlNodeType.Attribute, "Subname", null);
 													VariantLinkAttr2.Value = System.Convert.ToString(pubSubNameIndex);
 													NewElem2.Attributes.SetNamedItem(VariantLinkAttr2);
 
-													VariantLinkAttr2 = NewDoc.CreateNode(XmlNodeType.Attribute, "DDTLink", null);
+													VariantLinkAttr2 = xmlLabel.CreateNode(XmlNodeType.Attribute, "DDTLink", null);
 													VariantLinkAttr2.Value = diagRscDataName;
 													NewElem2.Attributes.SetNamedItem(VariantLinkAttr2);
 
-													VariantLinkAttr2 = NewDoc.CreateNode(XmlNodeType.Attribute, "DDTRQLink", null);
+													VariantLinkAttr2 = xmlLabel.CreateNode(XmlNodeType.Attribute, "DDTRQLink", null);
 													VariantLinkAttr2.Value = RscServiceName;
 													NewElem2.Attributes.SetNamedItem(VariantLinkAttr2);
 
@@ -421,14 +421,17 @@ namespace LabelMergerSA
 													VariantLinkAttr2.Value = "";
 													NewElem2.Attributes.SetNamedItem(VariantLinkAttr2);
 
-													XmlNode ndDataLinkCategory = NodeRscData.SelectSingleNode("Category");
+													XmlNode ndDataLinkCategory = diagRscData.SelectSingleNode("Category");
 													if (ndDataLinkCategory != null)
 													{
 														XmlNode ndNewElemCategory = ndDataLinkCategory.Clone();
-														NewElem2.AppendChild(NewDoc.ImportNode(ndNewElemCategory, true));
+														NewElem2.AppendChild(xmlLabel.ImportNode(ndNewElemCategory, true));
 													}
 													pubSubNameIndex++;
 												}
+												// The expanded DataLinks take the place of the one that named the service.
+												NodeLabelVariantLink.RemoveChild(NodeLabelDataLink);
+												break;
 											}
 										}
 									}
@@ -518,20 +521,8 @@ namespace LabelMergerSA
 											VariantLinkAttr2.Value = RscServiceName;
 											NewElem2.Attributes.SetNamedItem(VariantLinkAttr2);
 
-											VariantLinkAttr2 = xmlLabel.CreateNode(XmlNodeType.Attribute, "SNRead", null);
+											VariantLinkAttr2 = xmlLabel.CreateNode(XmlNodeType.Attribute, "SN", null);
 											VariantLinkAttr2.Value = strSN;
-											NewElem2.Attributes.SetNamedItem(VariantLinkAttr2);
-
-											VariantLinkAttr2 = xmlLabel.CreateNode(XmlNodeType.Attribute, "SNWrite", null);
-											VariantLinkAttr2.Value = "";
-											NewElem2.Attributes.SetNamedItem(VariantLinkAttr2);
-
-											VariantLinkAttr2 = xmlLabel.CreateNode(XmlNodeType.Attribute, "DefaultValue", null);
-											VariantLinkAttr2.Value = "";
-											NewElem2.Attributes.SetNamedItem(VariantLinkAttr2);
-
-											VariantLinkAttr2 = xmlLabel.CreateNode(XmlNodeType.Attribute, "ForcedValue", null);
-											VariantLinkAttr2.Value = "";
 											NewElem2.Attributes.SetNamedItem(VariantLinkAttr2);
 
 											XmlNode ndDataLinkCategory = NodeRscData.SelectSingleNode("Category");
@@ -1264,7 +1255,7 @@ namespace LabelMergerSA
 				// DCAL read linking runs before DCAL write linking. The two passes fill different
 				// attributes (SNRead and SNWrite) on the same DataLinks.
 				LabelLinkReadDCALByData(DocLabel, nReadable,Lb_DCAL,"DCal",strNomOldVariantRf,strOdxSnRef, ndLabelLogDCAL, DocLabelLog);
-				LabelLinkWriteDCal(DocLabel, nWriteable,Lb_DCAL,"DCal",strNomOldVariantRf,strOdxSnRef,Lb_Request, ndLabelLogWriteable, DocLabelLog);
+				LabelLinkWriteDCal(DocLabel, nWriteable,Lb_DCAL,"DCal",strNomOldVariantRf,strOdxSnRef,Lb_Request, ndLabelLogDCAL, DocLabelLog);
 
 				LabelLinkDTC(DocLabel, NodeDtcsDevices,Lb_Faults,"dtc", strNomOldVariantRf, strOdxSnRef, ndLabelLogFault, DocLabelLog);
                 LabelLinkReadDS(DocLabel, nReadable, Lb_DataSaving, "DataSaving", strNomOldVariantRf,strOdxSnRef, ndLabelLogDataSaving, DocLabelLog);
@@ -1301,6 +1292,7 @@ namespace LabelMergerSA
 				// file just deleted.
 				strNomVariantBase = strNomVariantBase.Replace(' ', '_');
 				DocLabel.Save(strDirectory + "\\Label_" + strNomVariantBase + ".xml");
+				DocLabelLog.Save(strDirectory + "\\LabelLog_" + strNomVariantBase + ".xml");
                 
 				return (0);
 			}
@@ -1377,26 +1369,27 @@ namespace LabelMergerSA
 											String strMode = "";
 											String[] strValeur;
 											String strRscValue = NodeRsrcData.Attributes.GetNamedItem("Value").Value;
+											if (strFT != "")
+											{
+												// DTC_FT is parsed as hex and turned into decimal
+												// text padded to two digits, e.g. "1A" gives "26"
+												// and "05" gives "05". Input outside one byte, or
+												// non-hex, throws.
+												strMode = Convert.ToString(Convert.ToByte(strFT, 16));
+												if (strMode.Length == 1)
+													strMode = "0" + strMode;
+											}
 											// Values longer than four characters must contain '-';
 											// the trimmed text after the first '-' is compared.
-											// Values of four characters or fewer keep strMode
-											// empty, so they match only when empty too.
+											// Values of four characters or fewer are compared
+											// whole, so an empty one matches only a label without
+											// failure type.
 											if (strRscValue.Length > 4)
 											{
 												String strRscValue2 = NodeRsrcData.Attributes.GetNamedItem("Value").Value;
 												strValeur = strRscValue2.Split('-');
 												strRscValue = strValeur[1];
 												strRscValue = strRscValue.Trim();
-												if (strFT != "")
-												{
-													// DTC_FT is parsed as hex and turned into decimal
-													// text padded to two digits, e.g. "1A" gives "26"
-													// and "05" gives "05". Input outside one byte, or
-													// non-hex, throws.
-													strMode = Convert.ToString(Convert.ToByte(strFT, 16));
-													if (strMode.Length == 1)
-														strMode = "0" + strMode;
-												}
 											}
 											if (strRscValue == strMode)
 											{
@@ -1494,6 +1487,7 @@ namespace LabelMergerSA
 											}
 										}
 									}
+									strSN = NodeLabelDataLink.Attributes.GetNamedItem("SN").Value;
 								}
 							}
 						}
@@ -1663,8 +1657,8 @@ namespace LabelMergerSA
 		}
 		/// <summary>
 		/// Non-flat data-based DCAL read. DataLinks are updated in place when DDTLink names a Data
-		/// in any service. A DataLink with empty DDTLink is expanded from its DDTRQLink service
-		/// into the scratch VariantLink.
+		/// in any service. A DataLink with empty DDTLink is replaced by one DataLink per Data of
+		/// its DDTRQLink service.
 		/// </summary>
 		private static void LabelLinkReadDCALByData(XmlDocument xmlLabel, XmlNodeList NodeRsc, XmlNodeList NodeLabel,String typeLabel,String NomVariantDDT,String NomVariantODX,XmlNode LogNode, System.Xml.XmlDocument LogFile)
 		{
@@ -1704,11 +1698,8 @@ namespace LabelMergerSA
 
 							XmlNodeList NodeLabelDataLinks = NodeLabelVariantLink.SelectNodes("DataLink");
 							int pubSubNameIndex = 1;
-							// blnTrouve is set only by the expansion branch. Labels whose
-							// DataLinks matched only by data name are therefore logged as "SN_KO
-							// in Table".
 							blnTrouve = 0;
-							foreach (XmlNode NodeLabelDataLink in NodeLabelDataLinks)
+							foreach (XmlNode NodeLabelDataLink in NodeLabelDataLinks.Cast<XmlNode>().ToList())
 							{
 								String strRsc = NodeLabelDataLink.Attributes.GetNamedItem("DDTLink").Value;
 								String strRqLink = NodeLabelDataLink.Attributes.GetNamedItem("DDTRQLink").Value;
@@ -1726,6 +1717,7 @@ namespace LabelMergerSA
 										// by one per match.
 										if (RscDataName == strRsc)
 										{
+											blnTrouve = 1;
 											strSN = NodeRscData.Attributes.GetNamedItem("OdxRef").Value;
 											NodeLabelDataLink.Attributes.GetNamedItem("Subname").Value = System.Convert.ToString(pubSubNameIndex);
 											NodeLabelDataLink.Attributes.GetNamedItem("DDTLink").Value = RscDataName;
@@ -1746,20 +1738,20 @@ namespace LabelMergerSA
 											foreach (XmlNode diagRscData in diagRscDatas)
 											{
 												String diagRscDataName = diagRscData.Attributes.GetNamedItem("Name").Value;
-												strSN = NodeRscData.Attributes.GetNamedItem("OdxRef").Value;
+												strSN = diagRscData.Attributes.GetNamedItem("OdxRef").Value;
 
-												XmlNode NewElem2 = NewDoc.CreateNode(XmlNodeType.Element, "DataLink", null);
-												NewElem.AppendChild(NewElem2);
+												XmlNode NewElem2 = xmlLabel.CreateNode(XmlNodeType.Element, "DataLink", null);
+												NodeLabelVariantLink.InsertBefore(NewElem2, NodeLabelDataLink);
 
-												XmlNode VariantLinkAttr2 = NewDoc.CreateNode(XmlNodeType.Attribute, "Subname", null);
+												XmlNode VariantLinkAttr2 = xmlLabel.CreateNode(XmlNodeType.Attribute, "Subname", null);
 												VariantLinkAttr2.Value = System.Convert.ToString(pubSubNameIndex);
 												NewElem2.Attributes.SetNamedItem(VariantLinkAttr2);
 
-												VariantLinkAttr2 = NewDoc.CreateNode(XmlNodeType.Attribute, "DDTLink", null);
+												VariantLinkAttr2 = xmlLabel.CreateNode(XmlNodeType.Attribute, "DDTLink", null);
 												VariantLinkAttr2.Value = diagRscDataName;
 												NewElem2.Attributes.SetNamedItem(VariantLinkAttr2);
 
-												VariantLinkAttr2 = NewDoc.CreateNode(XmlNodeType.Attribute, "DDTRQLink", null);
+												VariantLinkAttr2 = xmlLabel.CreateNode(XmlNodeType.Attribute, "DDTRQLink", null);
 												VariantLinkAttr2.Value = RscServiceName;
 												NewElem2.Attributes.SetNamedItem(VariantLinkAttr2);
 
@@ -1779,14 +1771,17 @@ namespace LabelMergerSA
 												VariantLinkAttr2.Value = "";
 												NewElem2.Attributes.SetNamedItem(VariantLinkAttr2);
 
-												XmlNode ndDataLinkCategory = NodeRscData.SelectSingleNode("Category");
+												XmlNode ndDataLinkCategory = diagRscData.SelectSingleNode("Category");
 												if (ndDataLinkCategory != null)
 												{
 													XmlNode ndNewElemCategory = ndDataLinkCategory.Clone();
-													NewElem2.AppendChild(NewDoc.ImportNode(ndNewElemCategory, true));
+													NewElem2.AppendChild(xmlLabel.ImportNode(ndNewElemCategory, true));
 												}
 												pubSubNameIndex++;
 											}
+											// The expanded DataLinks take the place of the one that named the service.
+											NodeLabelVariantLink.RemoveChild(NodeLabelDataLink);
+											break;
 										}
 									}
 								}
@@ -1985,7 +1980,8 @@ namespace LabelMergerSA
 							// rscSubNameIndex, which restarts at 1 for each matched service.
 							int pubSubNameIndex = 0;
 
-							foreach (XmlNode NodeLabelDataLink in NodeLabelDataLinks)
+							// A copy of the list: the DataLinks appended below are not visited again.
+							foreach (XmlNode NodeLabelDataLink in NodeLabelDataLinks.Cast<XmlNode>().ToList())
 							{
 								pubSubNameIndex++;
 								blnTrouve = 0;
@@ -2227,6 +2223,7 @@ namespace LabelMergerSA
 												NodeLabelDataLink.Attributes.GetNamedItem("SN").Value = strODXRef;
 												NodeLabelDataLink.Attributes.GetNamedItem("DDTRQLink").Value = "DataRead." + RscServiceName;
 												NodeLabelDataLink.Attributes.GetNamedItem("Subname").Value = System.Convert.ToString(pubSubNameIndex);
+												strSN = strODXRef;
 
 												blnTrouve = 1;
 
