@@ -182,7 +182,7 @@ namespace WindowsApplication1
             StateRequired = "Wait";
 
             // Local or Server
-            String DSource = @"\\fileserver.example\SFT";
+            String DSource = System.Configuration.ConfigurationManager.AppSettings["SftServerFolder"] ?? @"\\fileserver.example\SFT";
             // When the share cannot be reached, the list stays empty and the user must pick Local
             // or Server to fill it.
             if (Directory.Exists(DSource))
@@ -314,7 +314,7 @@ namespace WindowsApplication1
             this.RepertoireSource.Name = "RepertoireSource";
             this.RepertoireSource.Size = new System.Drawing.Size(568, 22);
             this.RepertoireSource.TabIndex = 1;
-            this.RepertoireSource.Text = "\\\\fileserver.example\\SFT";
+            this.RepertoireSource.Text = System.Configuration.ConfigurationManager.AppSettings["SftServerFolder"] ?? "\\\\fileserver.example\\SFT";
             // 
             // label1
             // 
@@ -926,7 +926,7 @@ namespace WindowsApplication1
                             if (!ListLabelDCAL.Contains(LabelName) && LabelName.StartsWith("DC"))
                             {
                                 ListLabelDCAL += " | " + LabelName;
-                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, element3, GenericDCALList, FunctionnalDCALList);
+                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, element9, GenericDCALList, FunctionnalDCALList);
                                 if (!FindLabel)
                                 {
                                     TraiteDCAL(LabelFile, LabelName, LabelCom, LabelRsc, LabelDDTRsc, DDTVariant.Text, ListLabelDCAL);
@@ -947,7 +947,7 @@ namespace WindowsApplication1
                             if (!ListLabelDataSaving.Contains(LabelName) && (LabelName.StartsWith("DO") || LabelName.StartsWith("DM")))
                             {
                                 ListLabelDataSaving += " | " + LabelName;
-                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, element3, GenericDataSavingList, FunctionnalDataSavingList);
+                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, element99, GenericDataSavingList, FunctionnalDataSavingList);
                                 if (!FindLabel)
                                 {
                                     TraiteDataSaving(LabelFile, LabelName, LabelCom, LabelRsc, LabelDDTRsc, DDTVariant.Text, ListLabelDataSaving);
@@ -2625,16 +2625,16 @@ namespace WindowsApplication1
 
             if (ConfigListState.Text == "DIR" && ConfigList.SelectedItem != null)
             {
-                // Strips the "Project : " display prefix by a fixed offset, so the prefix text and
-                // this offset must change together.
-                String SelectProject = ConfigList.SelectedItem.ToString().Substring(9);
+                // Strips the "Project : " display prefix (10 characters) by a fixed offset, so the
+                // prefix text and this offset must change together.
+                String SelectProject = ConfigList.SelectedItem.ToString().Substring(10);
 
                 if (File.Exists(SelectProject + @"\FunctionECU.xml"))
                 {
                     lvFiles.Items.Clear();
                     CB_RFQ.Items.Clear();
 
-                    RepertoireSource.Text = ConfigList.SelectedItem.ToString().Substring(9);
+                    RepertoireSource.Text = ConfigList.SelectedItem.ToString().Substring(10);
                     XmlDocument xmlFunction = new XmlDocument();
                     xmlFunction.XmlResolver = null;
                     xmlFunction.Load(RepertoireSource.Text + @"\FunctionECU.xml");
@@ -2719,9 +2719,9 @@ namespace WindowsApplication1
                 // click. The releases are appended, because the list was cleared only when
                 // FunctionECU.xml exists.
                 if (BtLocal.Checked)
-                    RFQTemplateName = @"C:\DDT2000Data\OdxSpecFiles\Templates\TemplatesLocations.xml";
+                    RFQTemplateName = System.Configuration.ConfigurationManager.AppSettings["TemplatesLocalFile"] ?? @"C:\DDT2000Data\OdxSpecFiles\Templates\TemplatesLocations.xml";
                 else
-                    RFQTemplateName = @"\\fileserver.example\ODXTemplate\TemplatesLocations.xml";
+                    RFQTemplateName = System.Configuration.ConfigurationManager.AppSettings["TemplatesServerFile"] ?? @"\\fileserver.example\ODXTemplate\TemplatesLocations.xml";
 
                 if (File.Exists(RFQTemplateName))
                 {
@@ -2787,7 +2787,7 @@ namespace WindowsApplication1
             if (BtServer.Checked == true)
             {
                 // Local or Server
-                String DSource = @"\\fileserver.example\SFT";
+                String DSource = System.Configuration.ConfigurationManager.AppSettings["SftServerFolder"] ?? @"\\fileserver.example\SFT";
                 if (Directory.Exists(DSource))
                 {
                     ConfigList.Items.Clear();
@@ -2877,9 +2877,9 @@ namespace WindowsApplication1
             string CurrentRFQ = CB_RFQ.SelectedItem.ToString();
             string RFQTemplateName = "";
             if (BtLocal.Checked)
-                RFQTemplateName = @"C:\DDT2000Data\OdxSpecFiles\Templates\TemplatesLocations.xml";
+                RFQTemplateName = System.Configuration.ConfigurationManager.AppSettings["TemplatesLocalFile"] ?? @"C:\DDT2000Data\OdxSpecFiles\Templates\TemplatesLocations.xml";
             else
-                RFQTemplateName = @"\\fileserver.example\ODXTemplate\TemplatesLocations.xml";
+                RFQTemplateName = System.Configuration.ConfigurationManager.AppSettings["TemplatesServerFile"] ?? @"\\fileserver.example\ODXTemplate\TemplatesLocations.xml";
 
             if (File.Exists(RFQTemplateName))
             {
@@ -2926,7 +2926,7 @@ namespace WindowsApplication1
             if (BtLocal.Checked == true)
             {
                 // Local or Server
-                String DSource = @"C:\DDT2000Data\OdxSpecFiles\SFT";
+                String DSource = System.Configuration.ConfigurationManager.AppSettings["SftLocalFolder"] ?? @"C:\DDT2000Data\OdxSpecFiles\SFT";
                 if (Directory.Exists(DSource))
                 {
                     ConfigList.Items.Clear();
