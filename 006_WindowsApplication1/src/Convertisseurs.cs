@@ -121,7 +121,7 @@ namespace WindowsApplication1
 			// letting it finish.
 			t = new Thread(new ThreadStart( Process_Start ));
 			StateRequired = "Wait" ;
-			String DirectName = "\\\\sftserver.example\\SFT" ;
+			String DirectName = System.Configuration.ConfigurationManager.AppSettings["SftServerFolder"] ?? "\\\\sftserver.example\\SFT" ;
 			if ( Directory.Exists(DirectName) ) {
 				ConfigListState.Text = "DIR" ;
 				ConfigList.Items.Clear() ;
@@ -140,18 +140,18 @@ namespace WindowsApplication1
 
 				switch ( _centralDataBase.Status )
 				{
-					case BaseLabels.StatusValues.DatabaseOpeningError:
+					case BaseLabels.StatusValues.Disconnected | BaseLabels.StatusValues.OffLineFileNotExists:
 						Result.Text = "Erreur lors de l'ouverture de la base de donnée." ;
 						break;
-					case BaseLabels.StatusValues.NoJalberexNetwork:
+					case BaseLabels.StatusValues.Disconnected:
 						Result.Text = "Non connecté au réseau Jalberex" ;
 						break;
-					case BaseLabels.StatusValues.LabelsDuplicatedFound:
+					case BaseLabels.StatusValues.LabelDuplicated:
 						Result.Text = "Présence de label en double" ;
-						foreach (string msg in _centralDataBase.DuplicatedLabels)
+						foreach (string msg in _centralDataBase.DuplicatedLabelsIDs)
 							Console.WriteLine( msg );
 						break;
-					case BaseLabels.StatusValues.AlreadyExported:
+					case BaseLabels.StatusValues.NoError:
 						break;
 					default:
 						break;
@@ -253,7 +253,7 @@ namespace WindowsApplication1
 			this.RepertoireSource.Name = "RepertoireSource";
 			this.RepertoireSource.Size = new System.Drawing.Size(1006, 22);
 			this.RepertoireSource.TabIndex = 1;
-			this.RepertoireSource.Text = "\\\\sftserver.example\\SFT";
+			this.RepertoireSource.Text = System.Configuration.ConfigurationManager.AppSettings["SftServerFolder"] ?? "\\\\sftserver.example\\SFT";
 			// 
 			// label1
 			// 
@@ -942,10 +942,7 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "DO" || LabelName.Substring(0,2) == "DM" ) 
 								{
 									ListLabelDataSaving += " | " + LabelName ;
-									// DataSaving templates are appended to element3 (Readable),
-									// not to element99. Only the fallback TraiteDataSaving writes
-									// into the DataSaving section.
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , element3 , GenericDataSavingList , FunctionnalDataSavingList );
+									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , element99 , GenericDataSavingList , FunctionnalDataSavingList );
 									if ( flag == false )
 									{
 										TraiteDataSaving(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelDataSaving);
@@ -2457,15 +2454,15 @@ namespace WindowsApplication1
 			LogBox.Items.Clear() ;
 			if ( ConfigListState.Text == "DIR" && ConfigList.SelectedItem != null ) {
 
-				// Strips the "Project :" prefix that the directory listings put in front of each
+				// Strips the "Project : " prefix that the directory listings put in front of each
 				// path.
-				string DirectName1 = ConfigList.SelectedItem.ToString().Substring(9) ;
+				string DirectName1 = ConfigList.SelectedItem.ToString().Substring(10) ;
 				if (File.Exists(DirectName1 + "\\" + "FunctionECU.xml"))
 				{
 					lvFiles.Items.Clear();
 					CB_RFQ.Items.Clear() ;
 
-					RepertoireSource.Text = ConfigList.SelectedItem.ToString().Substring(9) ;
+					RepertoireSource.Text = ConfigList.SelectedItem.ToString().Substring(10) ;
 					XmlDocument XmlConfig1 = new XmlDocument() ;
 					XmlConfig1.Load(RepertoireSource.Text + "\\FunctionECU.xml");
 					XmlElement root1 = XmlConfig1.DocumentElement;
@@ -2534,9 +2531,9 @@ namespace WindowsApplication1
 					// The RFQ list is reloaded even when the project was empty. CB_RFQ is cleared
 					// only on the non-empty path, so entries can repeat.
 					if ( BtLocal.Checked )
-						SortieText = "C:\\DDT2000Data\\OdxSpecFiles\\Templates\\TemplatesLocations.xml";
+						SortieText = System.Configuration.ConfigurationManager.AppSettings["TemplatesLocalFile"] ?? "C:\\DDT2000Data\\OdxSpecFiles\\Templates\\TemplatesLocations.xml";
 					else
-						SortieText = "\\\\sftserver.example\\ODXTemplate\\TemplatesLocations.xml";
+						SortieText = System.Configuration.ConfigurationManager.AppSettings["TemplatesServerFile"] ?? "\\\\sftserver.example\\ODXTemplate\\TemplatesLocations.xml";
 					if ( File.Exists(SortieText) ) {
 						XmlDocument ReadXmlFile = new XmlDocument();
 						ReadXmlFile.Load(SortieText );
@@ -2586,7 +2583,7 @@ namespace WindowsApplication1
 			CB_FunctionnalGenericLabel.Items.Clear() ;
 			GenericLabelType.Items.Clear() ;
 			if ( BtServer.Checked ) {
-				String DirectName = "\\\\sftserver.example\\SFT" ;
+				String DirectName = System.Configuration.ConfigurationManager.AppSettings["SftServerFolder"] ?? "\\\\sftserver.example\\SFT" ;
 				if ( Directory.Exists(DirectName) ) {
 					ConfigList.Items.Clear() ;
 					RepertoireSource.Text = DirectName ;
@@ -2685,9 +2682,9 @@ namespace WindowsApplication1
 			String RFQName = CB_RFQ.SelectedItem.ToString() ;
 			String SortieText = "" ;
 			if ( BtLocal.Checked )
-				SortieText = "C:\\DDT2000Data\\OdxSpecFiles\\Templates\\TemplatesLocations.xml";
+				SortieText = System.Configuration.ConfigurationManager.AppSettings["TemplatesLocalFile"] ?? "C:\\DDT2000Data\\OdxSpecFiles\\Templates\\TemplatesLocations.xml";
 			else
-				SortieText = "\\\\sftserver.example\\ODXTemplate\\TemplatesLocations.xml";
+				SortieText = System.Configuration.ConfigurationManager.AppSettings["TemplatesServerFile"] ?? "\\\\sftserver.example\\ODXTemplate\\TemplatesLocations.xml";
 			if ( File.Exists(SortieText) ) {
 				XmlDocument ReadXmlFile = new XmlDocument();
 				ReadXmlFile.Load(SortieText );
@@ -2731,28 +2728,28 @@ namespace WindowsApplication1
 			_centralDataBase = new BaseLabels();
 			switch (_centralDataBase.Status)
 			{
-				case BaseLabels.StatusValues.DatabaseOpeningError:
+				case BaseLabels.StatusValues.Disconnected | BaseLabels.StatusValues.OffLineFileNotExists:
 					BaseLabelResult.ForeColor = System.Drawing.Color.Orange;
 					BaseLabelResult.Text = "OpenningError";
 					B_BaseLabel.ForeColor = System.Drawing.Color.Orange;
 					RB_BaseLabel.ForeColor = System.Drawing.Color.Orange;
 					RB_BaseLabel.Text = "BaseLabel OpenningError";
 					break;
-				case BaseLabels.StatusValues.NoJalberexNetwork:
+				case BaseLabels.StatusValues.Disconnected:
 					BaseLabelResult.ForeColor = System.Drawing.Color.Red;
 					BaseLabelResult.Text = "Disconnected";
 					B_BaseLabel.ForeColor = System.Drawing.Color.Red;
 					RB_BaseLabel.ForeColor = System.Drawing.Color.Red;
 					RB_BaseLabel.Text = "BaseLabel Disconnected";
 					break;
-				case BaseLabels.StatusValues.LabelsDuplicatedFound:
+				case BaseLabels.StatusValues.LabelDuplicated:
 					BaseLabelResult.ForeColor = System.Drawing.Color.Orange;
 					BaseLabelResult.Text = "DuplicatedLabel";
 					B_BaseLabel.ForeColor = System.Drawing.Color.Orange;
 					RB_BaseLabel.ForeColor = System.Drawing.Color.Orange;
 					RB_BaseLabel.Text = "DuplicatedLabel";
 					break;
-				case BaseLabels.StatusValues.AlreadyExported:
+				case BaseLabels.StatusValues.NoError:
 					BaseLabelResult.ForeColor = System.Drawing.Color.Green;
 					B_BaseLabel.ForeColor = System.Drawing.Color.Green;
 					BaseLabelResult.Text = "Connected";
@@ -2785,7 +2782,7 @@ namespace WindowsApplication1
 			CB_FunctionnalGenericLabel.Items.Clear() ;
 			GenericLabelType.Items.Clear() ;
 			if ( BtLocal.Checked ) {
-				String DirectName = "C:\\DDT2000Data\\OdxSpecFiles\\SFT" ;
+				String DirectName = System.Configuration.ConfigurationManager.AppSettings["SftLocalFolder"] ?? "C:\\DDT2000Data\\OdxSpecFiles\\SFT" ;
 				if ( Directory.Exists(DirectName) ) {
 					ConfigList.Items.Clear() ;
 					RepertoireSource.Text = DirectName ;
