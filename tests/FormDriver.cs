@@ -1,6 +1,4 @@
 using System;
-using System.Configuration;
-using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -10,20 +8,6 @@ namespace LabelTools.Tests
     class FormDriver
     {
         readonly Form _form;
-
-        /// <summary>
-        /// The settings in App.config are relative to the test folder; the forms join them to
-        /// backslash paths, which Mono maps only on absolute paths, so they are made absolute once.
-        /// </summary>
-        static FormDriver()
-        {
-            ExeConfigurationFileMap map = new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile };
-            Configuration config = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
-            foreach (KeyValueConfigurationElement setting in config.AppSettings.Settings)
-                setting.Value = Path.GetFullPath(setting.Value);
-            config.Save(ConfigurationSaveMode.Modified);
-            ConfigurationManager.RefreshSection("appSettings");
-        }
 
         public FormDriver(Form form)
         {
