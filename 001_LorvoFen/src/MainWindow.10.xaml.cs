@@ -36,7 +36,8 @@ namespace LorvoFen
         /// Represents the status of the last action related to the mouse
         /// </summary>
         enum MouseStates { 
-            PressRight = 0,
+            None,
+            PressRight,
             PressLeft,
             Release
         }

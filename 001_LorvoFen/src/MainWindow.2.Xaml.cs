@@ -9,7 +9,6 @@ using System.Windows.Media;
 using DdtLibrary;
 using EcuListLibrary;
 using LabelFileLibrary;
-using WPF;
 using Brushes = System.Windows.Media.Brushes;
 using Application = System.Windows.Application;
 using TextBox = System.Windows.Controls.TextBox;
@@ -47,7 +46,7 @@ namespace LorvoFen
                     // Categories without a case leave the lists and buttons exactly as they were.
                     return;
 
-                case Labels.Categories.DataRd:
+                case Labels.Categories.Read:
                 {
                     // Both buttons start disabled and are enabled only below, when there is
                     // something to add or remove.
@@ -109,7 +108,7 @@ namespace LorvoFen
                     // direction are kept.
                     if(0 >= selectedLabel.DataLinks.Where(x => false == x.IsValid).Count())
                     {
-                        _sortLblFileLinkSelection.SortSelection = nameof(ListViewDataTemplate.LblFileLinkCommon_Order);
+                        _sortLblFileLinkSelection.SortSelection = ColumnsLblLinks.Tags.Common.Order;
                         _sortLblFileLinkSelection.Direction = ListSortDirection.Ascending;
                     }
 
@@ -134,7 +133,7 @@ namespace LorvoFen
                     }
                 } break;
 
-                case Labels.Categories.DataWt:
+                case Labels.Categories.Write:
                 {
                     // Write data has no type split. Every write service is a candidate.
                     var tabDid = new List<DDT_DisplayServiceData>(_labelFile.DdtFile.Services.DisplayServiceDataWriteAll);
@@ -161,7 +160,7 @@ namespace LorvoFen
 
                     if (0 >= selectedLabel.DataLinks.Where(x => false == x.IsValid).Count())
                     {
-                        _sortLblFileLinkSelection.SortSelection = nameof(ListViewDataTemplate.LblFileLinkCommon_Order);
+                        _sortLblFileLinkSelection.SortSelection = ColumnsLblLinks.Tags.Common.Order;
                         _sortLblFileLinkSelection.Direction = ListSortDirection.Ascending;
                     }
 
@@ -210,7 +209,7 @@ namespace LorvoFen
 
                     if (0 >= selectedLabel.DataLinks.Where(x => false == x.IsValid).Count())
                     {
-                        _sortLblFileLinkSelection.SortSelection = nameof(ListViewDataTemplate.LblFileLinkCommon_Order);
+                        _sortLblFileLinkSelection.SortSelection = ColumnsLblLinks.Tags.Common.Order;
                         _sortLblFileLinkSelection.Direction = ListSortDirection.Ascending;
                     }
 
@@ -258,7 +257,7 @@ namespace LorvoFen
 
                     if (0 >= selectedLabel.DataLinks.Where(x => false == x.IsValid).Count())
                     {
-                        _sortLblFileLinkSelection.SortSelection = nameof(ListViewDataTemplate.LblFileLinkCommon_Order);
+                        _sortLblFileLinkSelection.SortSelection = ColumnsLblLinks.Tags.Common.Order;
                         _sortLblFileLinkSelection.Direction = ListSortDirection.Ascending;
                     }
 
@@ -274,7 +273,7 @@ namespace LorvoFen
                     }
                 } break;
 
-                case Labels.Categories.Script:
+                case Labels.Categories.Scripts:
                 {
                     btnAdd.IsEnabled = false;
                     btnDel.IsEnabled = false;
@@ -298,7 +297,7 @@ namespace LorvoFen
 
                     if (0 >= selectedLabel.DataLinks.Where(x => false == x.IsValid).Count())
                     {
-                        _sortLblFileLinkSelection.SortSelection = nameof(ListViewDataTemplate.LblFileLinkCommon_Order);
+                        _sortLblFileLinkSelection.SortSelection = ColumnsLblLinks.Tags.Common.Order;
                         _sortLblFileLinkSelection.Direction = ListSortDirection.Ascending;
                     }
 
@@ -321,7 +320,7 @@ namespace LorvoFen
                     }
                 } break;
 
-                case Labels.Categories.Security:
+                case Labels.Categories.Snapshot:
                 {
                     btnAdd.IsEnabled = false;
                     btnDel.IsEnabled = false;
@@ -367,7 +366,7 @@ namespace LorvoFen
 
                     if (0 >= selectedLabel.DataLinks.Where(x => false == x.IsValid).Count())
                     {
-                        _sortLblFileLinkSelection.SortSelection = nameof(ListViewDataTemplate.LblFileLinkCommon_Order);
+                        _sortLblFileLinkSelection.SortSelection = ColumnsLblLinks.Tags.Common.Order;
                         _sortLblFileLinkSelection.Direction = ListSortDirection.Ascending;
                     }
 
@@ -417,7 +416,7 @@ namespace LorvoFen
 
                     if (0 >= selectedLabel.DataLinks.Where(x => false == x.IsValid).Count())
                     {
-                        _sortLblFileLinkSelection.SortSelection = nameof(ListViewDataTemplate.LblFileLinkCommon_Order);
+                        _sortLblFileLinkSelection.SortSelection = ColumnsLblLinks.Tags.Common.Order;
                         _sortLblFileLinkSelection.Direction = ListSortDirection.Ascending;
                     }
 
@@ -433,7 +432,7 @@ namespace LorvoFen
                     }
                 } break;
 
-                case Labels.Categories.Faults:
+                case Labels.Categories.Fault:
                 {
                     btnAdd.IsEnabled = false;
                     btnDel.IsEnabled = false;
@@ -468,7 +467,7 @@ namespace LorvoFen
 
                     if (0 >= selectedLabel.DataLinks.Where(x => false == x.IsValid).Count())
                     {
-                        _sortLblFileLinkSelection.SortSelection = nameof(ListViewDataTemplate.LblFileLinkCommon_Order);
+                        _sortLblFileLinkSelection.SortSelection = ColumnsLblLinks.Tags.Common.Order;
                         _sortLblFileLinkSelection.Direction = ListSortDirection.Ascending;
                     }
 
@@ -490,7 +489,7 @@ namespace LorvoFen
                     }
                 } break;
 
-                case Labels.Categories.Dcal:
+                case Labels.Categories.DataCalibration:
                 {
                     btnAdd.IsEnabled = false;
                     btnDel.IsEnabled = false;
@@ -534,7 +533,7 @@ namespace LorvoFen
 
                     if (0 >= selectedLabel.DataLinks.Where(x => false == x.IsValid).Count())
                     {
-                        _sortLblFileLinkSelection.SortSelection = nameof(ListViewDataTemplate.LblFileLinkCommon_Order);
+                        _sortLblFileLinkSelection.SortSelection = ColumnsLblLinks.Tags.Common.Order;
                         _sortLblFileLinkSelection.Direction = ListSortDirection.Ascending;
                     }
 
@@ -589,7 +588,7 @@ namespace LorvoFen
 
                     if (0 >= selectedLabel.DataLinks.Where(x => false == x.IsValid).Count())
                     {
-                        _sortLblFileLinkSelection.SortSelection = nameof(ListViewDataTemplate.LblFileLinkCommon_Order);
+                        _sortLblFileLinkSelection.SortSelection = ColumnsLblLinks.Tags.Common.Order;
                         _sortLblFileLinkSelection.Direction = ListSortDirection.Ascending;
                     }
 

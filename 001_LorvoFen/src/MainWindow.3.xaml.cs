@@ -137,10 +137,10 @@ namespace LorvoFen
 
                 // These categories offer Update only. Update replaces an existing link, so it
                 // needs a selection in both the DDT grid and the link grid.
-                case Labels.Categories.WRITE_DATA:
-                case Labels.Categories.INPUT_OUTPUT:
-                case Labels.Categories.RESET: // 3
-                case Labels.Categories.EXTENDED_DATA:
+                case Labels.Categories.Write:
+                case Labels.Categories.Io:
+                case Labels.Categories.Routine: // 3
+                case Labels.Categories.Extended:
                     // Clearing first stops entries from an earlier opening, or another category,
                     // from piling up.
                     _sortDdtFileLinkSelection.ContextMenu.Items.Clear();
@@ -158,11 +158,11 @@ namespace LorvoFen
                 // These categories also allow Add and Insert. Add needs only a DDT item. Update
                 // needs a link as well. Insert also needs the link grid ordered by its common
                 // order ascending.
-                case Labels.Categories.READ_DATA:
-                case Labels.Categories.SCREEN_FROM_REQUEST:
-                case Labels.Categories.SCREEN_FROM_RESPONSE:
-                case Labels.Categories.FAILURE_TYPE:
-                case Labels.Categories.DATA:
+                case Labels.Categories.Read:
+                case Labels.Categories.Scripts:
+                case Labels.Categories.Snapshot:
+                case Labels.Categories.Fault:
+                case Labels.Categories.DataSaving:
                     _sortDdtFileLinkSelection.ContextMenu.Items.Clear();
                     MenuItem msLblDdtAddNew = new MenuItem() { Header = Properties.Resources.mnihdAdd, Tag = "Add" };
                     msLblDdtAddNew.Click += new RoutedEventHandler(Mni_AddItem);
@@ -198,7 +198,7 @@ namespace LorvoFen
                     break;
                 // Dynamic diagnostic sessions offer Add and Insert but no Update here. Insert
                 // follows the same order rule as above.
-                case Labels.Categories.DYNAMIC_DIAG_SESSION: // 8
+                case Labels.Categories.DataCalibration: // 8
                     _sortDdtFileLinkSelection.ContextMenu.Items.Clear();
                     MenuItem msLblDynIdAdd = new MenuItem() { Header = Properties.Resources.mnihdAdd, Tag = "Add" };
                     msLblDynIdAdd.Click += new RoutedEventHandler(Mni_AddItem);
@@ -232,10 +232,10 @@ namespace LorvoFen
             Labels.Categories Category_ = ((Label)_sortLblFileLabelSelection.SelectedItem).Category;
             switch (Category_)
             {
-                case Labels.Categories.WRITE_DATA:
-                case Labels.Categories.INPUT_OUTPUT:
-                case Labels.Categories.RESET:
-                case Labels.Categories.EXTENDED_DATA:
+                case Labels.Categories.Write:
+                case Labels.Categories.Io:
+                case Labels.Categories.Routine:
+                case Labels.Categories.Extended:
                     _sortLblFileLinkSelection.ContextMenu.Items.Clear();
                     MenuItem msLblDataUpdate = new MenuItem() { Header = Properties.Resources.mnihdUpdate, Tag = "Update" };
                     msLblDataUpdate.Click += new RoutedEventHandler(Mni_UpdateItem);
@@ -248,11 +248,11 @@ namespace LorvoFen
                         msLblDataUpdate.IsEnabled = true;
                     }
                     break;
-                case Labels.Categories.READ_DATA:
-                case Labels.Categories.SCREEN_FROM_REQUEST:
-                case Labels.Categories.SCREEN_FROM_RESPONSE:
-                case Labels.Categories.FAILURE_TYPE:
-                case Labels.Categories.DATA:
+                case Labels.Categories.Read:
+                case Labels.Categories.Scripts:
+                case Labels.Categories.Snapshot:
+                case Labels.Categories.Fault:
+                case Labels.Categories.DataSaving:
                     _sortLblFileLinkSelection.ContextMenu.Items.Clear();
                     MenuItem msLblDataAddNew = new MenuItem() { Header = Properties.Resources.mnihdAdd, Tag = "Add" };
                     msLblDataAddNew.Click += new RoutedEventHandler(Mni_AddItem);
@@ -294,7 +294,7 @@ namespace LorvoFen
                         }
                     }
                     break;
-                case Labels.Categories.DYNAMIC_DIAG_SESSION:
+                case Labels.Categories.DataCalibration:
                     _sortLblFileLinkSelection.ContextMenu.Items.Clear();
                     MenuItem msLblDynIdAdd = new MenuItem() { Header = Properties.Resources.mnihdAdd, Tag = "Add" };
                     msLblDynIdAdd.Click += new RoutedEventHandler(Mni_AddItem);
@@ -341,27 +341,27 @@ namespace LorvoFen
             System.Windows.Input.Mouse.OverrideCursor = Cursors.Wait;
             switch (lblItem_.Category)
             {
-                case Labels.Categories.READ_DATA:
+                case Labels.Categories.Read:
                     DDT_DisplayServiceData ddtDatSrv = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayServiceData;
                     ((Label_Rd)_sortLblFileLabelSelection.SelectedItem).AddNewDataLink(ddtDatSrv.Service, ddtDatSrv.Data);
                     break;
-                case Labels.Categories.SCREEN_FROM_REQUEST:
+                case Labels.Categories.Scripts:
                     DDT_DisplayService ddtSrv = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayService;
                     ((Label_Sc)_sortLblFileLabelSelection.SelectedItem).AddNewRqLink(ddtSrv.Service);
                     break;
-                case Labels.Categories.SCREEN_FROM_RESPONSE:
+                case Labels.Categories.Snapshot:
                     DDT_DisplayServiceData ddtResSrv = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayServiceData;
                     ((Label_Sr)_sortLblFileLabelSelection.SelectedItem).AddNewDataLink(ddtResSrv.Service, ddtResSrv.Data);
                     break;
-                case Labels.Categories.FAILURE_TYPE:
+                case Labels.Categories.Fault:
                     DDT_DisplayDevice ddtDevFt = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayDevice;
                     ((Label_Ft)_sortLblFileLabelSelection.SelectedItem).AddNewDataLink(ddtDevFt.Device, ddtDevFt.FailureType);
                     break;
-                case Labels.Categories.DYNAMIC_DIAG_SESSION:
+                case Labels.Categories.DataCalibration:
                     DDT_DID ddtDidRqRqSe = _sortDdtFileLinkSelection.SelectedItem as DDT_DID;
                     ((Label_Dc)_sortLblFileLabelSelection.SelectedItem).AddNewDid(ddtDidRqRqSe);
                     break;
-                case Labels.Categories.DATA:
+                case Labels.Categories.DataSaving:
                     DDT_DID ddtDat = _sortDdtFileLinkSelection.SelectedItem as DDT_DID;
                     ((Label_Ds)_sortLblFileLabelSelection.SelectedItem).AddNewDataLink(ddtDat);
                     break;
@@ -385,55 +385,55 @@ namespace LorvoFen
             System.Windows.Input.Mouse.OverrideCursor = Cursors.Wait;
             switch (lblItem_.Category)
             {
-                case Labels.Categories.READ_DATA:
+                case Labels.Categories.Read:
                     DDT_DisplayServiceData ddtDatSrv = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayServiceData;
                     DataLink_Rd lblDatLnkR = _sortLblFileLinkSelection.SelectedItem as DataLink_Rd;
                     ((Label_Rd)lblItem_).InsertNewDataLink(ddtDatSrv.Service, ddtDatSrv.Data, lblDatLnkR.SubName);
                     lblItem_.RemoveLink(lblDatLnkR);
                     break;
-                case Labels.Categories.WRITE_DATA:
+                case Labels.Categories.Write:
                     DDT_DisplayServiceData ddtDatSrvW = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayServiceData;
                     DataLink_Wt lblDatLnkW = _sortLblFileLinkSelection.SelectedItem as DataLink_Wt;
                     ((Label_Wt)lblItem_).InsertNewDataLink(ddtDatSrvW.Service, ddtDatSrvW.Data, lblDatLnkW.SubName);
                     lblItem_.RemoveLink(lblDatLnkW);
                     break;
-                case Labels.Categories.INPUT_OUTPUT:
+                case Labels.Categories.Io:
                     DDT_DisplayService ddtSrvIo = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayService;
                     DataLink_Io lblDatLnkIo = _sortLblFileLinkSelection.SelectedItem as DataLink_Io;
                     ((Label_Io)lblItem_).InsertNewDataLink(ddtSrvIo.Service, lblDatLnkIo.SubName);
                     lblItem_.RemoveLink(lblDatLnkIo);
                     break;
-                case Labels.Categories.RESET:
+                case Labels.Categories.Routine:
                     DDT_DisplayService ddtSrvRt = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayService;
                     DataLink_Rt lblDatLnkRt = _sortLblFileLinkSelection.SelectedItem as DataLink_Rt;
                     ((Label_Rt)lblItem_).InsertNewDataLink(ddtSrvRt.Service, lblDatLnkRt.SubName);
                     lblItem_.RemoveLink(lblDatLnkRt);
                     break;
-                case Labels.Categories.SCREEN_FROM_REQUEST:
+                case Labels.Categories.Scripts:
                     DDT_DisplayService ddtSrvSc = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayService;
                     RqLink_Sc lblDatLnkSc = _sortLblFileLinkSelection.SelectedItem as RqLink_Sc;
                     ((Label_Sc)lblItem_).InsertNewRqLink(ddtSrvSc.Service, lblDatLnkSc.SubName);
                     lblItem_.RemoveLink(lblDatLnkSc);
                     break;
-                case Labels.Categories.SCREEN_FROM_RESPONSE:
+                case Labels.Categories.Snapshot:
                     DDT_DisplayServiceData ddtSrvRoSr = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayServiceData;
                     DataLink_Sr lblDatLnkSr = _sortLblFileLinkSelection.SelectedItem as DataLink_Sr;
                     ((Label_Sr)lblItem_).InsertNewDataLink(ddtSrvRoSr.Service, ddtSrvRoSr.Data, lblDatLnkSr.SubName);
                     lblItem_.RemoveLink(lblDatLnkSr);
                     break;
-                case Labels.Categories.EXTENDED_DATA:
+                case Labels.Categories.Extended:
                     DDT_DisplayServiceData ddtSrvRoEx = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayServiceData;
                     DataLink_Ex lblDatLnkEx = _sortLblFileLinkSelection.SelectedItem as DataLink_Ex;
                     ((Label_Ex)lblItem_).InsertNewDataLink(ddtSrvRoEx.Service, ddtSrvRoEx.Data, lblDatLnkEx.SubName);
                     lblItem_.RemoveLink(lblDatLnkEx);
                     break;
-                case Labels.Categories.FAILURE_TYPE:
+                case Labels.Categories.Fault:
                     DDT_DisplayDevice ddtDevFt = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayDevice;
                     DataLink_Ft lblDatLnkFt = _sortLblFileLinkSelection.SelectedItem as DataLink_Ft;
                     ((Label_Ft)lblItem_).InsertNewDataLink(ddtDevFt.Device, ddtDevFt.FailureType, lblDatLnkFt.SubName);
                     lblItem_.RemoveLink(lblDatLnkFt);
                     break;
-                case Labels.Categories.DATA:
+                case Labels.Categories.DataSaving:
                     DDT_DID ddtDat = _sortDdtFileLinkSelection.SelectedItem as DDT_DID;
                     DataLink_Ds lblDatLnkDs = _sortLblFileLinkSelection.SelectedItem as DataLink_Ds;
                     ((Label_Ds)lblItem_).InsertNewDataLink(ddtDat, lblDatLnkDs.SubName);
@@ -457,29 +457,29 @@ namespace LorvoFen
             System.Windows.Input.Mouse.OverrideCursor = Cursors.Wait;
             switch (lblItem_.Category)
             {
-                case Labels.Categories.READ_DATA:
+                case Labels.Categories.Read:
                     DDT_DisplayServiceData ddtDatSrv = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayServiceData;
                     ((Label_Rd)lblItem_).InsertNewDataLink(ddtDatSrv.Service, ddtDatSrv.Data, ((LinkGeneric)_sortLblFileLinkSelection.SelectedItem).SubName);
                     break;
-                case Labels.Categories.SCREEN_FROM_REQUEST:
+                case Labels.Categories.Scripts:
                     DDT_DisplayService ddtDatSrvW = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayService;
                     ((Label_Sc)lblItem_).InsertNewRqLink(ddtDatSrvW.Service, ((LinkGeneric)_sortLblFileLinkSelection.SelectedItem).SubName);
                     break;
-                case Labels.Categories.SCREEN_FROM_RESPONSE:
+                case Labels.Categories.Snapshot:
                     DDT_DisplayServiceData ddtSrvIo = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayServiceData;
                     ((Label_Sr)lblItem_).InsertNewDataLink(ddtSrvIo.Service, ddtSrvIo.Data, ((LinkGeneric)_sortLblFileLinkSelection.SelectedItem).SubName);
                     break;
-                case Labels.Categories.FAILURE_TYPE:
+                case Labels.Categories.Fault:
                     DDT_DisplayDevice ddtSrvRt = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayDevice;
                     ((Label_Ft)lblItem_).InsertNewDataLink(ddtSrvRt.Device, ddtSrvRt.FailureType, ((LinkGeneric)_sortLblFileLinkSelection.SelectedItem).SubName);
                     break;
-                case Labels.Categories.DYNAMIC_DIAG_SESSION:
+                case Labels.Categories.DataCalibration:
                     // Session labels insert a whole DID relative to the selected link object,
                     // rather than by SubName.
                     DDT_DID ddtSrvSc = _sortDdtFileLinkSelection.SelectedItem as DDT_DID;
                     ((Label_Dc)lblItem_).InsertNewDid(ddtSrvSc, ((DataLink_Dc)_sortLblFileLinkSelection.SelectedItem));
                     break;
-                case Labels.Categories.DATA:
+                case Labels.Categories.DataSaving:
                     DDT_DID ddtRoDat = _sortDdtFileLinkSelection.SelectedItem as DDT_DID;
                     ((Label_Ds)lblItem_).InsertNewDataLink(ddtRoDat, ((LinkGeneric)_sortLblFileLinkSelection.SelectedItem).SubName);
                     break;
@@ -500,7 +500,7 @@ namespace LorvoFen
             Label lblItem_ = (Label)_sortLblFileLabelSelection.SelectedItem;
             LinkGeneric linkGen_ = (LinkGeneric)_sortLblFileLinkSelection.SelectedItem;
             System.Windows.Input.Mouse.OverrideCursor = Cursors.Wait;
-            if (Labels.Categories.DYNAMIC_DIAG_SESSION != lblItem_.Category)
+            if (Labels.Categories.DataCalibration != lblItem_.Category)
             {
                 if (false == lblItem_.RemoveLink(linkGen_))
                 {
@@ -591,7 +591,7 @@ namespace LorvoFen
         {
             System.Windows.Input.Mouse.OverrideCursor = Cursors.Wait;
             bool retVal = false;
-            if (Labels.Categories.DYNAMIC_DIAG_SESSION == ((Label)_sortLblFileLabelSelection.SelectedItem).Category)
+            if (Labels.Categories.DataCalibration == ((Label)_sortLblFileLabelSelection.SelectedItem).Category)
             {
                 retVal = ((DataLink_Dc)_sortLblFileLinkSelection.SelectedItem).MoveDidUp();
             }

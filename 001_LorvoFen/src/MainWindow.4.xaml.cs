@@ -23,28 +23,6 @@ namespace LorvoFen
     /// </summary>
     public partial class MainWindow : Window
     {
-        #region Constants
-
-        private const string DDT2000_LOCAL_DIRECTORY = @"C:\DDT2000data\ecus\";
-
-        #endregion
-
-        #region Fields
-
-        Tools.Config.TConfigFile _appConfig = null;
-
-        // Etat d'affichage de la drisplay
-        private SortInformation _sortLblFileLabelSelection;
-        private ContextMenuSortInformation _sortLblFileLinkSelection;
-        private bool _isModify = false;
-        private EcuListLibrary.EcuList _eculist = null;
-        private LabelFileLibrary.LabelFile _labelFile = null;
-        private BaseLabelsLibrary.BaseLabels _baseLabels = null;
-        private Information _information;
-        private string _ecuListMessages = string.Empty;
-        private int _selectedTimeValue;
-
-        #endregion
 
         #region Buttons events
 
@@ -350,7 +328,7 @@ namespace LorvoFen
                     _ecuListMessages += Environment.NewLine;
                 }
                 // Only StatusError makes the list unavailable; other statuses count as usable.
-                if (EcuListLibrary.EcuList.StatusValues.StatusError == _eculist.Status)
+                if (EcuListLibrary.EcuList.StatusValues.Error == _eculist.Status)
                 {
                     MessageBox.Show(_ecuListMessages, Alliance.msbTitEcuListErrors);
                     isEcuListAvailable = false;
@@ -381,6 +359,12 @@ namespace LorvoFen
             _information = new Information(Alliance.INF_loadingLabelBase, Top + 200, Left + 100);
 
             _baseLabels = new BaseLabelsLibrary.BaseLabels();
+            isBaseLabelAvailable = BaseLabelsLibrary.BaseLabels.BaseLabelModes.NotAvailable != _baseLabels.BaseLabelMode;
+            // The label file checks the labels it loads next against the base just loaded.
+            if (_labelFile != null)
+            {
+                _labelFile.BaseLabels = _baseLabels;
+            }
 
             _information.IsClosingAllow = true;
             _information.Close();
@@ -393,22 +377,22 @@ namespace LorvoFen
             {
                 switch (_baseLabels.BaseLabelMode)
                 {
-                    case BaseLabelsLibrary.BaseLabels.BaseLabelModes.Unknow:
+                    case BaseLabelsLibrary.BaseLabels.BaseLabelModes.OnLine:
                         // Flags are checked in priority order and only the first match is shown,
                         // so a read error hides any duplicate warning.
-                        if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.LabelReadingError))
+                        if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.LabelError))
                         {
                             MessageBox.Show(Alliance.ERR_labelError, Alliance.msbTitError);
                         }
-                        else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.HasLabelDuplicated))
+                        else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.LabelDuplicated))
                         {
                             MessageBox.Show(Alliance.WAR_labelDuplicated, Alliance.msbTitWarning);
                         }
-                        else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.EcuReadingError))
+                        else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.EcuError))
                         {
                             MessageBox.Show(Alliance.ERR_ecuError, Alliance.msbTitError);
                         }
-                        else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.HasEcu))
+                        else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.EcuDuplicated))
                         {
                             MessageBox.Show(Alliance.WAR_ecuDuplicated, Alliance.msbTitWarning);
                         }
@@ -418,20 +402,20 @@ namespace LorvoFen
                             MessageBox.Show(Alliance.INF_baseLabelLoadInLine, Alliance.msbTitInfo);
                         }
                         break;
-                    case BaseLabelsLibrary.BaseLabels.BaseLabelModes.Internal:
-                        if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.LabelReadingError))
+                    case BaseLabelsLibrary.BaseLabels.BaseLabelModes.OffLine:
+                        if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.LabelError))
                         {
                             MessageBox.Show(Alliance.ERR_labelError, Alliance.msbTitError);
                         }
-                        else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.HasLabelDuplicated))
+                        else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.LabelDuplicated))
                         {
                             MessageBox.Show(Alliance.WAR_labelDuplicated, Alliance.msbTitWarning);
                         }
-                        else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.EcuReadingError))
+                        else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.EcuError))
                         {
                             MessageBox.Show(Alliance.ERR_ecuError, Alliance.msbTitError);
                         }
-                        else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.HasEcu))
+                        else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.EcuDuplicated))
                         {
                             MessageBox.Show(Alliance.WAR_ecuDuplicated, Alliance.msbTitWarning);
                         }
@@ -441,7 +425,7 @@ namespace LorvoFen
                             MessageBox.Show(Alliance.WAR_baseLabelLoadOffLine, Alliance.msbTitWarning);
                         }
                         break;
-                    case BaseLabelsLibrary.BaseLabels.BaseLabelModes.Central:
+                    case BaseLabelsLibrary.BaseLabels.BaseLabelModes.NotAvailable:
                     default:
                         MessageBox.Show(Alliance.ERR_centralBaseLabelDisconnected, Alliance.msbTitError);
                         break;
@@ -455,7 +439,7 @@ namespace LorvoFen
             {
                 switch (_baseLabels.BaseLabelMode)
                 {
-                    case BaseLabelsLibrary.BaseLabels.BaseLabelModes.Unknow:
+                    case BaseLabelsLibrary.BaseLabels.BaseLabelModes.OnLine:
                         // Checking modes other than these two produce no message.
                         switch (_labelFile.BaseLabelCheckingMode)
                         {
@@ -467,7 +451,7 @@ namespace LorvoFen
                                 break;
                         }
                         break;
-                    case BaseLabelsLibrary.BaseLabels.BaseLabelModes.Internal:
+                    case BaseLabelsLibrary.BaseLabels.BaseLabelModes.OffLine:
                         switch (_labelFile.BaseLabelCheckingMode)
                         {
                             case LabelFileLibrary.LabelFile.BaseLabelCheckingModes.NoCheck:
@@ -478,7 +462,7 @@ namespace LorvoFen
                                 break;
                         }
                         break;
-                    case BaseLabelsLibrary.BaseLabels.BaseLabelModes.Central:
+                    case BaseLabelsLibrary.BaseLabels.BaseLabelModes.NotAvailable:
                     default:
                         MessageBox.Show(Alliance.ERR_centralBaseLabelDisconnected, Alliance.msbTitError);
                         break;
@@ -589,7 +573,7 @@ namespace LorvoFen
                 {
                     // The ECU list is consulted only if it loaded and is not in error; otherwise
                     // path stays empty and the local lookup is used.
-                    if (_eculist != null && EcuListLibrary.EcuList.StatusValues.StatusError != _eculist.Status)
+                    if (_eculist != null && EcuListLibrary.EcuList.StatusValues.Error != _eculist.Status)
                     {
                         path = _eculist.GetFileName(_labelFile.DdtVariant);
                     }

@@ -1,4 +1,3 @@
-using LorvoFen.Classes;
 using LorvoFen.Properties;
 using EcuListLibrary;
 using LabelFileLibrary;
@@ -8,30 +7,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
-using Tools.DataFileLibrary;
-using Tools.Logging;
 
 namespace LorvoFen
 {
     public partial class MainWindow : Window
     {
-        #region Sort internal functionality
-
-        /// <summary>
-        /// This field holds the sort state of whichever file-link list view is active: its
-        /// criteria, direction and last column.
-        /// </summary>
-        private ContextMenuSortInformation _sortDdtFileLinkSelection;
-        /// <summary>
-        /// This field holds the sort state of the label list view.
-        /// </summary>
-        private SortInformation _sortLblFileLabelSelection;
-        /// <summary>
-        /// This field holds the sort state of whichever label file link list view is shown.
-        /// </summary>
-        private ContextMenuSortInformation _sortLblFileLinkSelection;
-
-        #endregion
 
         #region Sorting of the Ddt file link listviews event
 

@@ -795,10 +795,10 @@ namespace LorvoFen
             // menu item silent.
             switch (_eculist.Status)
             {
-                case EcuList.StatusValues.WithWarnings:
+                case EcuList.StatusValues.Warning:
                     MessageBox.Show(_ecuListMessages, Properties.Resources.msbTitEcuListWarnings);
                     break;
-                case EcuList.StatusValues.WithFatalError:
+                case EcuList.StatusValues.Error:
                     MessageBox.Show(_ecuListMessages, Properties.Resources.msbTitEcuListErrors);
                     break;
             }

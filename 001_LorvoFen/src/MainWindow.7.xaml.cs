@@ -32,25 +32,25 @@ namespace LorvoFen
             // ids. The per-category counts appear only when none of these flags is set.
             switch (_baseLabels.BaseLabelMode)
             {
-                case BaseLabels.BaseLabelModes.Central:
+                case BaseLabels.BaseLabelModes.OnLine:
                     // The central-mode text opens with the on-line banner, followed by an empty
                     // line added through AddLineFeed.
                     string tStringDisplay = Properties.Resources.tbBaseLabelOnLine;
                     tStringDisplay = TString.Messages.AddLineFeed(tStringDisplay, "\n");
                     // Check if there is problem with Base labels
-                    if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.WrongLabels))
+                    if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.LabelError))
                     {
                         MessageBox.Show(TString.Messages.AddLineFeed(tStringDisplay,_baseLabels.DisplayWrongsLabels), Properties.Resources.msbTitError);
                     }
-                    else if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.DuplicatedLabels))
+                    else if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.LabelDuplicated))
                     {
                         MessageBox.Show(TString.Messages.AddLineFeed(tStringDisplay,_baseLabels.DisplayDuplicatedLabels), Properties.Resources.msbTitError);
                     }
-                    else if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.WrongEcus))
+                    else if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.EcuError))
                     {
                         MessageBox.Show(TString.Messages.AddLineFeed(tStringDisplay,_baseLabels.DisplayWrongsEcus), Properties.Resources.msbTitError);
                     }
-                    else if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.DuplicatedEcuId))
+                    else if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.EcuDuplicated))
                     {
                         MessageBox.Show(TString.Messages.AddLineFeed(tStringDisplay, _baseLabels.DisplayDuplicatedEcus), Properties.Resources.msbTitError);
                     }
@@ -82,26 +82,26 @@ namespace LorvoFen
                         MessageBox.Show(tStringDisplay, Properties.Resources.msbTitInfo);
                     }
                     break;
-                case BaseLabels.BaseLabelModes.Local:
+                case BaseLabels.BaseLabelModes.OffLine:
                     // Local mode has the same flag order and category list as the central branch.
                     // A change to one branch has to be repeated in the other to keep the reports
                     // aligned.
                     string tStringDisplay2 = Properties.Resources.tbBaseLabelOffLine;
                     tStringDisplay2 = TString.Messages.AddLineFeed(tStringDisplay2, "\n");
                     // Check if there is problem with Base labels
-                    if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.WrongLabels))
+                    if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.LabelError))
                     {
                         MessageBox.Show(TString.Messages.AddLineFeed(tStringDisplay2, _baseLabels.DisplayWrongsLabels), Properties.Resources.msbTitError);
                     }
-                    else if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.DuplicatedLabels))
+                    else if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.LabelDuplicated))
                     {
                         MessageBox.Show(TString.Messages.AddLineFeed(tStringDisplay2, _baseLabels.DisplayDuplicatedLabels), Properties.Resources.msbTitError);
                     }
-                    else if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.WrongEcus))
+                    else if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.EcuError))
                     {
                         MessageBox.Show(TString.Messages.AddLineFeed(tStringDisplay2, _baseLabels.DisplayWrongsEcus), Properties.Resources.msbTitError);
                     }
-                    else if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.DuplicatedEcuId))
+                    else if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.EcuDuplicated))
                     {
                         MessageBox.Show(TString.Messages.AddLineFeed(tStringDisplay2, _baseLabels.DisplayDuplicatedEcus), Properties.Resources.msbTitError);
                     }

@@ -249,14 +249,14 @@ namespace LorvoFen
       // The message is always shown; the checks below set only its weight and colour.
       tbBaseLabelStatus.Text = label.BaseLabelStatusMessage;
       //** Obsolete if present, if not superseded if present, if not nothing or status with message
-      if (label.ReferenceLabelStatus.HasFlag(BaseLabelsLibrary.BaseLabels.ReferenceLabelStatusValues.IsAssociationToObsoleteBaseLabelError))
+      if (label.ReferenceLabelStatus.HasFlag(BaseLabelsLibrary.BaseLabels.ReferenceLabelStatusValues.LabelIdNotExists))
       {
         // The obsolete check comes first, so when both flags are set it wins and the text turns
         // red, not orange.
         tbBaseLabelStatus.FontWeight = FontWeights.Bold;
         tbBaseLabelStatus.Foreground = Brushes.Red;
       }
-      else if (label.ReferenceLabelStatus.HasFlag(BaseLabelsLibrary.BaseLabels.ReferenceLabelStatusValues.IsAssociationToDifferentBaseLabelError))
+      else if (label.ReferenceLabelStatus.HasFlag(BaseLabelsLibrary.BaseLabels.ReferenceLabelStatusValues.LabelNameNotMatch) || label.ReferenceLabelStatus.HasFlag(BaseLabelsLibrary.BaseLabels.ReferenceLabelStatusValues.LabelCategoryNotMatch))
       {
         tbBaseLabelStatus.FontWeight = FontWeights.Bold;
         tbBaseLabelStatus.Foreground = Brushes.Orange;

@@ -1,10 +1,11 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Input;
 using System.Windows.Media.TextFormatting;
 using System.Windows.Threading;
 
-using LorvoFen.AllianceLabelDialogs;
 using Microsoft.Win32;
 using EcuListLibrary;
 using LabelFileLibrary;
@@ -226,28 +227,28 @@ namespace LorvoFen
             Content = gdMainWindow;
 
             // Menu
-            mniFile = new MenuItem();
-            mniLoadLabel = new MenuItem();
+            mniFile = new MenuItem { Header = Properties.Resources.mniFile };
+            mniLoadLabel = new MenuItem { Header = Properties.Resources.mniLoadLabel };
             mniLoadLabel.Click += MniLoadLabelFile_Click;
-            mniLoadDdt = new MenuItem();
+            mniLoadDdt = new MenuItem { Header = Properties.Resources.mniLoadDdt };
             mniLoadDdt.Click += MniLinkDdtFile_Click;
-            mniSave = new MenuItem();
+            mniSave = new MenuItem { Header = Properties.Resources.mniSave };
             mniSave.Click += MniSave_Click;
-            mniSaveAs = new MenuItem();
+            mniSaveAs = new MenuItem { Header = Properties.Resources.mniSaveAs };
             mniSaveAs.Click += MniSaveAs_Click;
-            mniExport = new MenuItem();
-            mniExport2Excel = new MenuItem();
+            mniExport = new MenuItem { Header = "Export" };
+            mniExport2Excel = new MenuItem { Header = "Export to Excel..." };
             mniExport2Excel.Click += MniExport2Excel_Click;
-            mniExport2Csv = new MenuItem();
+            mniExport2Csv = new MenuItem { Header = "Export to CSV..." };
             mniExport2Csv.Click += MniExport2Csv_Click;
-            mniLoadBaseLabels = new MenuItem();
+            mniLoadBaseLabels = new MenuItem { Header = Properties.Resources.mniLoadBaseLabels };
             mniLoadBaseLabels.Click += MniLoadBaseLabels_Click;
-            mniAbout = new MenuItem();
-            mniAboutLabelFile = new MenuItem();
+            mniAbout = new MenuItem { Header = Properties.Resources.mniAbout };
+            mniAboutLabelFile = new MenuItem { Header = Properties.Resources.mniAboutLabelFile };
             mniAboutLabelFile.Click += MniAboutLabelFile_Click;
-            mniAboutEcuList = new MenuItem();
+            mniAboutEcuList = new MenuItem { Header = Properties.Resources.mniAboutEcuList };
             mniAboutEcuList.Click += MniAboutEcuListFile_Click;
-            mniAboutBaseLabels = new MenuItem();
+            mniAboutBaseLabels = new MenuItem { Header = Properties.Resources.mniAboutBaseLabels };
             mniAboutBaseLabels.Click += MniAboutBaseLabels_Click;
 
             mniExport.Items.Add(mniExport2Excel);
@@ -271,20 +272,20 @@ namespace LorvoFen
             tbBaseLabelConnection = new TextBlock();
             elBaseLabelState = CreateIndicator();
             tbBaseLabelState = new TextBlock();
-            btBaseLabelState = new Button();
+            btBaseLabelState = new Button { Content = "..." };
             btBaseLabelState.Click += BtBaseLabelState_Click;
-            btBaseLabelWrongLabel = new Button();
+            btBaseLabelWrongLabel = new Button { Content = "..." };
             btBaseLabelWrongLabel.Click += BtBaseLabelWrongLabel_Click;
-            btBaseLabelWrongEcu = new Button();
+            btBaseLabelWrongEcu = new Button { Content = "..." };
             btBaseLabelWrongEcu.Click += BtBaseLabelWrongEcu_Click;
-            btBaseLabelDuplicatedLabel = new Button();
+            btBaseLabelDuplicatedLabel = new Button { Content = "..." };
             btBaseLabelDuplicatedLabel.Click += BtBaseLabelDuplicatedLabel_Click;
-            btBaseLabelDuplicatedEcu = new Button();
+            btBaseLabelDuplicatedEcu = new Button { Content = "..." };
             btBaseLabelDuplicatedEcu.Click += BtBaseLabelDuplicatedEcu_Click;
             elLocalBaseLabelSyncStatus = CreateIndicator();
             tbLocalBaseLabelSyncStatus = new TextBlock();
             tbToogleLocalBaseInfo = new TextBlock();
-            btToogleLocalBaseInfo = new Button();
+            btToogleLocalBaseInfo = new Button { Content = "⇄" };
             btToogleLocalBaseInfo.Click += BtToogleLocalBaseInfo_Click;
 
             StackPanel baseLabelStatus = Row(elBaseLabelConnection, tbBaseLabelConnection, elBaseLabelState, tbBaseLabelState,
@@ -295,31 +296,31 @@ namespace LorvoFen
             tbTTLabelFileName = new TextBlock();
             ttLabelFileName = new ToolTip { Content = tbTTLabelFileName };
             tbLabelFileName = new TextBox { ToolTip = ttLabelFileName };
-            tbVariantName = new TextBox();
+            tbVariantName = new TextBox { ToolTip = Properties.Resources.tbVariant };
             tbTTDdtFileName = new TextBlock();
             ttDdtFileName = new ToolTip { Content = tbTTDdtFileName };
             tbDdtFileName = new TextBox { ToolTip = ttDdtFileName };
             elDdtFileChecked = CreateIndicator();
             tbDdtFileChecked = new TextBlock();
             spDdtFileChecked = Row(elDdtFileChecked, tbDdtFileChecked);
-            tbEcuName = new TextBox();
+            tbEcuName = new TextBox { ToolTip = Properties.Resources.tbEcuName };
 
             StackPanel fileInfo = Row(tbLabelFileName, tbVariantName, tbDdtFileName, spDdtFileChecked, tbEcuName);
 
             // Label types
             cmbLabelType = new ComboBox();
             cmbLabelType.SelectionChanged += CmbLabelType_SelectionChanged;
-            cmbItLabelAll = new ComboBoxItem();
-            cmbItLabelRead = new ComboBoxItem();
-            cmbItLabelWrite = new ComboBoxItem();
-            cmbItLabelIoControl = new ComboBoxItem();
-            cmbItLabelRoutine = new ComboBoxItem();
-            cmbItLabelScripts = new ComboBoxItem();
-            cmbItLabelSnapshot = new ComboBoxItem();
-            cmbItLabelExtended = new ComboBoxItem();
-            cmbItLabelFault = new ComboBoxItem();
-            cmbItLabelDcal = new ComboBoxItem();
-            cmbItLabelDataSaving = new ComboBoxItem();
+            cmbItLabelAll = new ComboBoxItem { Content = Properties.Resources.cmbItLabelAll };
+            cmbItLabelRead = new ComboBoxItem { Content = Properties.Resources.cmbItLabelRead };
+            cmbItLabelWrite = new ComboBoxItem { Content = Properties.Resources.cmbItLabelWrite };
+            cmbItLabelIoControl = new ComboBoxItem { Content = Properties.Resources.cmbItLabelIoControl };
+            cmbItLabelRoutine = new ComboBoxItem { Content = Properties.Resources.cmbItLabelRoutine };
+            cmbItLabelScripts = new ComboBoxItem { Content = Properties.Resources.cmbItLabelScripts };
+            cmbItLabelSnapshot = new ComboBoxItem { Content = Properties.Resources.cmbItLabelSnapshot };
+            cmbItLabelExtended = new ComboBoxItem { Content = Properties.Resources.cmbItLabelExtended };
+            cmbItLabelFault = new ComboBoxItem { Content = Properties.Resources.cmbItLabelFault };
+            cmbItLabelDcal = new ComboBoxItem { Content = Properties.Resources.cmbItLabelDcal };
+            cmbItLabelDataSaving = new ComboBoxItem { Content = Properties.Resources.cmbItLabelDataSaving };
             cmbLabelType.Items.Add(cmbItLabelAll);
             cmbLabelType.Items.Add(cmbItLabelRead);
             cmbLabelType.Items.Add(cmbItLabelWrite);
@@ -338,15 +339,15 @@ namespace LorvoFen
             hdtbLblFileLabels_LabelType = new TextBlock();
             hdtbLblFileLabels_LabelId = new TextBlock();
             hdtbLblFileLabels_LabelStatus = new TextBlock();
-            AddColumn(lvLblFileLabels, hdtbLblFileLabels_LabelType, LvLblFileLabelsColumnHeader_Click);
-            AddColumn(lvLblFileLabels, hdtbLblFileLabels_LabelId, LvLblFileLabelsColumnHeader_Click);
-            AddColumn(lvLblFileLabels, hdtbLblFileLabels_LabelStatus, LvLblFileLabelsColumnHeader_Click);
+            AddColumn(lvLblFileLabels, hdtbLblFileLabels_LabelType, LvLblFileLabelsColumnHeader_Click, ColumnsLblLabels.Tags.Type, ColumnsLblLabels.Properties.Type);
+            AddColumn(lvLblFileLabels, hdtbLblFileLabels_LabelId, LvLblFileLabelsColumnHeader_Click, ColumnsLblLabels.Tags.LabelId, ColumnsLblLabels.Properties.LabelId);
+            AddColumn(lvLblFileLabels, hdtbLblFileLabels_LabelStatus, LvLblFileLabelsColumnHeader_Click, ColumnsLblLabels.Tags.Status, ColumnsLblLabels.Properties.Status);
 
             // Label information
             gdLabelInfo = new Grid();
             gdLabelCommonInfo = new Grid();
-            tbLabelSelected = new TextBox();
-            tbLabelDescription = new TextBox();
+            tbLabelSelected = new TextBox { ToolTip = Properties.Resources.tbLabelSelected };
+            tbLabelDescription = new TextBox { ToolTip = Properties.Resources.tbLabelDescription };
             tbBaseLabelStatus = new TextBox();
             AddRows(gdLabelCommonInfo, tbLabelSelected, tbLabelDescription, tbBaseLabelStatus);
 
@@ -354,22 +355,22 @@ namespace LorvoFen
             gdLabelRequirementNameComment = new Grid();
             cdLabelRequirementName = new ColumnDefinition();
             cdLabelRequirementComment = new ColumnDefinition();
-            tbLabelRequirementName = new TextBox();
-            tbLabelRequirementComment = new TextBox();
+            tbLabelRequirementName = new TextBox { ToolTip = Properties.Resources.tbLabelRequirementName };
+            tbLabelRequirementComment = new TextBox { ToolTip = Properties.Resources.tbLabelRequirementComment };
             AddColumnPair(gdLabelRequirementNameComment, cdLabelRequirementName, tbLabelRequirementName, cdLabelRequirementComment, tbLabelRequirementComment);
 
             gdLabelRequirementConstraintsConformity = new Grid();
             cdLabelRequirementConstraint = new ColumnDefinition();
             cdLabelRequirementConformity = new ColumnDefinition();
-            tbLabelRequirementConstraints = new TextBox();
-            tbLabelRequirementConformity = new TextBox();
+            tbLabelRequirementConstraints = new TextBox { ToolTip = Properties.Resources.tbLabelRequirementConstraints };
+            tbLabelRequirementConformity = new TextBox { ToolTip = Properties.Resources.tbLabelRequirementConformity };
             AddColumnPair(gdLabelRequirementConstraintsConformity, cdLabelRequirementConstraint, tbLabelRequirementConstraints, cdLabelRequirementConformity, tbLabelRequirementConformity);
 
             gdLabelRequirementGroupMandatory = new Grid();
             cdLabelRequirementGroup = new ColumnDefinition();
             cdLabelRequirementMandatory = new ColumnDefinition();
-            tbLabelRequirementGroup = new TextBox();
-            tbLabelRequirementMandatory = new TextBox();
+            tbLabelRequirementGroup = new TextBox { ToolTip = Properties.Resources.tbLabelRequirementGroup };
+            tbLabelRequirementMandatory = new TextBox { ToolTip = Properties.Resources.tbLabelRequirementMandatory };
             AddColumnPair(gdLabelRequirementGroupMandatory, cdLabelRequirementGroup, tbLabelRequirementGroup, cdLabelRequirementMandatory, tbLabelRequirementMandatory);
 
             AddRows(gdLabelRequirements, gdLabelRequirementNameComment, gdLabelRequirementConstraintsConformity, gdLabelRequirementGroupMandatory);
@@ -377,13 +378,13 @@ namespace LorvoFen
 
             // Link buttons
             gdButtons = new Grid();
-            btnUp = new Button();
+            btnUp = new Button { Content = "▲" };
             btnUp.Click += BtnUp_Click;
-            btnDown = new Button();
+            btnDown = new Button { Content = "▼" };
             btnDown.Click += BtnDown_Click;
-            btnAdd = new Button();
+            btnAdd = new Button { Content = "▶" };
             btnAdd.Click += BtnRight_Click;
-            btnDel = new Button();
+            btnDel = new Button { Content = "◀" };
             btnDel.Click += BtnLeft_Click;
             AddRows(gdButtons, btnUp, btnDown, btnAdd, btnDel);
 
@@ -394,17 +395,17 @@ namespace LorvoFen
             hdtbDdtFileLinkDidValueServiceData_DidValue = new TextBlock();
             hdtbDdtFileLinkDidValueServiceData_ServiceName = new TextBlock();
             hdtbDdtFileLinkDidValueServiceData_DataName = new TextBlock();
-            AddColumn(lvDdtFileLinkDidValueServiceData, hdtbDdtFileLinkDidValueServiceData_DidValue, LvDdtFileLinkDidValueRequestDataColumnHeader_Click);
-            AddColumn(lvDdtFileLinkDidValueServiceData, hdtbDdtFileLinkDidValueServiceData_ServiceName, LvDdtFileLinkDidValueRequestDataColumnHeader_Click);
-            AddColumn(lvDdtFileLinkDidValueServiceData, hdtbDdtFileLinkDidValueServiceData_DataName, LvDdtFileLinkDidValueRequestDataColumnHeader_Click);
+            AddColumn(lvDdtFileLinkDidValueServiceData, hdtbDdtFileLinkDidValueServiceData_DidValue, LvDdtFileLinkDidValueRequestDataColumnHeader_Click, ColumnsDdtLinks.Tags.DidValueServiceData.LidDidValue, ColumnsDdtLinks.Properties.LidDidValue);
+            AddColumn(lvDdtFileLinkDidValueServiceData, hdtbDdtFileLinkDidValueServiceData_ServiceName, LvDdtFileLinkDidValueRequestDataColumnHeader_Click, ColumnsDdtLinks.Tags.DidValueServiceData.Service, ColumnsDdtLinks.Properties.Service);
+            AddColumn(lvDdtFileLinkDidValueServiceData, hdtbDdtFileLinkDidValueServiceData_DataName, LvDdtFileLinkDidValueRequestDataColumnHeader_Click, ColumnsDdtLinks.Tags.DidValueServiceData.Data, ColumnsDdtLinks.Properties.Data);
 
             cmDdtFileLinkDidValueDidName = new ContextMenu();
             cmDdtFileLinkDidValueDidName.Opened += CmDdtFileLinks_Opened;
             lvDdtFileLinkDidValueDidName = CreateListView(cmDdtFileLinkDidValueDidName);
             hdtbDdtFileLinkDidValueDidName_DidValue = new TextBlock();
             hdtbDdtFileLinkDidValueDidName_DidName = new TextBlock();
-            AddColumn(lvDdtFileLinkDidValueDidName, hdtbDdtFileLinkDidValueDidName_DidValue, LvDdtFileLinkDidValueDidNameColumnHeader_Click);
-            AddColumn(lvDdtFileLinkDidValueDidName, hdtbDdtFileLinkDidValueDidName_DidName, LvDdtFileLinkDidValueDidNameColumnHeader_Click);
+            AddColumn(lvDdtFileLinkDidValueDidName, hdtbDdtFileLinkDidValueDidName_DidValue, LvDdtFileLinkDidValueDidNameColumnHeader_Click, ColumnsDdtLinks.Tags.DidValueDidName.DidValue, ColumnsDdtLinks.Properties.DidValue);
+            AddColumn(lvDdtFileLinkDidValueDidName, hdtbDdtFileLinkDidValueDidName_DidName, LvDdtFileLinkDidValueDidNameColumnHeader_Click, ColumnsDdtLinks.Tags.DidValueDidName.DidName, ColumnsDdtLinks.Properties.DidName);
 
             cmDdtFileLinkFrameServiceData = new ContextMenu();
             cmDdtFileLinkFrameServiceData.Opened += CmDdtFileLinks_Opened;
@@ -412,16 +413,16 @@ namespace LorvoFen
             hdtbDdtFileLinkFrameServiceData_Template = new TextBlock();
             hdtbDdtFileLinkFrameServiceData_ServiceName = new TextBlock();
             hdtbDdtFileLinkFrameServiceData_DataName = new TextBlock();
-            AddColumn(lvDdtFileLinkFrameServiceData, hdtbDdtFileLinkFrameServiceData_Template, LvDdtFileFrameServiceDataColumnHeader_Click);
-            AddColumn(lvDdtFileLinkFrameServiceData, hdtbDdtFileLinkFrameServiceData_ServiceName, LvDdtFileFrameServiceDataColumnHeader_Click);
-            AddColumn(lvDdtFileLinkFrameServiceData, hdtbDdtFileLinkFrameServiceData_DataName, LvDdtFileFrameServiceDataColumnHeader_Click);
+            AddColumn(lvDdtFileLinkFrameServiceData, hdtbDdtFileLinkFrameServiceData_Template, LvDdtFileFrameServiceDataColumnHeader_Click, ColumnsDdtLinks.Tags.FrameServiceData.Frame, ColumnsDdtLinks.Properties.Frame);
+            AddColumn(lvDdtFileLinkFrameServiceData, hdtbDdtFileLinkFrameServiceData_ServiceName, LvDdtFileFrameServiceDataColumnHeader_Click, ColumnsDdtLinks.Tags.FrameServiceData.Service, ColumnsDdtLinks.Properties.Service);
+            AddColumn(lvDdtFileLinkFrameServiceData, hdtbDdtFileLinkFrameServiceData_DataName, LvDdtFileFrameServiceDataColumnHeader_Click, ColumnsDdtLinks.Tags.FrameServiceData.Data, ColumnsDdtLinks.Properties.Data);
 
             cmDdtFileLinkFrameService = new ContextMenu();
             lvDdtFileLinkFrameService = CreateListView(cmDdtFileLinkFrameService);
             hdtbDdtFileLinkFrameService_Template = new TextBlock();
             hdtbDdtFileLinkFrameService_ServiceName = new TextBlock();
-            AddColumn(lvDdtFileLinkFrameService, hdtbDdtFileLinkFrameService_Template, LvDdtFileLinkFrameServiceColumnHeader_Click);
-            AddColumn(lvDdtFileLinkFrameService, hdtbDdtFileLinkFrameService_ServiceName, LvDdtFileLinkFrameServiceColumnHeader_Click);
+            AddColumn(lvDdtFileLinkFrameService, hdtbDdtFileLinkFrameService_Template, LvDdtFileLinkFrameServiceColumnHeader_Click, ColumnsDdtLinks.Tags.FrameService.Frame, ColumnsDdtLinks.Properties.Frame);
+            AddColumn(lvDdtFileLinkFrameService, hdtbDdtFileLinkFrameService_ServiceName, LvDdtFileLinkFrameServiceColumnHeader_Click, ColumnsDdtLinks.Tags.FrameService.Service, ColumnsDdtLinks.Properties.Service);
 
             cmDdtFileLinkDevice = new ContextMenu();
             cmDdtFileLinkDevice.Opened += CmDdtFileLinks_Opened;
@@ -429,9 +430,9 @@ namespace LorvoFen
             hdtbDdtFileLinkDevice_FaultCode = new TextBlock();
             hdtbDdtFileLinkDevice_FailureType = new TextBlock();
             hdtbDdtFileLinkDevice_DeviceName = new TextBlock();
-            AddColumn(lvDdtFileLinkDevice, hdtbDdtFileLinkDevice_FaultCode, LvDdtFileLinkDeviceColumnHeader_Click);
-            AddColumn(lvDdtFileLinkDevice, hdtbDdtFileLinkDevice_FailureType, LvDdtFileLinkDeviceColumnHeader_Click);
-            AddColumn(lvDdtFileLinkDevice, hdtbDdtFileLinkDevice_DeviceName, LvDdtFileLinkDeviceColumnHeader_Click);
+            AddColumn(lvDdtFileLinkDevice, hdtbDdtFileLinkDevice_FaultCode, LvDdtFileLinkDeviceColumnHeader_Click, ColumnsDdtLinks.Tags.DdtDevice.DeviceValue, ColumnsDdtLinks.Properties.DeviceValue);
+            AddColumn(lvDdtFileLinkDevice, hdtbDdtFileLinkDevice_FailureType, LvDdtFileLinkDeviceColumnHeader_Click, ColumnsDdtLinks.Tags.DdtDevice.FailureType, ColumnsDdtLinks.Properties.FailureType);
+            AddColumn(lvDdtFileLinkDevice, hdtbDdtFileLinkDevice_DeviceName, LvDdtFileLinkDeviceColumnHeader_Click, ColumnsDdtLinks.Tags.DdtDevice.DeviceName, ColumnsDdtLinks.Properties.DeviceName);
 
             var ddtFileLinks = new Grid();
             AddRows(ddtFileLinks, lvDdtFileLinkDidValueServiceData, lvDdtFileLinkDidValueDidName, lvDdtFileLinkFrameServiceData, lvDdtFileLinkFrameService, lvDdtFileLinkDevice);
@@ -447,10 +448,10 @@ namespace LorvoFen
             hdtbLblFileServiceData_Status = new TextBlock();
             hdtbLblFileLinkServiceData_ServiceName = new TextBlock();
             hdtbLblFileLinkServiceData_DataName = new TextBlock();
-            AddColumn(lvLblFileLinkServiceData, hdtbLblFileLinkServiceData_Order, LvLblFileLinkServiceDataColumnHeader_Click);
-            AddColumn(lvLblFileLinkServiceData, hdtbLblFileServiceData_Status, LvLblFileLinkServiceDataColumnHeader_Click);
-            AddColumn(lvLblFileLinkServiceData, hdtbLblFileLinkServiceData_ServiceName, LvLblFileLinkServiceDataColumnHeader_Click);
-            AddColumn(lvLblFileLinkServiceData, hdtbLblFileLinkServiceData_DataName, LvLblFileLinkServiceDataColumnHeader_Click);
+            AddColumn(lvLblFileLinkServiceData, hdtbLblFileLinkServiceData_Order, LvLblFileLinkServiceDataColumnHeader_Click, ColumnsLblLinks.Tags.Common.Order, ColumnsLblLinks.Properties.SubName);
+            AddColumn(lvLblFileLinkServiceData, hdtbLblFileServiceData_Status, LvLblFileLinkServiceDataColumnHeader_Click, ColumnsLblLinks.Tags.Common.Status, ColumnsLblLinks.Properties.Status);
+            AddColumn(lvLblFileLinkServiceData, hdtbLblFileLinkServiceData_ServiceName, LvLblFileLinkServiceDataColumnHeader_Click, ColumnsLblLinks.Tags.LinkServiceData.DdtRqLink, ColumnsLblLinks.Properties.DdtRqLink);
+            AddColumn(lvLblFileLinkServiceData, hdtbLblFileLinkServiceData_DataName, LvLblFileLinkServiceDataColumnHeader_Click, ColumnsLblLinks.Tags.LinkServiceData.DdtLink, ColumnsLblLinks.Properties.DdtLink);
 
             cmLblFileLinkFault = new ContextMenu();
             cmLblFileLinkFault.Opened += CmLblFileLinks_Opened;
@@ -462,11 +463,11 @@ namespace LorvoFen
             hdtbLblFileLinkFault_DtcCode = new TextBlock();
             hdtbLblFileLinkFault_DtcFt = new TextBlock();
             hdTbLblFileLinkFault_DtcName = new TextBlock();
-            AddColumn(lvLblFileLinkFault, hdtbLblFileLinkFault_Order, LvLblFileLinkFaultColumnHeader_Click);
-            AddColumn(lvLblFileLinkFault, hdtbLblFileLinkFault_Status, LvLblFileLinkFaultColumnHeader_Click);
-            AddColumn(lvLblFileLinkFault, hdtbLblFileLinkFault_DtcCode, LvLblFileLinkFaultColumnHeader_Click);
-            AddColumn(lvLblFileLinkFault, hdtbLblFileLinkFault_DtcFt, LvLblFileLinkFaultColumnHeader_Click);
-            AddColumn(lvLblFileLinkFault, hdTbLblFileLinkFault_DtcName, LvLblFileLinkFaultColumnHeader_Click);
+            AddColumn(lvLblFileLinkFault, hdtbLblFileLinkFault_Order, LvLblFileLinkFaultColumnHeader_Click, ColumnsLblLinks.Tags.Common.Order, ColumnsLblLinks.Properties.SubName);
+            AddColumn(lvLblFileLinkFault, hdtbLblFileLinkFault_Status, LvLblFileLinkFaultColumnHeader_Click, ColumnsLblLinks.Tags.Common.Status, ColumnsLblLinks.Properties.Status);
+            AddColumn(lvLblFileLinkFault, hdtbLblFileLinkFault_DtcCode, LvLblFileLinkFaultColumnHeader_Click, ColumnsLblLinks.Tags.LinkFault.IdDtc, ColumnsLblLinks.Properties.BaseDTC);
+            AddColumn(lvLblFileLinkFault, hdtbLblFileLinkFault_DtcFt, LvLblFileLinkFaultColumnHeader_Click, ColumnsLblLinks.Tags.LinkFault.DtcFt, ColumnsLblLinks.Properties.FailureType);
+            AddColumn(lvLblFileLinkFault, hdTbLblFileLinkFault_DtcName, LvLblFileLinkFaultColumnHeader_Click, ColumnsLblLinks.Tags.LinkFault.DdtLink, ColumnsLblLinks.Properties.DdtLink);
 
             cmLblFileLinkScripts = new ContextMenu();
             cmLblFileLinkScripts.Opened += CmLblFileLinks_Opened;
@@ -478,11 +479,11 @@ namespace LorvoFen
             hdtbLblFileLinkScripts_Template = new TextBlock();
             hdtbLblFileLinkScripts_ServiceName = new TextBlock();
             hdtbLblFileLinkScripts_Time = new TextBlock();
-            AddColumn(lvLblFileLinkScripts, hdtbLblFileLinkScripts_Order, LvLblFileLinkScriptsColumnHeader_Click);
-            AddColumn(lvLblFileLinkScripts, hdtbLblFileLinkScripts_Status, LvLblFileLinkScriptsColumnHeader_Click);
-            AddColumn(lvLblFileLinkScripts, hdtbLblFileLinkScripts_Template, LvLblFileLinkScriptsColumnHeader_Click);
-            AddColumn(lvLblFileLinkScripts, hdtbLblFileLinkScripts_ServiceName, LvLblFileLinkScriptsColumnHeader_Click);
-            AddColumn(lvLblFileLinkScripts, hdtbLblFileLinkScripts_Time, LvLblFileLinkScriptsColumnHeader_Click);
+            AddColumn(lvLblFileLinkScripts, hdtbLblFileLinkScripts_Order, LvLblFileLinkScriptsColumnHeader_Click, ColumnsLblLinks.Tags.Common.Order, ColumnsLblLinks.Properties.SubName);
+            AddColumn(lvLblFileLinkScripts, hdtbLblFileLinkScripts_Status, LvLblFileLinkScriptsColumnHeader_Click, ColumnsLblLinks.Tags.Common.Status, ColumnsLblLinks.Properties.Status);
+            AddColumn(lvLblFileLinkScripts, hdtbLblFileLinkScripts_Template, LvLblFileLinkScriptsColumnHeader_Click, ColumnsLblLinks.Tags.LinkScripts.Template, ColumnsLblLinks.Properties.SendingFrame);
+            AddColumn(lvLblFileLinkScripts, hdtbLblFileLinkScripts_ServiceName, LvLblFileLinkScriptsColumnHeader_Click, ColumnsLblLinks.Tags.LinkScripts.DdtRqLink, ColumnsLblLinks.Properties.DdtRqLink);
+            AddColumn(lvLblFileLinkScripts, hdtbLblFileLinkScripts_Time, LvLblFileLinkScriptsColumnHeader_Click, ColumnsLblLinks.Tags.LinkScripts.Time, null, ScriptsTimeCell());
 
             cmLblFileLinkDcal = new ContextMenu();
             cmLblFileLinkDcal.Opened += CmLblFileLinks_Opened;
@@ -494,11 +495,11 @@ namespace LorvoFen
             hdtbLblFileLinkDcal_DidValue = new TextBlock();
             hdtbLblFileLinkDcal_DidName = new TextBlock();
             hdtbLblFileLinkDcal_Data = new TextBlock();
-            AddColumn(lvLblFileLinkDcal, hdtbLblFileLinkDcal_Order, LvLblFileLinkDcalColumnHeader_Click);
-            AddColumn(lvLblFileLinkDcal, hdtbLblFileLinkDcal_Status, LvLblFileLinkDcalColumnHeader_Click);
-            AddColumn(lvLblFileLinkDcal, hdtbLblFileLinkDcal_DidValue, LvLblFileLinkDcalColumnHeader_Click);
-            AddColumn(lvLblFileLinkDcal, hdtbLblFileLinkDcal_DidName, LvLblFileLinkDcalColumnHeader_Click);
-            AddColumn(lvLblFileLinkDcal, hdtbLblFileLinkDcal_Data, LvLblFileLinkDcalColumnHeader_Click);
+            AddColumn(lvLblFileLinkDcal, hdtbLblFileLinkDcal_Order, LvLblFileLinkDcalColumnHeader_Click, ColumnsLblLinks.Tags.Common.Order, ColumnsLblLinks.Properties.SubName);
+            AddColumn(lvLblFileLinkDcal, hdtbLblFileLinkDcal_Status, LvLblFileLinkDcalColumnHeader_Click, ColumnsLblLinks.Tags.Common.Status, ColumnsLblLinks.Properties.Status);
+            AddColumn(lvLblFileLinkDcal, hdtbLblFileLinkDcal_DidValue, LvLblFileLinkDcalColumnHeader_Click, ColumnsLblLinks.Tags.LinkDcal.DidValue, ColumnsLblLinks.Properties.DidValue);
+            AddColumn(lvLblFileLinkDcal, hdtbLblFileLinkDcal_DidName, LvLblFileLinkDcalColumnHeader_Click, ColumnsLblLinks.Tags.LinkDcal.DidName, ColumnsLblLinks.Properties.DdtRqLink);
+            AddColumn(lvLblFileLinkDcal, hdtbLblFileLinkDcal_Data, LvLblFileLinkDcalColumnHeader_Click, ColumnsLblLinks.Tags.LinkDcal.DdtLink, ColumnsLblLinks.Properties.DdtLink);
 
             cmLblFileLinkDataSaving = new ContextMenu();
             cmLblFileLinkDataSaving.Opened += CmLblFileLinks_Opened;
@@ -509,54 +510,54 @@ namespace LorvoFen
             hdtbLblFileLinkDataSaving_Status = new TextBlock();
             hdtbLblFileLinkDataSaving_DidValue = new TextBlock();
             hdtbLblFileLinkDataSaving_DidName = new TextBlock();
-            AddColumn(lvLblFileLinkDataSaving, hdtbLblFileLinkDataSaving_Order, LvLblFileLinkDataSavingColumnHeader_Click);
-            AddColumn(lvLblFileLinkDataSaving, hdtbLblFileLinkDataSaving_Status, LvLblFileLinkDataSavingColumnHeader_Click);
-            AddColumn(lvLblFileLinkDataSaving, hdtbLblFileLinkDataSaving_DidValue, LvLblFileLinkDataSavingColumnHeader_Click);
-            AddColumn(lvLblFileLinkDataSaving, hdtbLblFileLinkDataSaving_DidName, LvLblFileLinkDataSavingColumnHeader_Click);
+            AddColumn(lvLblFileLinkDataSaving, hdtbLblFileLinkDataSaving_Order, LvLblFileLinkDataSavingColumnHeader_Click, ColumnsLblLinks.Tags.Common.Order, ColumnsLblLinks.Properties.SubName);
+            AddColumn(lvLblFileLinkDataSaving, hdtbLblFileLinkDataSaving_Status, LvLblFileLinkDataSavingColumnHeader_Click, ColumnsLblLinks.Tags.Common.Status, ColumnsLblLinks.Properties.Status);
+            AddColumn(lvLblFileLinkDataSaving, hdtbLblFileLinkDataSaving_DidValue, LvLblFileLinkDataSavingColumnHeader_Click, ColumnsLblLinks.Tags.LinkDataSaving.DidValue, ColumnsLblLinks.Properties.DidValue);
+            AddColumn(lvLblFileLinkDataSaving, hdtbLblFileLinkDataSaving_DidName, LvLblFileLinkDataSavingColumnHeader_Click, ColumnsLblLinks.Tags.LinkDataSaving.DdtRqLink, ColumnsLblLinks.Properties.DdtRqLink);
 
             var labelFileLinks = new Grid();
             AddRows(labelFileLinks, lvLblFileLinkServiceData, lvLblFileLinkFault, lvLblFileLinkScripts, lvLblFileLinkDcal, lvLblFileLinkDataSaving);
             bdLabelFileInfo = new Border { Child = labelFileLinks };
 
             // Selected data link
-            tbSelectedDataLink = new TextBox();
-            tbSelectedDataLinkStatus = new TextBox();
+            tbSelectedDataLink = new TextBox { ToolTip = Properties.Resources.tbSelectedDataLink };
+            tbSelectedDataLinkStatus = new TextBox { ToolTip = Properties.Resources.tbSelectedDataLinkStatus };
 
             gdDataLinkInfo = new Grid();
-            tbLinkDataRequestDefaultValue = new TextBox();
-            tbLinkDataRequestOperator = new TextBox();
-            tbLinkDataRequestConstraints = new TextBox();
-            tbLinkDataRequestConformity = new TextBox();
-            tbLinkDataRequestShortName = new TextBox();
+            tbLinkDataRequestDefaultValue = new TextBox { ToolTip = Properties.Resources.tbLinkDefaultValue };
+            tbLinkDataRequestOperator = new TextBox { ToolTip = Properties.Resources.tbLinkOperator };
+            tbLinkDataRequestConstraints = new TextBox { ToolTip = Properties.Resources.tbLinkConstraints };
+            tbLinkDataRequestConformity = new TextBox { ToolTip = Properties.Resources.tbLinkConformity };
+            tbLinkDataRequestShortName = new TextBox { ToolTip = Properties.Resources.tbLinkShortName };
 
             gdLinkFault = new Grid();
-            tbLinkFaultConstraints = new TextBox();
-            tbLinkFaultConformity = new TextBox();
-            tbLinkFaultShortName = new TextBox();
+            tbLinkFaultConstraints = new TextBox { ToolTip = Properties.Resources.tbLinkConstraints };
+            tbLinkFaultConformity = new TextBox { ToolTip = Properties.Resources.tbLinkConformity };
+            tbLinkFaultShortName = new TextBox { ToolTip = Properties.Resources.tbLinkShortName };
             AddRows(gdLinkFault, tbLinkFaultConstraints, tbLinkFaultConformity, tbLinkFaultShortName);
 
             gdLinkScripts = new Grid();
-            tbLinkScriptShortName = new TextBox();
+            tbLinkScriptShortName = new TextBox { ToolTip = Properties.Resources.tbLinkShortName };
             AddRows(gdLinkScripts, tbLinkScriptShortName);
 
             gdLinkDataCal = new Grid();
-            tbLinkDataCalDefaultValue = new TextBox();
+            tbLinkDataCalDefaultValue = new TextBox { ToolTip = Properties.Resources.tbLinkDefaultValue };
             tbLinkDataCalDefaultValue.KeyDown += TbLinkDataCalDefaultValue_KeyDown;
-            tbLinkDataCalForcedValue = new TextBox();
+            tbLinkDataCalForcedValue = new TextBox { ToolTip = Properties.Resources.tbLinkForcedValue };
             tbLinkDataCalForcedValue.KeyDown += TbLinkDataCalForcedValue_KeyDown;
-            tbLinkDataCalSnRead = new TextBox();
-            tbLinkDataCalSnWrite = new TextBox();
-            btDcalDataLinkConfirmAdd = new Button();
+            tbLinkDataCalSnRead = new TextBox { ToolTip = Properties.Resources.tbLinkSnRead };
+            tbLinkDataCalSnWrite = new TextBox { ToolTip = Properties.Resources.tbLinkSnWrite };
+            btDcalDataLinkConfirmAdd = new Button { Content = Properties.Resources.mnihdAdd };
             btDcalDataLinkConfirmAdd.Click += BtDcalDataLinkConfirmAdd_Click;
-            btDcalDataLinkConfirmUpd = new Button();
+            btDcalDataLinkConfirmUpd = new Button { Content = Properties.Resources.mnihdUpdate };
             btDcalDataLinkConfirmUpd.Click += BtDcalDataLinkConfirmUpd_Click;
-            btDcalDataLinkConfirmDid = new Button();
+            btDcalDataLinkConfirmDid = new Button { Content = "DID" };
             btDcalDataLinkConfirmDid.Click += BtDcalDataLinkConfirmDid_Click;
             AddRows(gdLinkDataCal, tbLinkDataCalDefaultValue, tbLinkDataCalForcedValue, tbLinkDataCalSnRead, tbLinkDataCalSnWrite,
                 btDcalDataLinkConfirmAdd, btDcalDataLinkConfirmUpd, btDcalDataLinkConfirmDid);
 
             gdLinkDataSaving = new Grid();
-            tbLinkDataSavingShortName = new TextBox();
+            tbLinkDataSavingShortName = new TextBox { ToolTip = Properties.Resources.tbLinkShortName };
             AddRows(gdLinkDataSaving, tbLinkDataSavingShortName);
 
             AddRows(gdDataLinkInfo, tbLinkDataRequestDefaultValue, tbLinkDataRequestOperator, tbLinkDataRequestConstraints,
@@ -632,18 +633,40 @@ namespace LorvoFen
             return new ListView { View = new GridView(), ContextMenu = contextMenu };
         }
 
-        private static void AddColumn(ListView listView, TextBlock headerText, RoutedEventHandler clickHandler)
+        /// <summary>
+        /// The header's Tag is the sort tag the header-click handlers read; the cells show the
+        /// bound property, or the given cell template.
+        /// </summary>
+        private static void AddColumn(ListView listView, TextBlock headerText, RoutedEventHandler clickHandler, string tag, string property, DataTemplate cellTemplate = null)
         {
             // The header TextBlock is also kept in a field, so its text can be changed after the
             // column exists without rebuilding the header.
-            var header = new GridViewColumnHeader { Content = headerText };
+            var header = new GridViewColumnHeader { Content = headerText, Tag = tag };
             // Every column of a list shares one click handler. The handler tells the columns apart
             // through the sender header.
             header.Click += clickHandler;
             // If View has been replaced by something other than a GridView, the cast gives null
             // and the next line throws NullReferenceException.
             var gridView = listView.View as GridView;
-            gridView.Columns.Add(new GridViewColumn { Header = header });
+            var column = new GridViewColumn { Header = header, CellTemplate = cellTemplate };
+            if (null != property)
+            {
+                column.DisplayMemberBinding = new Binding(property);
+            }
+            gridView.Columns.Add(column);
+        }
+
+        /// <summary>
+        /// The scripts list's Time cell: a TextBox that takes digits only and writes the time on
+        /// Enter (Esc restores it).
+        /// </summary>
+        private DataTemplate ScriptsTimeCell()
+        {
+            var textBox = new FrameworkElementFactory(typeof(TextBox));
+            textBox.SetBinding(TextBox.TextProperty, new Binding(ColumnsLblLinks.Properties.Time) { Mode = BindingMode.OneWay });
+            textBox.AddHandler(PreviewTextInputEvent, new TextCompositionEventHandler(TbLblFileLinkScriptsTimeValue_PreviewTextInput));
+            textBox.AddHandler(KeyDownEvent, new KeyEventHandler(TbLblFileLinkScriptsTimeValue_KeyDown));
+            return new DataTemplate { VisualTree = textBox };
         }
     }
 }

@@ -40,39 +40,39 @@ namespace LorvoFen
             // labels, duplicated labels, wrong ECUs, duplicated ECUs, then the empty or
             // unsynchronised cases. Reordering these branches changes which problem the user sees
             // when several flags are set at once.
-            if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.OnLineError))
+            if (0 != (_baseLabels.Status & (BaseLabelsLibrary.BaseLabels.StatusValues.Disconnected | BaseLabelsLibrary.BaseLabels.StatusValues.OnLineFileError)))
             {
                 elBaseLabelState.Fill = Brushes.Red;
                 tbBaseLabelState.Text = Properties.Resources.tbBaseLabelStateOnlineError;
                 btBaseLabelState.Visibility = Visibility.Visible;
             }
-            else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.WrongLabels))
+            else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.LabelError))
             {
                 elBaseLabelState.Fill = Brushes.Red;
                 tbBaseLabelState.Text = Properties.Resources.tbBaseLabelStateWrongLabels;
                 btBaseLabelWrongLabel.Visibility = Visibility.Visible;
             }
-            else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.DuplicatedLabels))
+            else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.LabelDuplicated))
             {
                 elBaseLabelState.Fill = Brushes.OrangeRed;
                 tbBaseLabelState.Text = Properties.Resources.tbBaseLabelStateDuplicatedLabels;
                 btBaseLabelDuplicatedLabel.Visibility = Visibility.Visible;
             }
-            else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.WrongEcus))
+            else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.EcuError))
             {
                 elBaseLabelState.Fill = Brushes.Red;
                 tbBaseLabelState.Text = Properties.Resources.tbBaseLabelStateWrongEcus;
                 btBaseLabelWrongEcu.Visibility = Visibility.Visible;
             }
-            else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.DuplicatedEcus))
+            else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.EcuDuplicated))
             {
                 elBaseLabelState.Fill = Brushes.OrangeRed;
                 tbBaseLabelState.Text = Properties.Resources.tbBaseLabelStateDuplicatedEcus;
                 btBaseLabelDuplicatedEcu.Visibility = Visibility.Visible;
             }
-            else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.OnLineEmpty)
-                                || _baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.OnLineNotSynchronized)
-                                || _baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.OffLineNotSynchronized))
+            else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.OffLineFolderError)
+                                || _baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.OffLineFileError)
+                                || _baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.OffLineFileNotExists))
             {
                 elBaseLabelState.Fill = Brushes.Red;
                 tbBaseLabelState.Text = Properties.Resources.tbBaseLabelStateOffLineError;
