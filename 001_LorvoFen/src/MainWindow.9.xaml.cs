@@ -418,6 +418,7 @@ namespace LorvoFen
             AddColumn(lvDdtFileLinkFrameServiceData, hdtbDdtFileLinkFrameServiceData_DataName, LvDdtFileFrameServiceDataColumnHeader_Click, ColumnsDdtLinks.Tags.FrameServiceData.Data, ColumnsDdtLinks.Properties.Data);
 
             cmDdtFileLinkFrameService = new ContextMenu();
+            cmDdtFileLinkFrameService.Opened += CmDdtFileLinks_Opened;
             lvDdtFileLinkFrameService = CreateListView(cmDdtFileLinkFrameService);
             hdtbDdtFileLinkFrameService_Template = new TextBlock();
             hdtbDdtFileLinkFrameService_ServiceName = new TextBlock();
