@@ -38,6 +38,7 @@ namespace LabelTools.Tests
         public void RefusesAFileItCannotRead()
         {
             Assert.Throws<XmlException>(() => DDT_File.Load(Data("NoEcuInfos.xml")));
+            Assert.Contains("(line 4)", Assert.Throws<XmlException>(() => DDT_File.Load(Data("NoFrame.xml"))).Message);
             Assert.Throws<XmlException>(() => DDT_File.Load(new FileInfo(Path.Combine("data", "tools", "valid.xml"))));
             Assert.Throws<XmlException>(() => DDT_File.Load(new FileInfo(Path.Combine("data", "tools", "broken.xml"))));
             Assert.Throws<FileNotFoundException>(() => DDT_File.Load(Data("missing.xml")));

@@ -65,10 +65,6 @@ namespace LabelTools.Tests
             Assert.Contains("REVISION-SFT: SFT_BCM", labelFile.AdminData.ToString());
             Assert.IsType<Label_Sc>(Find(labelFile, "SC0009"));
             Assert.Equal(100, ((RqLink_Sc)Find(labelFile, "SC0009").DataLinks[0]).Time);
-
-            Assert.Throws<XmlException>(() => labelFile.Load(new FileInfo(Path.Combine("data", "ddt", "BCM_V1.xml"))));
-            Assert.False(labelFile.IsLabelFileLoaded);
-            Assert.Empty(labelFile.Alls);
         }
 
         [Fact]
@@ -156,6 +152,9 @@ namespace LabelTools.Tests
             Assert.Equal(new[] { 1, 2, 3, 4 }, dcal8.DataLinks.Select(l => l.SubName));
             Assert.True(changes.Count >= 10 && changes.All(c => c));
 
+            // A file that is not a label file is refused and leaves the edited one in place.
+            Assert.Throws<XmlException>(() => labelFile.Load(new FileInfo(Path.Combine("data", "ddt", "BCM_V1.xml"))));
+            Assert.Equal(16, labelFile.Alls.Count);
             labelFile.Save();
             Assert.False(changes.Last());
             Assert.Equal(new[] { "1:Temp", "2:DoorOpen" }, SavedLinks(file, "PR0004", "DDTLink"));

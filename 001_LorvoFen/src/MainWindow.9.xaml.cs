@@ -230,13 +230,13 @@ namespace LorvoFen
             mniFile = new MenuItem { Header = Properties.Resources.mniFile };
             mniLoadLabel = new MenuItem { Header = Properties.Resources.mniLoadLabel };
             mniLoadLabel.Click += MniLoadLabelFile_Click;
-            mniLoadDdt = new MenuItem { Header = Properties.Resources.mniLoadDdt };
+            mniLoadDdt = new MenuItem { Header = Properties.Resources.mniLoadDdt, IsEnabled = false };
             mniLoadDdt.Click += MniLinkDdtFile_Click;
-            mniSave = new MenuItem { Header = Properties.Resources.mniSave };
+            mniSave = new MenuItem { Header = Properties.Resources.mniSave, IsEnabled = false };
             mniSave.Click += MniSave_Click;
-            mniSaveAs = new MenuItem { Header = Properties.Resources.mniSaveAs };
+            mniSaveAs = new MenuItem { Header = Properties.Resources.mniSaveAs, IsEnabled = false };
             mniSaveAs.Click += MniSaveAs_Click;
-            mniExport = new MenuItem { Header = "Export" };
+            mniExport = new MenuItem { Header = "Export", IsEnabled = false };
             mniExport2Excel = new MenuItem { Header = "Export to Excel..." };
             mniExport2Excel.Click += MniExport2Excel_Click;
             mniExport2Csv = new MenuItem { Header = "Export to CSV..." };
@@ -308,7 +308,7 @@ namespace LorvoFen
             StackPanel fileInfo = Row(tbLabelFileName, tbVariantName, tbDdtFileName, spDdtFileChecked, tbEcuName);
 
             // Label types
-            cmbLabelType = new ComboBox();
+            cmbLabelType = new ComboBox { IsEnabled = false };
             cmbLabelType.SelectionChanged += CmbLabelType_SelectionChanged;
             cmbItLabelAll = new ComboBoxItem { Content = Properties.Resources.cmbItLabelAll };
             cmbItLabelRead = new ComboBoxItem { Content = Properties.Resources.cmbItLabelRead };
@@ -378,13 +378,13 @@ namespace LorvoFen
 
             // Link buttons
             gdButtons = new Grid();
-            btnUp = new Button { Content = "▲" };
+            btnUp = new Button { Content = "▲", IsEnabled = false };
             btnUp.Click += BtnUp_Click;
-            btnDown = new Button { Content = "▼" };
+            btnDown = new Button { Content = "▼", IsEnabled = false };
             btnDown.Click += BtnDown_Click;
-            btnAdd = new Button { Content = "▶" };
+            btnAdd = new Button { Content = "▶", IsEnabled = false };
             btnAdd.Click += BtnRight_Click;
-            btnDel = new Button { Content = "◀" };
+            btnDel = new Button { Content = "◀", IsEnabled = false };
             btnDel.Click += BtnLeft_Click;
             AddRows(gdButtons, btnUp, btnDown, btnAdd, btnDel);
 
@@ -562,10 +562,11 @@ namespace LorvoFen
             AddRows(gdLinkDataSaving, tbLinkDataSavingShortName);
 
             AddRows(gdDataLinkInfo, tbLinkDataRequestDefaultValue, tbLinkDataRequestOperator, tbLinkDataRequestConstraints,
-                tbLinkDataRequestConformity, tbLinkDataRequestShortName, gdLinkFault, gdLinkScripts, gdLinkDataCal, gdLinkDataSaving);
+                tbLinkDataRequestConformity, tbLinkDataRequestShortName);
 
             AddRows(gdMainWindow, menu, baseLabelStatus, fileInfo, cmbLabelType, lvLblFileLabels, gdLabelInfo, gdButtons,
-                bdDdtFileInfo, bdLabelFileInfo, tbSelectedDataLink, tbSelectedDataLinkStatus, gdDataLinkInfo);
+                bdDdtFileInfo, bdLabelFileInfo, tbSelectedDataLink, tbSelectedDataLinkStatus, gdDataLinkInfo,
+                gdLinkFault, gdLinkScripts, gdLinkDataCal, gdLinkDataSaving);
         }
 
         /// <summary>

@@ -43,7 +43,7 @@ namespace DdtLibrary
         /// <summary>Throws on a file it can't read (missing, not XML, or not of the form above).</summary>
         public static DDT_File Load(FileInfo ddtFileInfo)
         {
-            XElement root = XDocument.Load(ddtFileInfo.FullName).Root;
+            XElement root = XDocument.Load(ddtFileInfo.FullName, LoadOptions.SetLineInfo).Root;
             if (root.Name.LocalName != "DdtFile")
                 throw new XmlException("Invalid DDT file " + ddtFileInfo.Name + ": missing <DdtFile>.");
 

@@ -86,15 +86,16 @@ namespace LabelFileLibrary
 
         /// <summary>
         /// Reads the file; throws XmlException when it is not a label file (no LabelsFile root
-        /// with a Labels element), and what XDocument throws on an unreadable one.
+        /// with a Labels element), and what XDocument throws on an unreadable one. A refused file
+        /// leaves the loaded one in place.
         /// </summary>
         public void Load(FileInfo labelFileInfo)
         {
-            Clear();
             XDocument document = XDocument.Load(labelFileInfo.FullName);
             XElement labels = document.Root.Name.LocalName == "LabelsFile" ? document.Root.Element("Labels") : null;
             if (labels == null)
                 throw new XmlException("<LabelsFile><Labels> not found in " + labelFileInfo.Name);
+            Clear();
 
             DdtVariant = (string)labels.Descendants("VariantLink").Attributes("DDTVariant").FirstOrDefault() ?? string.Empty;
             for (int i = 0; i < _sections.Length; i++)
