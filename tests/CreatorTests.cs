@@ -13,6 +13,8 @@ namespace LabelTools.Tests
         internal static FormDriver OpenProject(Form form, string rfq)
         {
             FormDriver driver = new FormDriver(form);
+            // Sorted by Col4, a column that the listed rows lack.
+            driver.Handle("lvFiles_ColumnClick", new ColumnClickEventArgs(4));
             driver.Pick("ConfigList", "Project : " + Path.GetFullPath("data/sft/server/PROJ1"), "ConfigList_Click");
             ListView rows = driver.Control<ListView>("lvFiles");
             rows.Items.Cast<ListViewItem>().Single(i => i.Text == "BCM|0A1B[BCM_DDT] &").Selected = true;
@@ -48,7 +50,7 @@ namespace LabelTools.Tests
             Form form = new WindowsApplication1.Convertisseurs();
             FormDriver driver = OpenProject(form, "RFQ_C");
 
-            Assert.Equal(new[] { "BCM|0A1B[BCM_DDT] &" }, driver.Control<ListView>("lvFiles").Items.Cast<ListViewItem>().Select(i => i.Text));
+            Assert.Equal(new[] { "BCM|0A1B[BCM_DDT] &", "BCM|0A1C[BCM_DDT2] &" }, driver.Control<ListView>("lvFiles").Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
             Assert.Equal(new[] { "STD" }, driver.Control<ComboBox>("GenericLabelType").Items.Cast<string>());
             Assert.Equal(new[] { "FCT" }, driver.Control<ComboBox>("CB_FunctionnalGenericLabel").Items.Cast<string>());
             Assert.Equal(new[] { "RFQ_A", "RFQ_B", "RFQ_C" }, driver.Control<ComboBox>("CB_RFQ").Items.Cast<string>());

@@ -21,8 +21,8 @@ namespace LabelTools.Tests
         public T Control<T>(string name) where T : class
             => (T)_form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(_form);
 
-        public void Handle(string handler)
-            => _form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(_form, new object[] { _form, EventArgs.Empty });
+        public void Handle(string handler, EventArgs e = null)
+            => _form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(_form, new object[] { _form, e ?? EventArgs.Empty });
 
         public void Pick(string comboOrList, string text, string handler)
         {

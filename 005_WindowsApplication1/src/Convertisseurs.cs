@@ -32,9 +32,12 @@ namespace WindowsApplication1
             }
             public int Compare(object x, object y)
             {
-                // Both items must have a sub-item at index col; rows built with fewer sub-items
-                // than the clicked column would throw here.
-                return String.Compare(((ListViewItem)x).SubItems[col].Text, ((ListViewItem)y).SubItems[col].Text);
+                // A row without a sub-item at index col sorts as empty text.
+                return String.Compare(Text((ListViewItem)x), Text((ListViewItem)y));
+            }
+            private string Text(ListViewItem item)
+            {
+                return col < item.SubItems.Count ? item.SubItems[col].Text : String.Empty;
             }
         }
         /// <summary>

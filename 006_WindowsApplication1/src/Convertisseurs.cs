@@ -2619,7 +2619,7 @@ namespace WindowsApplication1
 
 		private void lvFiles_ColumnClick(object o, ColumnClickEventArgs e) {
 			// A new comparer is set on each header click. Ordinal string comparison is ascending
-			// only, and items with fewer subitems than the column index throw.
+			// only, and a row without a sub-item at the column index sorts as empty text.
 			lvFiles.ListViewItemSorter = new ListViewItemComparer(e.Column);
 		}
 
@@ -2632,7 +2632,10 @@ namespace WindowsApplication1
 				col = column;
 			}
 			public int Compare(object x, object y) {
-				return String.Compare(((ListViewItem)x).SubItems[col].Text,((ListViewItem)y).SubItems[col].Text);
+				return String.Compare(Text((ListViewItem)x),Text((ListViewItem)y));
+			}
+			private string Text(ListViewItem item) {
+				return col < item.SubItems.Count ? item.SubItems[col].Text : String.Empty;
 			}
 		}
 

@@ -30,6 +30,8 @@ namespace LabelReportingStub
                 string file = Path.Combine(data, page + ".csv");
                 using (HttpListenerResponse response = context.Response)
                 {
+                    // Each connection is closed after its answer: Mono's listener sometimes fails a request on a reused one.
+                    response.KeepAlive = false;
                     if (context.Request.HttpMethod != "GET" || !context.Request.Url.AbsolutePath.EndsWith(".asp") || !File.Exists(file))
                     {
                         response.StatusCode = 404;
