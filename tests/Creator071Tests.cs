@@ -1,6 +1,8 @@
 extern alias V071;
 using System;
 using System.Diagnostics;
+using System.Globalization;
+
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
@@ -43,6 +45,12 @@ namespace LabelTools.Tests
             string copy = BaseLabelsTests.PutOffLineFile(null);
             FormDriver driver;
             Process stub = StartStandIn();
+            // The copy saved on line is read back off line also when the culture writes times
+            // with another separator.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            CultureInfo dots = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            dots.DateTimeFormat.TimeSeparator = ".";
+            Thread.CurrentThread.CurrentCulture = dots;
             try
             {
                 NewForm(out driver);
@@ -52,6 +60,7 @@ namespace LabelTools.Tests
             }
             finally
             {
+                Thread.CurrentThread.CurrentCulture = culture;
                 stub.Kill();
                 stub.WaitForExit();
             }

@@ -1,6 +1,9 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
+
 using BaseLabelsLibrary;
 using EcuListLibrary;
 using Xunit;
@@ -26,6 +29,20 @@ namespace LabelTools.Tests
             Assert.Contains("the more recent one is kept", list.Messages[0]);
             Assert.Contains("The official file is kept", list.Messages[1]);
             Assert.Contains("can't be determined", list.Messages[2]);
+
+            // The dates in the file names are read the same under a culture with another calendar.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("ar-SA");
+            try
+            {
+                list = EcuList.Load(Path.Combine("data", "eculist.xml"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            Assert.Equal("BCM_V1_20170101T080000.xml", list.GetFileName("BCM"));
+            Assert.Equal(new DateTime(2017, 1, 1, 8, 0, 0), list.TargetsList.Single(t => t.FileName == "BCM_V1_20170101T080000.xml").Date);
         }
 
         [Fact]
@@ -99,6 +116,27 @@ namespace LabelTools.Tests
             Assert.Equal(BaseLabels.BaseLabelModes.NotAvailable, baseLabels.BaseLabelMode);
             Assert.Equal(BaseLabels.StatusValues.Disconnected | BaseLabels.StatusValues.OffLineFileNotExists, baseLabels.Status);
             Assert.Equal(BaseLabels.ReferenceLabelStatusValues.NotAvailable | BaseLabels.ReferenceLabelStatusValues.LabelError, baseLabels.Check("ID0001", "VIN", RefLabel.Categories.Readable));
+
+            // Neither the personal DDT2000 folder nor the temp folder exists, and the temp folder
+            // cannot be created: a file holds its name.
+            string personal = Path.GetDirectoryName(PutOffLineFile(null));
+            string temp = Path.Combine(Path.GetTempPath(), "_5f7822b8-04b0-11ec-9a03-0242ac130003");
+            Directory.Delete(personal, true);
+            if (Directory.Exists(temp))
+                Directory.Delete(temp, true);
+            File.WriteAllText(temp, "");
+            try
+            {
+                baseLabels = new BaseLabels();
+            }
+            finally
+            {
+                File.Delete(temp);
+                Directory.CreateDirectory(personal);
+            }
+            Assert.Equal(BaseLabels.BaseLabelModes.NotAvailable, baseLabels.BaseLabelMode);
+            Assert.Equal(BaseLabels.StatusValues.Disconnected | BaseLabels.StatusValues.OffLineFolderError, baseLabels.Status);
         }
+
     }
 }

@@ -261,11 +261,10 @@ namespace BaseLabelsLibrary
                 if (_offLineFileInfo != null)
                     Save();
             }
-            else
+            // If the offline folder could not be created, _offLineFileInfo is null and the
+            // status already tells OffLineFolderError; there is no offline file to read.
+            else if (_offLineFileInfo != null)
             {
-                // If the offline folder could not be created, _offLineFileInfo is null here and
-                // dereferencing it throws NullReferenceException, which none of the catches below
-                // handle.
                 try
                 {
                     XDocument xDocOffLine = XDocument.Load(_offLineFileInfo.FullName, LoadOptions.SetBaseUri | LoadOptions.SetLineInfo);
@@ -375,7 +374,7 @@ namespace BaseLabelsLibrary
 
             // Add Mandatory attributes.
             //--------------------------
-            xElemRoot.Add(new XAttribute(ATTRIBUTES.NAMES.Date, _offLineRecordDate.Value.ToString(BaseLabels.DateTimeFormat)));
+            xElemRoot.Add(new XAttribute(ATTRIBUTES.NAMES.Date, _offLineRecordDate.Value.ToString(BaseLabels.DateTimeFormat, System.Globalization.CultureInfo.InvariantCulture)));
             // New files always get the default schema version, so a matching
             // XsdFiles\BaseLabelOffLine_V1.0.xsd must ship with the application.
             xElemRoot.Add(new XAttribute(ATTRIBUTES.NAMES.Version, ATTRIBUTES.DEFAULT_VALUES.Version));
