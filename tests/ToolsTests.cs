@@ -1,6 +1,10 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Threading;
+using System.Xml.Linq;
 using Tools.Config;
+using Tools.Files;
 using Tools.Strings;
 using Tools.Xml;
 using Xunit;
@@ -18,6 +22,8 @@ namespace LabelTools.Tests
         {
             TXsdValidation validation = new TXsdValidation();
             Assert.Equal(TXsdValidation.XsdState.StatusValues.NoError, validation.AddSchema(Data("sample.xsd")).Status);
+            // A schema that declares root again does not compile and leaves the set as it was.
+            Assert.NotEqual(TXsdValidation.XsdState.StatusValues.NoError, validation.AddSchema(Data("conflict.xsd")).Status);
 
             Assert.Equal(TXsdValidation.XmlState.StatusValues.NoError, validation.LoadAndValidate(Data("valid.xml")).Status);
 
@@ -66,5 +72,33 @@ namespace LabelTools.Tests
             Assert.Equal("a", TString.Messages.AddLineFeed("a", ""));
             Assert.Equal("Start of load file x.xml", TString.Messages.Files.LoadStart("x.xml"));
         }
+
+        [Fact]
+        public void FindsRelativePathsAndFileTimeStamps()
+        {
+            Assert.Equal("data/x.xml", TFiles.GetRelativePath(new DirectoryInfo("/"), new FileInfo("/data/x.xml")));
+            Assert.Equal("x.xml", TFiles.GetRelativePath(new DirectoryInfo("/data"), new FileInfo("/data/x.xml")));
+            Assert.Null(TFiles.GetRelativePath(new DirectoryInfo("/data"), new FileInfo("/database/x.xml")));
+
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("ar-SA");
+            try
+            {
+                Assert.Equal(new DateTime(2023, 1, 5, 14, 25, 30), TFiles.GetFileTimeStamp("log_20230105T142530.ddt"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void RemovesTheNamespacesOfAnElement()
+        {
+            XElement element = XElement.Parse("<a xmlns='urn:x'><b/></a>");
+            TXml.NameSpace.Remove(element);
+            Assert.Equal("<a>\r\n  <b />\r\n</a>".Replace("\r\n", Environment.NewLine), element.ToString());
+        }
+
     }
 }

@@ -232,9 +232,9 @@ namespace Tools.Files
             // parse timestamp
             try
             {
-                // A null provider means the current culture is used. Hours are 24-hour, and the
-                // result has DateTimeKind.Unspecified.
-                ret = DateTime.ParseExact(strTimeStamp, "yyyyMMddTHHmmss", null);
+                // Read with the invariant culture, so the year is a Gregorian one whatever the
+                // current calendar. Hours are 24-hour, and the result has DateTimeKind.Unspecified.
+                ret = DateTime.ParseExact(strTimeStamp, "yyyyMMddTHHmmss", System.Globalization.CultureInfo.InvariantCulture);
             }
             catch (FormatException e)
             {
@@ -408,18 +408,20 @@ namespace Tools.Files
             {
                 ret = null;
             }
-            else if (inputFileInfo.FullName.StartsWith(rootDirectoryInfo.FullName) == false)
+            // The root is compared with one separator after it, so a sibling folder whose name
+            // only begins with the root's name does not pass.
+            else if (inputFileInfo.FullName.StartsWith(rootDirectoryInfo.FullName.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar) == false)
             {
                 ret = null;
             }
             // relative path build step:
             else
             {
-                // The +1 skips the separator after the root. A root ending in a separator, such as
-                // "C:\\", loses the file's first character. A sibling such as "C:\\ab\\x" also
-                // passes the prefix test.
-                ret = inputFileInfo.FullName.Substring(rootDirectoryInfo.FullName.Length + 1);
+                // The +1 skips the separator after the root; a root that already ends in one, such
+                // as "C:\\", is counted without it.
+                ret = inputFileInfo.FullName.Substring(rootDirectoryInfo.FullName.TrimEnd(Path.DirectorySeparatorChar).Length + 1);
             }
+
 
             return ret;
         }

@@ -125,7 +125,7 @@ namespace Tools.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Invalid root node.
+        ///   Looks up a localized string similar to Invalid root node, expected: {0}.
         /// </summary>
         internal static string ERR_invalidRootNode {
             get {

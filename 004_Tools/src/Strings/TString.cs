@@ -43,10 +43,10 @@ namespace Tools.Strings
                 .Replace('è', 'e')
                 .Replace('ê', 'e')
                 .Replace('ë', 'e')
-                .Replace('É', 'e')
-                .Replace('È', 'e')
-                .Replace('Ê', 'e')
-                .Replace('Ë', 'e')
+                .Replace('É', 'E')
+                .Replace('È', 'E')
+                .Replace('Ê', 'E')
+                .Replace('Ë', 'E')
                 .Replace('í', 'i')
                 .Replace('ì', 'i')
                 .Replace('î', 'i')
@@ -103,9 +103,10 @@ namespace Tools.Strings
       // ################################################################
       public static string CenterText(string text, char character, int totalNbChar)
       {
-         // When the text plus its two surrounding spaces does not fit, it is returned as is,
-         // without padding.
-         if (text.Length + 2 > totalNbChar)
+         // When the text plus its two surrounding spaces does not fit in totalNbChar - 1, it is
+         // returned as is, without padding.
+         if (text.Length + 3 > totalNbChar)
+
          {   // number of character is too low ... no splitter possible ... Return.
             return text;
          }

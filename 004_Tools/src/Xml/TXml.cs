@@ -63,11 +63,12 @@ namespace Tools.Xml
          {
             if (node != null)
             {
-               // Only element names lose their namespace. Attribute names, including namespace
-               // declaration attributes, are left as they are.
+               // Element names lose their namespace and the namespace declarations are removed,
+               // so the element can be saved; other attribute names are left as they are.
                foreach (XElement item in node.DescendantsAndSelf())
                {// process each item recursive descendants and self
                   item.Name = item.Name.LocalName;
+                  item.Attributes().Where(a => a.IsNamespaceDeclaration).Remove();
                }
             }
          }
@@ -118,9 +119,10 @@ namespace Tools.Xml
             // #################################################
             public static string InvalidRootName(XElement nodeRoot, string elementName)
             {
-               // The root element itself is formatted into the message, after the line and name
-               // prefix.
-               return GetNodeInfo(nodeRoot) + string.Format(Properties.Resources.ERR_invalidRootNode, nodeRoot);
+               // The expected element name is formatted into the message, after the line and name
+               // prefix of the root found.
+               return GetNodeInfo(nodeRoot) + string.Format(Properties.Resources.ERR_invalidRootNode, elementName);
+
             }
             // #################################################
             /// <summary>

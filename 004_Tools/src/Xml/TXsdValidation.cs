@@ -8,8 +8,9 @@ using System.Xml.Schema;
 namespace Tools.Xml
 {
 	/// <summary>
-	/// Wraps one shared XmlSchemaSet. Every schema added through AddSchema stays in it and is used
-	/// by each later Validate call on this instance.
+	/// Wraps one shared XmlSchemaSet. Every schema that AddSchema adds and compiles stays in it and
+	/// is used by each later Validate call on this instance.
+
 	/// </summary>
 	public class TXsdValidation
 	{
@@ -37,17 +38,18 @@ namespace Tools.Xml
 				// back as XmlError with a line number, and so the root's targetNamespace can be
 				// read before the set loads the file again from its path.
 				XDocument xmlSchemaDocument = XDocument.Load(schemaFullPathFileName, LoadOptions.SetLineInfo);
+				XmlSchema addedSchema = null;
 				try
 				{// could this XDocument be used as a schema
 					// A schema without targetNamespace is registered under the empty namespace.
 					// Its elements then only match XML that has no namespace.
 					if (xmlSchemaDocument.Root.Attribute("targetNamespace") != null)
 					{
-						_schemas.Add(xmlSchemaDocument.Root.Attribute("targetNamespace").Value, schemaFullPathFileName);
+						addedSchema = _schemas.Add(xmlSchemaDocument.Root.Attribute("targetNamespace").Value, schemaFullPathFileName);
 					}
 					else
 					{
-						_schemas.Add(string.Empty, schemaFullPathFileName);
+						addedSchema = _schemas.Add(string.Empty, schemaFullPathFileName);
 					}
 					// Compile runs over the whole set, so a conflict with a schema added earlier
 					// can fail here, not only a fault in this file.
@@ -56,6 +58,13 @@ namespace Tools.Xml
 				}
 				catch (Exception e)
 				{
+					// A schema that does not compile is taken out of the set again, so the schemas
+					// added before it stay usable.
+					if (addedSchema != null)
+					{
+						_schemas.Remove(addedSchema);
+						_schemas.Compile();
+					}
 					// Failures from Add or Compile are sorted into a status by the runtime type of
 					// the exception in the XsdState constructor.
 					return new XsdState(schemaFullPathFileName, e, null);
@@ -95,8 +104,9 @@ namespace Tools.Xml
 		// #################################################
 		public XmlState Validate(XDocument xmlXDocument)
 		{
-			// convert string URI to physical AbsolutePath
-			return Validate(xmlXDocument, new Uri(xmlXDocument.BaseUri).AbsolutePath);
+			// convert string URI to physical LocalPath
+			return Validate(xmlXDocument, new Uri(xmlXDocument.BaseUri).LocalPath);
+
 		}
 		// #################################################
 		public XmlState Validate(XDocument xmlXDocument, string fileFullPathName)
