@@ -104,6 +104,15 @@ namespace LabelTools.Tests
             Assert.Equal("Mileage", description("Snapshot", "PR0007"));
             Assert.Equal("Lamp", description("IOControl", "AC0004"));
             Assert.Equal(new[] { "DM0010", "DO0011" }, Creator065Tests.Names(doc, "DataSaving"));
+
+            // Release 7.0 has no DCAL section: the DCAL label is left out, not put in the last file.
+            driver.Pick("CB_RFQ", "RFQ_A", null);
+            driver.Handle("StartSave_Click");
+
+            doc = XDocument.Load("Label_V1.xml");
+            Assert.Null(Creator065Tests.Section(doc, "DCAL"));
+            Assert.Contains(driver.Control<ListBox>("LogBox").Items.Cast<string>(), l => l.Contains("DC0008 Not accepted no DCAL section in Labelxsd (7.0)"));
         }
+
     }
 }

@@ -70,7 +70,8 @@ namespace LabelTools.Tests
             Assert.StartsWith("File Saved as ", driver.Control<TextBox>("Result").Text);
             XDocument doc = XDocument.Load("Label_V1.xml");
             Assert.Equal("LabelsFile_Xsd_V30.7.2", doc.Root.Descendants("REVISION-LABEL").Single().Value);
-            Assert.Equal(new[] { "SFT_BCM" }, doc.Root.Descendants("REVISION-SFT").Select(e => e.Value));
+            // SFT_BCM2 matches the ECU in its first group only.
+            Assert.Equal(new[] { "SFT_BCM", "SFT_BCM2" }, doc.Root.Descendants("REVISION-SFT").Select(e => e.Value).OrderBy(v => v));
             Assert.Equal(new[] { "ID0001", "PR0002" }, Names(doc, "Readable"));
             Assert.Equal("Generic identification", (string)Section(doc, "Readable").Element("Label").Attribute("Description"));
             Assert.Equal(new[] { "V1" }, Section(doc, "Readable").Descendants("VariantLink").Take(1).Select(v => (string)v.Attribute("DDTVariant")));
@@ -90,5 +91,35 @@ namespace LabelTools.Tests
             Assert.Contains(log, l => l.Contains("XX0013"));
             Assert.Contains(log, l => l.Contains("ID0014 Not accepted Format not correct for Type (VP)"));
         }
+
+        [Fact]
+        public void StartSaveNeedsARowAndLeavesOutWhatTheReleaseCannotHold()
+        {
+            Form form = new WindowsApplication1.Convertisseurs();
+            FormDriver driver = OpenProject(form, "RFQ_A");
+            ListView rows = driver.Control<ListView>("lvFiles");
+            rows.SelectedItems.Clear();
+            File.Delete("Label_V1.xml");
+
+            driver.Handle("StartSave_Click");
+
+            Assert.Equal("ECU Function not Defined", driver.Control<TextBox>("Result").Text);
+            Assert.False(File.Exists("Label_V1.xml"));
+
+            // No FCT library for 0A1C, and release 7.0 has no DCAL nor DataSaving section.
+            rows.Items.Cast<ListViewItem>().Single(i => i.Text == "BCM|0A1C[BCM_DDT2] &").Selected = true;
+            driver.Handle("StartSave_Click");
+
+            Assert.StartsWith("File Saved as ", driver.Control<TextBox>("Result").Text);
+            XDocument doc = XDocument.Load("Label_V1.xml");
+            Assert.Equal(new[] { "VP0003" }, Names(doc, "Writable"));
+            Assert.NotEqual("Functional configuration", (string)Section(doc, "Writable").Element("Label").Attribute("Description"));
+            Assert.Null(Section(doc, "DCAL"));
+            Assert.Null(Section(doc, "DataSaving"));
+            string[] log = driver.Control<ListBox>("LogBox").Items.Cast<string>().ToArray();
+            Assert.Contains(log, l => l.Contains("DC0008 Not accepted no DCAL section in Labelxsd (7.0)"));
+            Assert.Contains(log, l => l.Contains("DM0010 Not accepted no DataSaving section in Labelxsd (7.0)"));
+        }
+
     }
 }

@@ -662,13 +662,13 @@ namespace WindowsApplication1
                 numEcu = noeud.SelectSingleNode("ECU").InnerText.ToUpper();
                 // A row must be selected in lvFiles; with no selection SelectedItems[0] throws.
                 string SearchECU = lvFiles.SelectedItems[0].Text;
-                // ECU codes of two characters or more are compared only against the same-length
-                // prefix of the row text. For example, ECU "AB12" against row "AB12|Fct[DDT] &"
-                // compares "AB12" with "AB12". A one-character code is compared against the whole
-                // row text.
-                if (numEcu.Length >= 2 && SearchECU.Length >= numEcu.Length)
-                    SearchECU = SearchECU.Substring(0, numEcu.Length);
-                if (numEcu == SearchECU)
+                // ECU codes of two characters or more are compared, with the '|' after them, only
+                // against the same-length prefix of the row text. For example, ECU "AB12" against
+                // row "AB12|Fct[DDT] &" compares "AB12|" with "AB12|", and ECU "AB" does not match
+                // it. A one-character code is compared against the whole row text.
+                if (numEcu.Length >= 2 && SearchECU.Length > numEcu.Length)
+                    SearchECU = SearchECU.Substring(0, numEcu.Length + 1);
+                if (numEcu + "|" == SearchECU)
                 {
                     LabelName = noeud.SelectSingleNode("ID_Label").InnerText;
                     LabelCom = noeud.SelectSingleNode("Label").InnerText;
@@ -926,7 +926,11 @@ namespace WindowsApplication1
                         // DCAL
                         //-------------------------------------
                         case "DC":
-                            if (!ListLabelDCAL.Contains(LabelName) && LabelName.StartsWith("DC"))
+                            if (element9 == null)
+                            {
+                                LogBox.Items.Add("ERROR --> Label : " + LabelName.ToString() + " Not accepted no DCAL section in Labelxsd (" + LABELXSD + ")");
+                            }
+                            else if (!ListLabelDCAL.Contains(LabelName) && LabelName.StartsWith("DC"))
                             {
                                 ListLabelDCAL += " | " + LabelName;
                                 FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, element9, GenericDCALList, FunctionnalDCALList);
@@ -947,7 +951,11 @@ namespace WindowsApplication1
                         //---------------------------------------------
                         case "DO":
                         case "DM":
-                            if (!ListLabelDataSaving.Contains(LabelName) && (LabelName.StartsWith("DO") || LabelName.StartsWith("DM")))
+                            if (element99 == null)
+                            {
+                                LogBox.Items.Add("ERROR --> Label : " + LabelName.ToString() + " Not accepted no DataSaving section in Labelxsd (" + LABELXSD + ")");
+                            }
+                            else if (!ListLabelDataSaving.Contains(LabelName) && (LabelName.StartsWith("DO") || LabelName.StartsWith("DM")))
                             {
                                 ListLabelDataSaving += " | " + LabelName;
                                 FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, element99, GenericDataSavingList, FunctionnalDataSavingList);
@@ -1056,6 +1064,12 @@ namespace WindowsApplication1
                 Result.Text = "Variant not Defined";
                 return;
             }
+            else if (lvFiles.SelectedItems.Count == 0)
+            {
+                Result.ForeColor = Color.Red;
+                Result.Text = "ECU Function not Defined";
+                return;
+            }
             else
             {
                 //-------------------------------
@@ -1103,12 +1117,13 @@ namespace WindowsApplication1
                         string[] ArrayFct = TA.Split('|');
                         // Each '&' part starts with a 4-character TA code, so "0A1B[X] &" yields
                         // "0A1B" and the file "0x0A1B_GenericLabel_<type>.xml". A part shorter
-                        // than 4 characters, such as the trailing space after the last '&', makes
-                        // Substring throw if no earlier file was found.
+                        // than 4 characters, such as the empty one after the last '&', is skipped.
                         string[] ArrayTA = ArrayFct[1].Split('&');
                         string SubTa = "";
                         foreach (string TA_Fct in ArrayTA)
                         {
+                            if (TA_Fct.Length < 4)
+                                continue;
                             SubTa = TA_Fct.Substring(0, 4);
                             GenericFunction = RepertoireSource.Text + "\\0x" + SubTa + "_GenericLabel_" + CB_FunctionnalGenericLabel.SelectedItem.ToString() + ".xml";
                             // The first TA whose file exists is kept. If none exists,
@@ -1304,7 +1319,7 @@ namespace WindowsApplication1
 
                 // Section order follows the sequence the schema expects. DCAL exists only for 7.1
                 // and 7.2, and DataSaving only for 7.2, so Traite* templates aimed at them need
-                // those releases.
+                // those releases; with other releases their labels are logged and left out.
                 element3 = xmlLabelCreate.CreateElement(string.Empty, "Readable", string.Empty);
                 elemlabel.AppendChild(element3);
                 element4 = xmlLabelCreate.CreateElement(string.Empty, "Writable", string.Empty);
@@ -1324,6 +1339,8 @@ namespace WindowsApplication1
 
                 element82 = xmlLabelCreate.CreateElement(string.Empty, "Request", string.Empty);
                 elemlabel.AppendChild(element82);
+                element9 = null;
+                element99 = null;
                 if (LABELXSD == "7.1")
                 {
                     element9 = xmlLabelCreate.CreateElement(string.Empty, "DCAL", string.Empty);
@@ -1393,20 +1410,19 @@ namespace WindowsApplication1
                                 // Traite Label DTC
                                 if (DiagDTCList.Count > 0)
                                 {
-                                    // Each call overwrites UpdateLabel, so the revision entry
-                                    // depends on the last non-empty group of the file, not on any
-                                    // group.
-                                    UpdateLabel = TraiteLabel(DiagDTCList, GenericFunctionFlag, xmlLabelCreate);
+                                    // The results are combined, so the revision entry is written
+                                    // when any group of the file matched the ECU.
+                                    UpdateLabel |= TraiteLabel(DiagDTCList, GenericFunctionFlag, xmlLabelCreate);
                                 }
                                 // Traite Routine
                                 if (DiagMethodList.Count > 0)
                                 {
-                                    UpdateLabel = TraiteLabel(DiagMethodList, GenericFunctionFlag, xmlLabelCreate);
+                                    UpdateLabel |= TraiteLabel(DiagMethodList, GenericFunctionFlag, xmlLabelCreate);
                                 }
                                 // Traite Generic Information
                                 if (DiagGenericList.Count > 0)
                                 {
-                                    UpdateLabel = TraiteLabel(DiagGenericList, GenericFunctionFlag, xmlLabelCreate);
+                                    UpdateLabel |= TraiteLabel(DiagGenericList, GenericFunctionFlag, xmlLabelCreate);
                                 }
 
                                 if (UpdateLabel == 1 && element1 != null)
@@ -2547,9 +2563,8 @@ namespace WindowsApplication1
             {
                 string numEcu = "";
                 numEcu = noeud.SelectSingleNode("ECU").InnerText.ToUpper();
-                // LastName is matched with Contains, so an ECU code that is a substring of one
-                // already listed is also skipped.
-                if (!LastName.Contains(numEcu) && numEcu != "ECU" && numEcu != "X")
+                // LastName is matched on whole names between its " | " separators.
+                if (!(LastName + " |").Contains(" | " + numEcu + " |") && numEcu != "ECU" && numEcu != "X")
                 {
                     // A code containing "00" is treated as a TA code and matched on the TA
                     // attribute. Otherwise it is matched case-insensitively on the function Name.
@@ -2574,13 +2589,13 @@ namespace WindowsApplication1
                         if (strFunction == "")
                             strFunction = "??";
 
-                        // A catch-all "??" row is always added for a TA code as well. Its ECU is
-                        // not added to LastName, so the same code adds rows again from later
-                        // entries.
+                        // A catch-all "??" row is always added for a TA code as well. The code is
+                        // added to LastName, so later entries add no rows again.
                         string UnknownDDT = "??";
                         string ItemTextAll = numEcu + "|" + strFunction;
                         ListViewItem ItemAll = lvFiles.Items.Add(ItemTextAll);
                         ItemAll.SubItems.AddRange(new string[] { "[" + UnknownDDT + "]" });
+                        LastName = LastName + " | " + numEcu;
                     }
                     else
                     {
@@ -2719,8 +2734,7 @@ namespace WindowsApplication1
                 // Add RFQ
                 string RFQTemplateName = "";
                 // The RFQ list follows the Local/Server choice and is re-read on every project
-                // click. The releases are appended, because the list was cleared only when
-                // FunctionECU.xml exists.
+                // click, emptied first.
                 if (BtLocal.Checked)
                     RFQTemplateName = System.Configuration.ConfigurationManager.AppSettings["TemplatesLocalFile"] ?? @"C:\DDT2000Data\OdxSpecFiles\Templates\TemplatesLocations.xml";
                 else
@@ -2734,10 +2748,12 @@ namespace WindowsApplication1
                     XmlElement elemTemplateLocations = xmlRFQ.DocumentElement;
                     XmlNode elemRelease = elemTemplateLocations.SelectSingleNode("RFQS");
                     XmlNodeList NodeRFQ = elemRelease.SelectNodes("RFQ");
+                    CB_RFQ.Items.Clear();
                     foreach (XmlNode RFQ in NodeRFQ)
                     {
                         CB_RFQ.Items.Add(RFQ.Attributes.GetNamedItem("Release").Value);
                     }
+
                 }
 
             }

@@ -635,15 +635,16 @@ namespace WindowsApplication1
 				// throws.
 				ecu = diag.SelectSingleNode("ECU").InnerText.ToUpper() ;
 				// The list item text starts with the ECU or TA name, followed by '|'. For example,
-				// "ABC|0x12[DDT] &" with ecu "ABC" is cut to "ABC" and matches. ECU names shorter
-				// than 2 characters are compared against the full item text.
+				// "ABC|0x12[DDT] &" with ecu "ABC" is cut to "ABC|" and matches, and ecu "AB"
+				// does not. ECU names shorter than 2 characters are compared against the full
+				// item text.
 				String filename = lvFiles.SelectedItems[0].Text ;
 				if ( ecu.Length >= 2 )
 				{
-					if ( filename.Length >= ecu.Length )
-						filename = filename.Substring(0,ecu.Length) ; //Pour éliminer tout les "&"
+					if ( filename.Length > ecu.Length )
+						filename = filename.Substring(0,ecu.Length + 1) ; //Pour éliminer tout les "&"
 				}
-				if ( ecu == filename ) {
+				if ( ecu + "|" == filename ) {
 
 					LabelName = diag.SelectSingleNode("ID_Label").InnerText ;
 					LabelCom = diag.SelectSingleNode("Label").InnerText ;
@@ -915,7 +916,11 @@ namespace WindowsApplication1
 							break ;
 						// DCAL
 						case "DC":
-							if (! ListLabelDCAL.Contains( LabelName ) ) 
+							if ( element9 == null )
+							{
+								LogBox.Items.Add("ERROR --> Label : " + LabelName + " Not accepted no DCAL section in Labelxsd (" + LABELXSD + ")"  );
+							}
+							else if (! ListLabelDCAL.Contains( LabelName ) ) 
 							{
 								if ( LabelName.Substring(0,2) == "DC"	 )
 								{
@@ -937,7 +942,11 @@ namespace WindowsApplication1
 						// DataSaving
 						case "DO":
 						case "DM":
-							if (! ListLabelDataSaving.Contains( LabelName ) ) 
+							if ( element99 == null )
+							{
+								LogBox.Items.Add("ERROR --> Label : " + LabelName + " Not accepted no DataSaving section in Labelxsd (" + LABELXSD + ")"  );
+							}
+							else if (! ListLabelDataSaving.Contains( LabelName ) ) 
 							{
 								if ( LabelName.Substring(0,2) == "DO" || LabelName.Substring(0,2) == "DM" ) 
 								{
@@ -1067,11 +1076,15 @@ namespace WindowsApplication1
 					{
 						// Each '&'-separated part after '|' starts with a 4-character code. For
 						// example, "ABC|12AB[DDT] &" gives "12AB", and the file tried is
-						// "0x12AB_GenericLabel_<type>.xml". The first file found is used.
+						// "0x12AB_GenericLabel_<type>.xml". The first file found is used. A part
+						// shorter than 4 characters, such as the empty one after the last '&', is
+						// skipped.
 						string[] Name = parFile1.Split('|');
 						string[] Tabs = Name[1].Split('&');
 						foreach ( string tab in Tabs ) 
 						{
+							if ( tab.Length < 4 )
+								continue ;
 							string tab1 = tab.Substring(0,4);
 							FunctionnalFile = RepertoireSource.Text + "\\" + "0x" + tab1 + "_GenericLabel_" + CB_FunctionnalGenericLabel.SelectedItem.ToString() + ".xml";
 							if ( File.Exists(FunctionnalFile) )
@@ -1288,8 +1301,10 @@ namespace WindowsApplication1
 				element82 = labelFile.CreateElement(string.Empty, "Request", string.Empty);
 				LabelsElem.AppendChild(element82);
 				// DCAL exists only for 7.1 and 7.2, and DataSaving only for 7.2. Under other
-				// schemas element9 and element99 keep whatever a previous run left in these
-				// fields.
+				// schemas element9 and element99 stay null, and their labels are logged and left
+				// out.
+				element9 = null ;
+				element99 = null ;
 				if ( LABELXSD == "7.1" ) {
 					element9 = labelFile.CreateElement(string.Empty, "DCAL", string.Empty);
 					LabelsElem.AppendChild(element9);
@@ -1341,23 +1356,23 @@ namespace WindowsApplication1
 
 							String lvText1 = lvFiles.SelectedItems[0].Text;
 
-							// Each call overwrites Status, so it reflects only the last non-empty
-							// section of this file.
+							// The results are combined, so Status tells whether any section of
+							// this file matched.
 							if ( DiagResourcesList.Count > 0 ) {
 								Status = TraiteLabel(DiagResourcesList , GenericFunction , labelFile );
 							}
 							if ( VariablesDTCList.Count > 0 ) {
-								Status = TraiteLabel(VariablesDTCList , GenericFunction , labelFile ) ;
+								Status |= TraiteLabel(VariablesDTCList , GenericFunction , labelFile ) ;
 							}
 							if ( DiagnosticMethodsList.Count > 0 ) {
-								Status = TraiteLabel(DiagnosticMethodsList , GenericFunction , labelFile ) ;
+								Status |= TraiteLabel(DiagnosticMethodsList , GenericFunction , labelFile ) ;
 							}
 							if ( GenericInformationsList.Count > 0 ) {
-								Status = TraiteLabel(GenericInformationsList , GenericFunction , labelFile ) ;
+								Status |= TraiteLabel(GenericInformationsList , GenericFunction , labelFile ) ;
 							}
 							// A REVISION-SFT entry named after the source file (without extension)
-							// is recorded only when that last section matched the selected ECU and
-							// the schema created REVISIONS-SFT.
+							// is recorded only when a section matched the selected ECU and the
+							// schema created REVISIONS-SFT.
 							if ( Status == 1 && element2 != null ) {
 								XmlElement element1Sub51 = labelFile.CreateElement(string.Empty, "REVISION-SFT", string.Empty);
 								element1Sub51.InnerText = fileNameNoExt;
@@ -2380,11 +2395,12 @@ namespace WindowsApplication1
 			foreach ( XmlNode nodelist in NodeList ){
 				String ecuname = "" ; 
 				ecuname = nodelist.SelectSingleNode("ECU").InnerText.ToUpper(); 
-				if (!LastName.Contains(ecuname) && ecuname != "ECU" && ecuname != "X" ) 
+				// LastName is matched on whole names between its " | " separators.
+				if (!(LastName + " |").Contains(" | " + ecuname + " |") && ecuname != "ECU" && ecuname != "X" ) 
 					{
 					// A name containing "00" is treated as a TA code and matched on the TA
-					// attribute. An extra "??" row is always added as well, and LastName is not
-					// extended, so the same code adds rows again in later sections.
+					// attribute. An extra "??" row is always added as well, and LastName is
+					// extended, so later sections add no rows again.
 					if (ecuname.Contains("00")) {
 						String camou = "" ;
 						foreach ( XmlNode Functionnt in FunctionList ) {
@@ -2408,6 +2424,7 @@ namespace WindowsApplication1
 						string tagg1 = ecuname + "|" + camou ;
 						var lstt1 = lvFiles.Items.Add(tagg1);
 						lstt1.SubItems.AddRange(new [] { "[" + llstConfigListTAt + "]" } );	
+						LastName += " | " + ecuname ;
 
 					}
 					else {
@@ -2528,8 +2545,7 @@ namespace WindowsApplication1
 
 				//Generic Label Type
 					String SortieText = "" ;
-					// The RFQ list is reloaded even when the project was empty. CB_RFQ is cleared
-					// only on the non-empty path, so entries can repeat.
+					// The RFQ list is reloaded even when the project was empty, emptied first.
 					if ( BtLocal.Checked )
 						SortieText = System.Configuration.ConfigurationManager.AppSettings["TemplatesLocalFile"] ?? "C:\\DDT2000Data\\OdxSpecFiles\\Templates\\TemplatesLocations.xml";
 					else
@@ -2540,6 +2556,7 @@ namespace WindowsApplication1
 						XmlElement ReadoldElem = ReadXmlFile.DocumentElement;
 						XmlNode rules = ReadoldElem.SelectSingleNode("RFQS");
 						XmlNodeList projectName = rules.SelectNodes("RFQ");
+						CB_RFQ.Items.Clear() ;
 						foreach (XmlNode proj in projectName)
 						{
 							CB_RFQ.Items.Add(proj.Attributes.GetNamedItem("Release").Value);
@@ -2547,6 +2564,7 @@ namespace WindowsApplication1
 					}
 			}
 			else if ( ConfigListState.Text == "FILE" && ConfigList.SelectedItem != null ) {
+
 				CB_FunctionnalGenericLabel.Items.Clear() ;
 				string machin = ConfigList.SelectedItem.ToString(); 
 				string[] Name = machin.Split('|');
