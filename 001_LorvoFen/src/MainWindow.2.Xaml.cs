@@ -135,6 +135,10 @@ namespace LorvoFen
 
                 case Labels.Categories.Write:
                 {
+                    // Links are only updated here, so both buttons stay disabled.
+                    btnAdd.IsEnabled = false;
+                    btnDel.IsEnabled = false;
+
                     // Write data has no type split. Every write service is a candidate.
                     var tabDid = new List<DDT_DisplayServiceData>(_labelFile.DdtFile.Services.DisplayServiceDataWriteAll);
                     foreach (DataLink_Wt dataLink in selectedLabel.DataLinks)
@@ -178,6 +182,9 @@ namespace LorvoFen
 
                 case Labels.Categories.Io:
                 {
+                    btnAdd.IsEnabled = false;
+                    btnDel.IsEnabled = false;
+
                     var tabDid = new List<DDT_DisplayService>(_labelFile.DdtFile.Services.DisplayServiceIo);
                     foreach (DataLink_Io dataLink in selectedLabel.DataLinks)
                     {
@@ -227,6 +234,9 @@ namespace LorvoFen
 
                 case Labels.Categories.Routine:
                 {
+                    btnAdd.IsEnabled = false;
+                    btnDel.IsEnabled = false;
+
                     var tabDid = new List<DDT_DisplayService>(_labelFile.DdtFile.Services.DisplayServiceRoutine);
                     foreach (DataLink_Rt dataLink in selectedLabel.DataLinks)
                     {
@@ -390,6 +400,9 @@ namespace LorvoFen
 
                 case Labels.Categories.Extended:
                 {
+                    btnAdd.IsEnabled = false;
+                    btnDel.IsEnabled = false;
+
                     var tabDid = new List<DDT_DisplayServiceData>(_labelFile.DdtFile.Services.DisplayServiceDataExtendeds);
                     foreach (DataLink_Ex dataLink in selectedLabel.DataLinks)
                     {

@@ -499,6 +499,12 @@ namespace LorvoFen
         {
             Label lblItem_ = (Label)_sortLblFileLabelSelection.SelectedItem;
             LinkGeneric linkGen_ = (LinkGeneric)_sortLblFileLinkSelection.SelectedItem;
+            // The menu and the button stay enabled when the user clears the link selection;
+            // with no link selected there is nothing to remove.
+            if (null == linkGen_)
+            {
+                return;
+            }
             System.Windows.Input.Mouse.OverrideCursor = Cursors.Wait;
             if (Labels.Categories.DataCalibration != lblItem_.Category)
             {

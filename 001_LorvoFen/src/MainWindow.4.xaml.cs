@@ -150,7 +150,17 @@ namespace LorvoFen
             switch (e.Key)
             {
                 case Key.Return:
-                    (_sortLblFileLinkSelection.ListView.SelectedItem as LabelFileLibrary.RqLink_Sc).Time = int.Parse((e.OriginalSource as TextBox).Text);
+                    // An empty or pasted non-numeric text is not taken; the last known value is
+                    // shown again, as with Escape.
+                    int time;
+                    if (int.TryParse((e.OriginalSource as TextBox).Text, out time))
+                    {
+                        (_sortLblFileLinkSelection.ListView.SelectedItem as LabelFileLibrary.RqLink_Sc).Time = time;
+                    }
+                    else
+                    {
+                        (e.OriginalSource as TextBox).Text = _selectedTimeValue.ToString();
+                    }
                     Keyboard.ClearFocus();
                     break;
                 case Key.Escape:

@@ -303,7 +303,7 @@ namespace LorvoFen
                         }
                         // Order sorts on SubName.
                         _sortLblFileLinkSelection.Add("SubName", _sortLblFileLinkSelection.Direction);
-                        if (_sortLblFileLinkSelection.ListView.Items.Count > 1)
+                        if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
                             btnUp.IsEnabled = true;
                             btnDown.IsEnabled = true;
@@ -414,7 +414,7 @@ namespace LorvoFen
                         }
                         // Order sorts on SubName.
                         _sortLblFileLinkSelection.Add("SubName", _sortLblFileLinkSelection.Direction);
-                        if (_sortLblFileLinkSelection.ListView.Items.Count > 1)
+                        if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
                             btnUp.IsEnabled = true;
                             btnDown.IsEnabled = true;

@@ -149,7 +149,7 @@ namespace LorvoFen
             InitFolder();
 
             FontSize = 10;
-            FontFamily = new FontFamily("Courrier New");
+            FontFamily = new FontFamily("Courier New");
 
             _isModify = false;
             _mouseState = MouseStates.Release;

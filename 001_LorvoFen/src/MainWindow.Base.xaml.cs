@@ -36,6 +36,13 @@ namespace LorvoFen
                     break;
             }
 
+            // Every problem button is hidden first, so only the one of the branch below shows.
+            btBaseLabelState.Visibility = Visibility.Hidden;
+            btBaseLabelWrongLabel.Visibility = Visibility.Hidden;
+            btBaseLabelDuplicatedLabel.Visibility = Visibility.Hidden;
+            btBaseLabelWrongEcu.Visibility = Visibility.Hidden;
+            btBaseLabelDuplicatedEcu.Visibility = Visibility.Hidden;
+
             // Only the first matching flag is shown, in this priority order: online error, wrong
             // labels, duplicated labels, wrong ECUs, duplicated ECUs, then the empty or
             // unsynchronised cases. Reordering these branches changes which problem the user sees
@@ -198,14 +205,17 @@ namespace LorvoFen
                 }
             }
 
-            // This runs whatever the answer was. IsClosingAllow is set before Close so the
-            // information window accepts being closed, and any exception from that window is
+            // This runs only when the window really closes. IsClosingAllow is set before Close so
+            // the information window accepts being closed, and any exception from that window is
             // swallowed so it cannot stop the main window's closing path.
-            try
+            if (!e.Cancel)
             {
-                _information.IsClosingAllow = true;
-                _information.Close();
-            } catch {}
+                try
+                {
+                    _information.IsClosingAllow = true;
+                    _information.Close();
+                } catch {}
+            }
         }
 
         /// <summary>
