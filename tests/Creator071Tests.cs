@@ -2,7 +2,6 @@ extern alias V071;
 using System;
 using System.Diagnostics;
 using System.Globalization;
-
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
@@ -113,6 +112,5 @@ namespace LabelTools.Tests
             Assert.Null(Creator065Tests.Section(doc, "DCAL"));
             Assert.Contains(driver.Control<ListBox>("LogBox").Items.Cast<string>(), l => l.Contains("DC0008 Not accepted no DCAL section in Labelxsd (7.0)"));
         }
-
     }
 }

@@ -120,6 +120,5 @@ namespace LabelTools.Tests
             Assert.Contains(log, l => l.Contains("DC0008 Not accepted no DCAL section in Labelxsd (7.0)"));
             Assert.Contains(log, l => l.Contains("DM0010 Not accepted no DataSaving section in Labelxsd (7.0)"));
         }
-
     }
 }

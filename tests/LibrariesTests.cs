@@ -3,7 +3,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
-
 using BaseLabelsLibrary;
 using EcuListLibrary;
 using Xunit;
@@ -137,6 +136,5 @@ namespace LabelTools.Tests
             Assert.Equal(BaseLabels.BaseLabelModes.NotAvailable, baseLabels.BaseLabelMode);
             Assert.Equal(BaseLabels.StatusValues.Disconnected | BaseLabels.StatusValues.OffLineFolderError, baseLabels.Status);
         }
-
     }
 }

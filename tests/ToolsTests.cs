@@ -99,6 +99,5 @@ namespace LabelTools.Tests
             TXml.NameSpace.Remove(element);
             Assert.Equal("<a>\r\n  <b />\r\n</a>".Replace("\r\n", Environment.NewLine), element.ToString());
         }
-
     }
 }

@@ -77,7 +77,6 @@ namespace EcuListLibrary
                     // the catch below and marks the target unofficial. The invariant culture keeps
                     // the year Gregorian whatever the current calendar.
                     Date = DateTime.ParseExact(_str, "yyyyMMddTHHmmss", System.Globalization.CultureInfo.InvariantCulture);
-
                     // 14262_DDT_BSI_OD_Petrol_O3_R3_B3_E24_20160510T132448
 
                     if (_fakeName == FileName)

@@ -2753,7 +2753,6 @@ namespace WindowsApplication1
                     {
                         CB_RFQ.Items.Add(RFQ.Attributes.GetNamedItem("Release").Value);
                     }
-
                 }
 
             }

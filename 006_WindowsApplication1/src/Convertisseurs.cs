@@ -2564,7 +2564,6 @@ namespace WindowsApplication1
 					}
 			}
 			else if ( ConfigListState.Text == "FILE" && ConfigList.SelectedItem != null ) {
-
 				CB_FunctionnalGenericLabel.Items.Clear() ;
 				string machin = ConfigList.SelectedItem.ToString(); 
 				string[] Name = machin.Split('|');

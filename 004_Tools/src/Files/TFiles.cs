@@ -422,7 +422,6 @@ namespace Tools.Files
                 ret = inputFileInfo.FullName.Substring(rootDirectoryInfo.FullName.TrimEnd(Path.DirectorySeparatorChar).Length + 1);
             }
 
-
             return ret;
         }
 

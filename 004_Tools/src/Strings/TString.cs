@@ -106,7 +106,6 @@ namespace Tools.Strings
          // When the text plus its two surrounding spaces does not fit in totalNbChar - 1, it is
          // returned as is, without padding.
          if (text.Length + 3 > totalNbChar)
-
          {   // number of character is too low ... no splitter possible ... Return.
             return text;
          }

@@ -122,7 +122,6 @@ namespace Tools.Xml
                // The expected element name is formatted into the message, after the line and name
                // prefix of the root found.
                return GetNodeInfo(nodeRoot) + string.Format(Properties.Resources.ERR_invalidRootNode, elementName);
-
             }
             // #################################################
             /// <summary>

@@ -10,7 +10,6 @@ namespace Tools.Xml
 	/// <summary>
 	/// Wraps one shared XmlSchemaSet. Every schema that AddSchema adds and compiles stays in it and
 	/// is used by each later Validate call on this instance.
-
 	/// </summary>
 	public class TXsdValidation
 	{
@@ -106,7 +105,6 @@ namespace Tools.Xml
 		{
 			// convert string URI to physical LocalPath
 			return Validate(xmlXDocument, new Uri(xmlXDocument.BaseUri).LocalPath);
-
 		}
 		// #################################################
 		public XmlState Validate(XDocument xmlXDocument, string fileFullPathName)
