@@ -205,17 +205,20 @@ namespace LorvoFen
                 }
             }
 
-            // This runs only when the window really closes. IsClosingAllow is set before Close so
-            // the information window accepts being closed, and any exception from that window is
-            // swallowed so it cannot stop the main window's closing path.
-            if (!e.Cancel)
+            // A cancelled close keeps the information window for the rest of the session.
+            if (e.Cancel)
             {
-                try
-                {
-                    _information.IsClosingAllow = true;
-                    _information.Close();
-                } catch {}
+                return;
             }
+
+            // This runs once the close goes on. IsClosingAllow is set before Close so the
+            // information window accepts being closed, and any exception from that window is
+            // swallowed so it cannot stop the main window's closing path.
+            try
+            {
+                _information.IsClosingAllow = true;
+                _information.Close();
+            } catch {}
         }
 
         /// <summary>
