@@ -119,6 +119,11 @@ namespace LabelTools.Tests
             string[] log = driver.Control<ListBox>("LogBox").Items.Cast<string>().ToArray();
             Assert.Contains(log, l => l.Contains("DC0008 Not accepted no DCAL section in Labelxsd (7.0)"));
             Assert.Contains(log, l => l.Contains("DM0010 Not accepted no DataSaving section in Labelxsd (7.0)"));
+
+            // A click that leaves no row selected empties the functional types.
+            rows.SelectedItems.Clear();
+            driver.Handle("lvFiles_Click");
+            Assert.Empty(driver.Control<ComboBox>("CB_FunctionnalGenericLabel").Items);
         }
     }
 }

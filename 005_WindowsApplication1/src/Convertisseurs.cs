@@ -2852,8 +2852,10 @@ namespace WindowsApplication1
         private void lvFiles_Click(object sender, EventArgs e)
         {
             CB_FunctionnalGenericLabel.Items.Clear();
-            // Click can fire with nothing selected, and then SelectedItems[0] throws. The text
-            // must also contain '|', or IndexOf returns -1 and Substring throws.
+            // Click can fire with nothing selected; then there is no row to read. The text must
+            // also contain '|', or IndexOf returns -1 and Substring throws.
+            if (lvFiles.SelectedItems.Count == 0)
+                return;
             string TA = lvFiles.SelectedItems[0].Text;
             TA = TA.Substring(0, TA.IndexOf("|"));
             Result.Text = TA + " --> Select Generic Type";

@@ -2657,12 +2657,14 @@ namespace WindowsApplication1
 		}
 
 		/// <summary>
-		/// Needs a selected item, so a click on empty space throws at SelectedItems[0]. It refills
-		/// the functional label types from the codes after '|'.
+		/// A click that leaves no item selected only empties the functional label types. It
+		/// refills them from the codes after '|'.
 		/// </summary>
 		private void lvFiles_Click(object sender, System.EventArgs e)
 		{
 			CB_FunctionnalGenericLabel.Items.Clear();
+			if ( lvFiles.SelectedItems.Count == 0 )
+				return ;
 			String t1 = lvFiles.SelectedItems[0].Text ;
 			t1 = t1.Substring(0,t1.IndexOf("|"));
 			Result.Text = t1 + " --> Select Generic Type" ;
