@@ -14,7 +14,7 @@ using Xunit;
 namespace LabelTools.Tests
 {
     /// <summary>
-    /// The label creator 0.71 (006) with the central label base, served by the stand-in under
+    /// The label creator 0.71 (WindowsApplication1_071) with the central label base, served by the stand-in under
     /// stubs/ on the port that BaseLabelsLibrary.dll.config names.
     /// </summary>
     public class Creator071Tests

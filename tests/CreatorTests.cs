@@ -7,7 +7,7 @@ using Xunit;
 
 namespace LabelTools.Tests
 {
-    /// <summary>The label creator 0.65 (005), driven through its own handlers on the sample SFT project.</summary>
+    /// <summary>The label creator 0.65 (WindowsApplication1), driven through its own handlers on the sample SFT project.</summary>
     public class Creator065Tests
     {
         internal static FormDriver OpenProject(Form form, string rfq)

@@ -163,8 +163,8 @@ namespace LorvoFen
             Show();
 
             // The ECU list is loaded before the base labels, and _labelFile is created only after
-            // _baseLabels is set, because LabelFile receives that instance. Until line 143
-            // completes, _labelFile is null, so any handler that fires earlier and reads it would
+            // _baseLabels is set, because LabelFile receives that instance. Until then,
+            // _labelFile is null, so any handler that fires earlier and reads it would
             // throw.
             LoadEcuList();
             LoadBaseLabels();
