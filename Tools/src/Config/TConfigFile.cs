@@ -79,12 +79,12 @@ namespace Tools.Config
             return ret;
         }
 
-        public static TConfigFile LoadDllConfigFile(string assemblyLoction)
+        public static TConfigFile LoadDllConfigFile(string assemblyLocation)
         {
             TConfigFile ret = null;
-            if (IsDllConfigFileExists(assemblyLoction))
+            if (IsDllConfigFileExists(assemblyLocation))
             {
-                ret = new TConfigFile(assemblyLoction);
+                ret = new TConfigFile(assemblyLocation);
             }
             return ret;
         }

@@ -24,7 +24,6 @@ namespace Tools.Events
         }
 
         public void ClearModify()
-
         {
             TEventsModifyArgs eventArgs = new TEventsModifyArgs
             {

@@ -107,10 +107,9 @@ namespace Tools.Files
         {
             string ret = string.Empty;
 
-            string s = fileName;
-            for (int i = 0; i < s.Length; ++i)
+            for (int i = 0; i < fileName.Length; ++i)
             {
-                char c = s[i];
+                char c = fileName[i];
                 // The invalid-character array is rebuilt on each iteration, so long names cost one
                 // array per character.
                 if (Path.GetInvalidFileNameChars().Contains(c))
@@ -135,10 +134,9 @@ namespace Tools.Files
         {
             string ret = string.Empty;
 
-            string s = pathName;
-            for (int i = 0; i < s.Length; ++i)
+            for (int i = 0; i < pathName.Length; ++i)
             {
-                char c = s[i];
+                char c = pathName[i];
                 if (Path.GetInvalidPathChars().Contains(c))
                 {
                     ret = char.ToString(c);
@@ -161,7 +159,7 @@ namespace Tools.Files
         {
             // A directory is tested first so that an existing folder gives InvalidType rather than
             // NotExist.
-            bool isDirectory = TFiles.CheckFileFolderType(inputFullPathFileName);
+            bool isDirectory = TFiles.IsDirectory(inputFullPathFileName);
             if (true == isDirectory)
             {
                 return (TFiles.CheckFileFolderValues.InvalidType);
@@ -433,7 +431,7 @@ namespace Tools.Files
         ///     true    : path is a directory
         ///     false   : path is a file
         /// </returns>
-        private static bool CheckFileFolderType(string path)
+        private static bool IsDirectory(string path)
         {
             return (Directory.Exists(path));
         }

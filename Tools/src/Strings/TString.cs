@@ -1,5 +1,4 @@
 using System;
-using static System.Environment;
 
 namespace Tools.Strings
 {
@@ -115,8 +114,7 @@ namespace Tools.Strings
             // 80 and "abc": 37 + " abc " + 37 = 79. With "abcd": 36 + 1 extra fill + " abcd " + 36
             // = 79.
             int nbChar = (totalNbChar - text.Length - 3) / 2;
-            string blank = string.Empty;
-            blank = blank.PadRight(nbChar, character);
+            string blank = string.Empty.PadRight(nbChar, character);
             // When the text length has the same parity as totalNbChar, the two fills already add
             // up. Otherwise one extra fill character is put on the left.
             if (2 * nbChar + text.Length + 2 == totalNbChar - 1)
@@ -264,21 +262,14 @@ namespace Tools.Strings
                return originalMessage;
             }
 
-            if (NewLine == LINE_FEED)
-            {
-               return originalMessage + LINE_FEED + messageToAdd;
-            }
-            else
-            {
-               return originalMessage + LINE_FEED + messageToAdd;
-            }
+            return originalMessage + LINE_FEED + messageToAdd;
          }
          // ################################################################
          public static string RemoveLineFeed(string message)
          {
             // Only "\n" is replaced, so on Windows a "\r\n" pair leaves the "\r" in place,
             // followed by a space.
-            return message.Replace(LINE_FEED, " "); ;
+            return message.Replace(LINE_FEED, " ");
          }
 
          // ##########################################################################################################
@@ -320,7 +311,7 @@ namespace Tools.Strings
       public struct HEADERS
       {
          /// <summary>
-         /// Prefixes for indented log output. Error is the same "    ==&gt; " text the TXml message
+         /// Prefixes for indented log output. Error is the text the TXml message
          /// builders write before an action line.
          /// </summary>
          public const string Error = "    ==> ";

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
+using Tools.Strings;
 
 namespace Tools.Xml
 {
@@ -132,11 +133,11 @@ namespace Tools.Xml
             /// <param name="generatedNode">XML generated string that corresponds to the generated node !</param>
             public static string MissingMandatory(XElement node,  string elementName, string generatedNode)
             {
-               // Output has two lines: the problem with the node location, then "    ==> "
-               // followed by the action taken. This is the same text as TString.HEADERS.Error.
+               // Output has two lines: the problem with the node location, then TString.HEADERS.Error
+               // followed by the action taken.
                string line = GetNodeInfo(node) + string.Format(Properties.Resources.ERR_nodeMissingMandatory, elementName);
                line += Environment.NewLine;
-               line += "    ==> ";
+               line += TString.HEADERS.Error;
 
                // A null or empty generatedNode both mean nothing is created, so the message says
                // the node is ignored.
@@ -162,7 +163,7 @@ namespace Tools.Xml
                // when no element is at hand.
                string line = string.Format(Properties.Resources.ERR_nodeMissingMandatory, elementName);
                line += Environment.NewLine;
-               line += "    ==> ";
+               line += TString.HEADERS.Error;
 
                if (string.IsNullOrEmpty(generatedNode))
                {
@@ -179,7 +180,7 @@ namespace Tools.Xml
             {
                string line = GetNodeInfo(node) + string.Format(Properties.Resources.ERR_nodeValueEmpty, elementName);
                line += Environment.NewLine;
-               line += "    ==> ";
+               line += TString.HEADERS.Error;
 
                // Only null means ignore. An empty string still reports that the default value is
                // taken, with an empty value shown.
@@ -199,7 +200,7 @@ namespace Tools.Xml
                // ERR_nodeNoDefine receives both element names, in the order given.
                string line = GetNodeInfo(node) + string.Format(Properties.Resources.ERR_nodeNoDefine, elementName1, elementName2);
                line += Environment.NewLine;
-               line += "    ==> ";
+               line += TString.HEADERS.Error;
 
                if (string.IsNullOrEmpty(generatedNode))
                {
@@ -216,7 +217,7 @@ namespace Tools.Xml
             {
                string line = string.Format(Properties.Resources.ERR_nodeNoDefine, elementName1, elementName2);
                line += Environment.NewLine;
-               line += "    ==> ";
+               line += TString.HEADERS.Error;
 
                if (string.IsNullOrEmpty(generatedNode))
                {
@@ -233,7 +234,7 @@ namespace Tools.Xml
             {
                string line = GetNodeInfo(node) + string.Format(Properties.Resources.ERR_nodeBothDefine, elementName1, elementName2);
                line += Environment.NewLine;
-               line += "    ==> ";
+               line += TString.HEADERS.Error;
 
                // There are three outcomes: null ignores the node, an empty string keeps the first
                // occurrence, and any other value names the element that is kept.
@@ -256,7 +257,7 @@ namespace Tools.Xml
             {
                string line = string.Format(Properties.Resources.ERR_nodeBothDefine, elementName1, elementName2);
                line += Environment.NewLine;
-               line += "    ==> ";
+               line += TString.HEADERS.Error;
 
                if (null == elementToKeep)
                {
@@ -277,7 +278,7 @@ namespace Tools.Xml
             {
                string line = GetNodeInfo(node) + string.Format(Properties.Resources.ERR_nodeMoreThanExpected, elementName);
                line += Environment.NewLine;
-               line += "    ==> ";
+               line += TString.HEADERS.Error;
 
                // The flag chooses between keeping the first occurrence and ignoring all of them.
                // No other choice is possible.
@@ -296,7 +297,7 @@ namespace Tools.Xml
             {
                string line = string.Format(Properties.Resources.ERR_nodeMoreThanExpected, elementName);
                line += Environment.NewLine;
-               line += "    ==> ";
+               line += TString.HEADERS.Error;
 
                if (keepFirst)
                {
@@ -325,7 +326,7 @@ namespace Tools.Xml
                }
 
                line += Environment.NewLine;
-               line += "    ==> ";
+               line += TString.HEADERS.Error;
 
                // Only an exact empty string gives the ignore text. A null defaultValue goes into
                // the format as an empty value.
@@ -347,7 +348,7 @@ namespace Tools.Xml
             {
                string line = GetNodeInfo(node) + string.Format(Properties.Resources.ERR_attributeMissingMandatory, attributeName);
                line += Environment.NewLine;
-               line += "    ==> ";
+               line += TString.HEADERS.Error;
 
                // Unlike Empty and InvalidValue, here both null and empty mean ignore.
                if (string.IsNullOrEmpty(defaultValue))
@@ -365,7 +366,7 @@ namespace Tools.Xml
             {
                string line = GetNodeInfo(node) + string.Format(Properties.Resources.ERR_attributeValueEmpty, attributeName);
                line += Environment.NewLine;
-               line += "    ==> ";
+               line += TString.HEADERS.Error;
 
                // Only null means ignore. An empty default is still reported as taken.
                if (null == defaultValue)
@@ -383,7 +384,7 @@ namespace Tools.Xml
             {
                string line = GetNodeInfo(node) + string.Format(Properties.Resources.ERR_attributeValueAlreadyExist, attributeName);
                line += Environment.NewLine;
-               line += "    ==> ";
+               line += TString.HEADERS.Error;
 
                if (string.IsNullOrEmpty(defaultValue))
                {
@@ -400,7 +401,7 @@ namespace Tools.Xml
             {
                string line = GetNodeInfo(node) + string.Format(Properties.Resources.ERR_attributeValueInvalid, attributeName, wrongValue);
                line += Environment.NewLine;
-               line += "    ==> ";
+               line += TString.HEADERS.Error;
 
                if (null == defaultValue)
                {
@@ -417,7 +418,7 @@ namespace Tools.Xml
             {
                string line = string.Format(Properties.Resources.ERR_attributeValueInvalid, attributeName, wrongValue);
                line += Environment.NewLine;
-               line += "    ==> ";
+               line += TString.HEADERS.Error;
 
                if (null == defaultValue)
                {
@@ -436,7 +437,7 @@ namespace Tools.Xml
                // The attribute is always reported as ignored.
                string line = GetNodeInfo(node) + string.Format(Properties.Resources.ERR_tooLongString, attributeName, wrongLength.ToString(), expectedMaxLength.ToString());
                line += Environment.NewLine;
-               line += "    ==> " + Properties.Resources.INF_nodeIgnore;
+               line += TString.HEADERS.Error + Properties.Resources.INF_nodeIgnore;
                return line;
             }
 

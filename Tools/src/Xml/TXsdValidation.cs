@@ -109,12 +109,12 @@ namespace Tools.Xml
 		// #################################################
 		public XmlState Validate(XDocument xmlXDocument, string fileFullPathName)
 		{
-			XmlState _output = null;
+			XmlState output = null;
 			// With no schema loaded, the document is returned as NoLoadedSchema instead of being
 			// passed as valid.
 			if (_schemas.Count <= 0)
 			{// Le schéma du fichier XML n'a pas été chargé.
-				_output = new XmlState(fileFullPathName, XmlState.StatusValues.NoLoadedSchema, xmlXDocument);
+				output = new XmlState(fileFullPathName, XmlState.StatusValues.NoLoadedSchema, xmlXDocument);
 			}
 			else
 			{// le schéma XML de référence a été chargé
@@ -126,21 +126,21 @@ namespace Tools.Xml
 				xmlXDocument.Validate(_schemas, (o, e) =>
 				{
 					xmlSchemaException = e.Exception;
-					_output = new XmlState(fileFullPathName, xmlSchemaException, xmlXDocument);
+					output = new XmlState(fileFullPathName, xmlSchemaException, xmlXDocument);
 				});
 
 				// The state is rebuilt from the last captured exception, replacing whatever the
 				// handler assigned.
 				if (null != xmlSchemaException)
 				{
-					_output = new XmlState(fileFullPathName, xmlSchemaException, xmlXDocument);
+					output = new XmlState(fileFullPathName, xmlSchemaException, xmlXDocument);
 				}
 				else
 				{
-					_output = new XmlState(fileFullPathName, XmlState.StatusValues.NoError, xmlXDocument);
+					output = new XmlState(fileFullPathName, XmlState.StatusValues.NoError, xmlXDocument);
 				}
 			}
-			return _output;
+			return output;
 		}
 		#endregion
 
