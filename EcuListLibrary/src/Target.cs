@@ -106,7 +106,7 @@ namespace EcuListLibrary
             Target _t = null;
             // The local name is compared without its namespace. An element without a Name
             // attribute yields null, which the caller skips.
-            if ((ELEMENT_NAME == target.Name.LocalName.ToString())
+            if ((ELEMENT_NAME == target.Name.LocalName)
                 && (target.Attribute(ATTRIBUTE_DDT_BASE_NAME) != null))
             {
                 if (target.Attribute(ATTRIBUTE_FILE_NAME) == null)
