@@ -146,9 +146,9 @@ namespace BaseLabelsLibrary
             get
             {
                 string display = Properties.Resources.ERR_ecuWrong;
-                foreach (RefEcu lbl in _ecuTable.errorEcus)
+                foreach (RefEcu ecu in _ecuTable.errorEcus)
                 {
-                    display = TString.Messages.AddLineFeed(display, lbl.EcuName);
+                    display = TString.Messages.AddLineFeed(display, ecu.EcuName);
                 }
 
                 return display;
@@ -166,9 +166,9 @@ namespace BaseLabelsLibrary
             get
             {
                 string display = Properties.Resources.WAR_ecuDuplicated;
-                foreach (RefEcu lbl in _ecuTable.duplicatedEcus)
+                foreach (RefEcu ecu in _ecuTable.duplicatedEcus)
                 {
-                    display = TString.Messages.AddLineFeed(display, lbl.EcuName);
+                    display = TString.Messages.AddLineFeed(display, ecu.EcuName);
                 }
 
                 return display;
@@ -186,7 +186,6 @@ namespace BaseLabelsLibrary
 
             DirectoryInfo diPrivate     = new DirectoryInfo(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), LabelsDb.Folders.DDT2000));
             DirectoryInfo diTemp        = new DirectoryInfo(Path.Combine(Path.GetTempPath(), LabelsDb.Folders.UserTemp));
-            string          stOffLineFolder = string.Empty;
 
             this.BaseLabelMode   = BaseLabelModes.NotAvailable;
             this.Status          = StatusValues.NoError;

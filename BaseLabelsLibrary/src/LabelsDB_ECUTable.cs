@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using BaseLabelsLibrary;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -30,7 +29,7 @@ namespace BaseLabelsLibrary
         internal List<RefEcu> duplicatedEcus = new List<RefEcu>();
         internal List<RefEcu> errorEcus     = new List<RefEcu>();
 
-        internal System.Diagnostics.Stopwatch accessTime = new Stopwatch();
+        internal Stopwatch accessTime = new Stopwatch();
 
         private StreamReader _stream = null;
         private Dictionary<string, int> _header = new Dictionary<string, int>();
@@ -152,8 +151,8 @@ namespace BaseLabelsLibrary
             // the column map built by Connect.
             while (_stream.Peek() >= 0)
             {
-                string xmlLine = _stream.ReadLine();
-                RefEcu newRefEcu = new RefEcu(_header, xmlLine);
+                string csvLine = _stream.ReadLine();
+                RefEcu newRefEcu = new RefEcu(_header, csvLine);
                 CheckAndAddNewRefEcu(newRefEcu);
             }
         }
@@ -179,19 +178,19 @@ namespace BaseLabelsLibrary
 
             // Add elements
             //-------------
-            foreach (RefEcu rl in refEcus)
+            foreach (RefEcu ecu in refEcus)
             {
-                xElem.Add(rl.ToXml());
+                xElem.Add(ecu.ToXml());
             }
 
-            foreach (RefEcu rl in duplicatedEcus)
+            foreach (RefEcu ecu in duplicatedEcus)
             {
-                xElem.Add(rl.ToXml());
+                xElem.Add(ecu.ToXml());
             }
 
-            foreach (RefEcu rl in errorEcus)
+            foreach (RefEcu ecu in errorEcus)
             {
-                xElem.Add(rl.ToXml());
+                xElem.Add(ecu.ToXml());
             }
 
             return xElem;

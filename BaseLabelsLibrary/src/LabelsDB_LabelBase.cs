@@ -69,7 +69,7 @@ namespace BaseLabelsLibrary
 		/// Maps an upper-cased column name to its index in each semicolon-split line. It is filled
 		/// once from the header line in Connect, and every data line is read through it.
 		/// </summary>
-		private readonly Dictionary<string 	    , int>  _header;
+		private readonly Dictionary<string, int> _header;
 
 		////////////////////////////////////////////////////////////////////////////////
 		internal BaseLabels.StatusValues status;

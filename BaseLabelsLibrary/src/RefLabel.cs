@@ -118,7 +118,7 @@ namespace BaseLabelsLibrary
 		}
 
 		////////////////////////////////////////////////////////////////////////////////
-		readonly string _baseLabelcategory;
+		readonly string _baseLabelCategory;
 
 		////////////////////////////////////////////////////////////////////////////////
 		public StatusValues Status
@@ -182,7 +182,7 @@ namespace BaseLabelsLibrary
 			ErrorMessage = "";
 
 			// Base Label Category value
-			_baseLabelcategory = lineContent[header[BASELABEL.COLUMNS_NAMES.Category]].ToUpper();
+			_baseLabelCategory = lineContent[header[BASELABEL.COLUMNS_NAMES.Category]].ToUpper();
 
 			// Id value
 			Id = lineContent[header[BASELABEL.COLUMNS_NAMES.ID]];
@@ -203,7 +203,7 @@ namespace BaseLabelsLibrary
 			}
 
 			// Base Label Category value
-			if (string.Empty == _baseLabelcategory)
+			if (string.Empty == _baseLabelCategory)
 			{
 				Status |= StatusValues.ErrorOnRessourceType;
 				ErrorMessage = TString.Messages.AddLineFeed(ErrorMessage, Properties.Resources.INF_onLineFile + " --> " + string.Format(Properties.Resources.ERR_emptyField, BASELABEL.COLUMNS_NAMES.Category));
@@ -253,7 +253,7 @@ namespace BaseLabelsLibrary
 			FullName = nodeLabel.Attribute(ATTRIBUTES.NAMES.FullName).Value;
 			ECU = nodeLabel.Attribute(ATTRIBUTES.NAMES.ECU).Value;
 
-			_baseLabelcategory = nodeLabel.Attribute(ATTRIBUTES.NAMES.Category).Value.ToUpper();
+			_baseLabelCategory = nodeLabel.Attribute(ATTRIBUTES.NAMES.Category).Value.ToUpper();
 
 			// Category value
 			SetCategory(categoriesNames);
@@ -270,40 +270,40 @@ namespace BaseLabelsLibrary
 		////////////////////////////////////////////////////////////////////////////////
 		void SetCategory(Dictionary<string, string> categoriesNames)
 		{
-			// This is a first-match chain and the comparison is case-sensitive. _baseLabelcategory
+			// This is a first-match chain and the comparison is case-sensitive. _baseLabelCategory
 			// is upper-cased, so a configured value in lower case never matches. If two types
 			// share the same configured text, the earlier branch wins.
-			if (categoriesNames[RessourceTypes.Keys.Read] == _baseLabelcategory)
+			if (categoriesNames[RessourceTypes.Keys.Read] == _baseLabelCategory)
 				Category = Categories.Readable | Categories.Snapshot | Categories.Extended;
 
-			else if (categoriesNames[RessourceTypes.Keys.Write] == _baseLabelcategory)
+			else if (categoriesNames[RessourceTypes.Keys.Write] == _baseLabelCategory)
 				Category = Categories.Writable | Categories.Scripts;
 
-			else if (categoriesNames[RessourceTypes.Keys.Io] == _baseLabelcategory)
+			else if (categoriesNames[RessourceTypes.Keys.Io] == _baseLabelCategory)
 				Category = Categories.IOControl | Categories.Routine | Categories.Scripts;
 
-			else if (categoriesNames[RessourceTypes.Keys.Routine] == _baseLabelcategory)
+			else if (categoriesNames[RessourceTypes.Keys.Routine] == _baseLabelCategory)
 				Category = Categories.Routine | Categories.Scripts;
 
-			else if (categoriesNames[RessourceTypes.Keys.Scripts] == _baseLabelcategory)
+			else if (categoriesNames[RessourceTypes.Keys.Scripts] == _baseLabelCategory)
 				Category = Categories.Scripts;
 
-			else if (categoriesNames[RessourceTypes.Keys.Snapshot] == _baseLabelcategory)
+			else if (categoriesNames[RessourceTypes.Keys.Snapshot] == _baseLabelCategory)
 				Category = Categories.Snapshot;
 
-			else if (categoriesNames[RessourceTypes.Keys.Extended] == _baseLabelcategory)
+			else if (categoriesNames[RessourceTypes.Keys.Extended] == _baseLabelCategory)
 				Category = Categories.Extended;
 
-			else if (categoriesNames[RessourceTypes.Keys.Fault] == _baseLabelcategory)
+			else if (categoriesNames[RessourceTypes.Keys.Fault] == _baseLabelCategory)
 				Category = Categories.Fault;
 
-			else if (categoriesNames[RessourceTypes.Keys.Dcal] == _baseLabelcategory)
+			else if (categoriesNames[RessourceTypes.Keys.Dcal] == _baseLabelCategory)
 				Category = Categories.DCAL;
 
-			else if (categoriesNames[RessourceTypes.Keys.DataSavingMandatory] == _baseLabelcategory)
+			else if (categoriesNames[RessourceTypes.Keys.DataSavingMandatory] == _baseLabelCategory)
 				Category = Categories.DataSaving | Categories.DataSavingMandatory;
 
-			else if (categoriesNames[RessourceTypes.Keys.DataSavingOptional] == _baseLabelcategory)
+			else if (categoriesNames[RessourceTypes.Keys.DataSavingOptional] == _baseLabelCategory)
 				Category = Categories.DataSaving | Categories.DataSavingOptional;
 			else
 				Category = Categories.Undefined;
@@ -337,7 +337,7 @@ namespace BaseLabelsLibrary
 			node.Add(new XAttribute(ATTRIBUTES.NAMES.Name, Name));
 			// The stored category text is written, not the Category flags, so reloading derives
 			// the flags again through the current config.
-			node.Add(new XAttribute(ATTRIBUTES.NAMES.Category, _baseLabelcategory));
+			node.Add(new XAttribute(ATTRIBUTES.NAMES.Category, _baseLabelCategory));
 			node.Add(new XAttribute(ATTRIBUTES.NAMES.FullName, FullName));
 			node.Add(new XAttribute(ATTRIBUTES.NAMES.ECU, ECU));
 
