@@ -114,17 +114,17 @@ namespace WindowsApplication1
         /// FindLabelGen as the parent for copied labels. They are reassigned on every run, so they
         /// always point into the latest document.
         /// </summary>
-        private XmlElement element3 = null;
-        private XmlElement element4 = null;
-        private XmlElement element5 = null;
-        private XmlElement element55 = null;
-        private XmlElement element555 = null;
-        private XmlElement element6 = null;
-        private XmlElement element7 = null;
-        private XmlElement element8 = null;
-        private XmlElement element82 = null;
-        private XmlElement element9 = null;
-        private XmlElement element99 = null;
+        private XmlElement ReadableElem = null;
+        private XmlElement WritableElem = null;
+        private XmlElement IOControlElem = null;
+        private XmlElement RoutineElem = null;
+        private XmlElement ScriptsElem = null;
+        private XmlElement SnapshotElem = null;
+        private XmlElement ExtendedElem = null;
+        private XmlElement FaultElem = null;
+        private XmlElement RequestElem = null;
+        private XmlElement DCALElem = null;
+        private XmlElement DataSavingElem = null;
 
         /// <summary>
         /// Label nodes from the generic library, loaded per run and grouped by section so
@@ -702,7 +702,7 @@ namespace WindowsApplication1
                             if (!ListLabelDefault.Contains(LabelName) && LabelName.StartsWith("DF"))
                             {
                                 ListLabelDefault += " | " + LabelName;
-                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, element8, GenericFaultList, FunctionnalFaultList);
+                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, FaultElem, GenericFaultList, FunctionnalFaultList);
                                 if (!FindLabel)
                                 {
                                     TraiteDefaut(LabelFile, LabelName, LabelCom, LabelRsc, LabelDDTRsc, LabelFormula, DDTVariant.Text, ListLabelRead);
@@ -722,7 +722,7 @@ namespace WindowsApplication1
                             {
                                 ListLabelRead += " | " + LabelName;
 
-                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, element3, GenericReadableList, FunctionnalReadableList);
+                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, ReadableElem, GenericReadableList, FunctionnalReadableList);
                                 if (!FindLabel)
                                 {
                                     TraiteRead(LabelFile, LabelName, LabelCom, LabelRsc, LabelDDTRsc, DDTVariant.Text, ListLabelRead);
@@ -742,7 +742,7 @@ namespace WindowsApplication1
                             if (!ListLabelIO.Contains(LabelName) && LabelName.StartsWith("AC"))
                             {
                                 ListLabelIO += " | " + LabelName;
-                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, element5, GenericIOList, FunctionnalIOList);
+                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, IOControlElem, GenericIOList, FunctionnalIOList);
                                 if (!FindLabel)
                                 {
                                     TraiteIO(LabelFile, LabelName, LabelCom, LabelRsc, LabelDDTRsc, DDTVariant.Text, ListLabelIO);
@@ -766,7 +766,7 @@ namespace WindowsApplication1
                             if (!ListLabelRout.Contains(LabelName) && (LabelName.StartsWith("VP") || LabelName.StartsWith("SC") || LabelName.StartsWith("AC")))
                             {
                                 ListLabelRout += " | " + LabelName;
-                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, element55, GenericRoutList, FunctionnalRoutList);
+                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, RoutineElem, GenericRoutList, FunctionnalRoutList);
                                 if (!FindLabel)
                                 {
                                     TraiteRoutine(LabelFile, LabelName, LabelCom, LabelRsc, LabelDDTRsc, DDTVariant.Text, ListLabelRout);
@@ -788,7 +788,7 @@ namespace WindowsApplication1
                             if (!ListLabelWrite.Contains(LabelName) && LabelName.StartsWith("VP"))
                             {
                                 ListLabelWrite += " | " + LabelName;
-                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, element4, GenericWritableList, FunctionnalWritableList);
+                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, WritableElem, GenericWritableList, FunctionnalWritableList);
                                 if (!FindLabel)
                                 {
                                     TraiteWriteCF(LabelFile, LabelName, LabelCom, LabelRsc, LabelDDTRsc, DDTVariant.Text, ListLabelWrite);
@@ -804,7 +804,7 @@ namespace WindowsApplication1
                             if (!ListLabelWrite.Contains(LabelName) && LabelName.StartsWith("RZ"))
                             {
                                 ListLabelWrite += " | " + LabelName;
-                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, element4, GenericWritableList, FunctionnalWritableList);
+                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, WritableElem, GenericWritableList, FunctionnalWritableList);
                                 if (!FindLabel)
                                 {
                                     TraiteWriteRZ(LabelFile, LabelName, LabelCom, LabelRsc, LabelDDTRsc, DDTVariant.Text, ListLabelWrite);
@@ -823,7 +823,7 @@ namespace WindowsApplication1
                             if (!ListLabelWrite.Contains(LabelName) && (LabelName.StartsWith("VP") || LabelName.StartsWith("RZ")))
                             {
                                 ListLabelWrite += " | " + LabelName;
-                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, element4, GenericWritableList, FunctionnalWritableList);
+                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, WritableElem, GenericWritableList, FunctionnalWritableList);
                                 if (!FindLabel)
                                 {
                                     TraiteWrite(LabelFile, LabelName, LabelCom, LabelRsc, LabelDDTRsc, DDTVariant.Text, ListLabelWrite);
@@ -843,7 +843,7 @@ namespace WindowsApplication1
                             if (!ListLabelExtended.Contains(LabelName) && LabelName.StartsWith("PR"))
                             {
                                 ListLabelExtended += " | " + LabelName;
-                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, element7, GenericExtendedList, FunctionnalExtendedList);
+                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, ExtendedElem, GenericExtendedList, FunctionnalExtendedList);
                                 if (!FindLabel)
                                 {
                                     TraiteExtended(LabelFile, LabelName, LabelCom, LabelRsc, LabelDDTRsc, DDTVariant.Text, ListLabelExtended);
@@ -865,7 +865,7 @@ namespace WindowsApplication1
                             if (!ListLabelSnapshot.Contains(LabelName) && (LabelName.StartsWith("ET") || LabelName.StartsWith("PR") || LabelName.StartsWith("ID")))
                             {
                                 ListLabelSnapshot += " | " + LabelName;
-                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, element6, GenericSnapshotList, FunctionnalSnapshotList);
+                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, SnapshotElem, GenericSnapshotList, FunctionnalSnapshotList);
                                 if (!FindLabel)
                                 {
                                     TraiteSnapShot(LabelFile, LabelName, LabelCom, LabelRsc, LabelDDTRsc, DDTVariant.Text, ListLabelSnapshot);
@@ -889,7 +889,7 @@ namespace WindowsApplication1
                             if (!ListLabelRead.Contains(LabelName) && (LabelName.StartsWith("ET") || LabelName.StartsWith("PR") || LabelName.StartsWith("ID")))
                             {
                                 ListLabelRead += " | " + LabelName;
-                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, element3, GenericReadableList, FunctionnalReadableList);
+                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, ReadableElem, GenericReadableList, FunctionnalReadableList);
                                 if (!FindLabel)
                                 {
                                     TraiteRead(LabelFile, LabelName, LabelCom, LabelRsc, LabelDDTRsc, DDTVariant.Text, ListLabelRead);
@@ -909,7 +909,7 @@ namespace WindowsApplication1
                             if (!ListLabelScripts.Contains(LabelName) && (LabelName.StartsWith("VP") || LabelName.StartsWith("SC") || LabelName.StartsWith("RZ")))
                             {
                                 ListLabelScripts += " | " + LabelName;
-                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, element555, GenericScriptsList, FunctionnalScriptsList);
+                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, ScriptsElem, GenericScriptsList, FunctionnalScriptsList);
                                 if (!FindLabel)
                                 {
                                     TraiteScripts(LabelFile, LabelName, LabelCom, LabelRsc, LabelDDTRsc, DDTVariant.Text, ListLabelScripts);
@@ -926,14 +926,14 @@ namespace WindowsApplication1
                         // DCAL
                         //-------------------------------------
                         case "DC":
-                            if (element9 == null)
+                            if (DCALElem == null)
                             {
                                 LogBox.Items.Add("ERROR --> Label : " + LabelName.ToString() + " Not accepted no DCAL section in Labelxsd (" + LABELXSD + ")");
                             }
                             else if (!ListLabelDCAL.Contains(LabelName) && LabelName.StartsWith("DC"))
                             {
                                 ListLabelDCAL += " | " + LabelName;
-                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, element9, GenericDCALList, FunctionnalDCALList);
+                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, DCALElem, GenericDCALList, FunctionnalDCALList);
                                 if (!FindLabel)
                                 {
                                     TraiteDCAL(LabelFile, LabelName, LabelCom, LabelRsc, LabelDDTRsc, DDTVariant.Text, ListLabelDCAL);
@@ -951,14 +951,14 @@ namespace WindowsApplication1
                         //---------------------------------------------
                         case "DO":
                         case "DM":
-                            if (element99 == null)
+                            if (DataSavingElem == null)
                             {
                                 LogBox.Items.Add("ERROR --> Label : " + LabelName.ToString() + " Not accepted no DataSaving section in Labelxsd (" + LABELXSD + ")");
                             }
                             else if (!ListLabelDataSaving.Contains(LabelName) && (LabelName.StartsWith("DO") || LabelName.StartsWith("DM")))
                             {
                                 ListLabelDataSaving += " | " + LabelName;
-                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, element99, GenericDataSavingList, FunctionnalDataSavingList);
+                                FindLabel = FindLabelGen(DDTVariant.Text, LabelName, GenericFunction, LabelFile, DataSavingElem, GenericDataSavingList, FunctionnalDataSavingList);
                                 if (!FindLabel)
                                 {
                                     TraiteDataSaving(LabelFile, LabelName, LabelCom, LabelRsc, LabelDDTRsc, DDTVariant.Text, ListLabelDataSaving);
@@ -1219,7 +1219,7 @@ namespace WindowsApplication1
                 //----------------------------------
                 // Revision -> data bloc variables
                 //----------------------------------
-                XmlElement element1 = null;
+                XmlElement REVISIONSSFT = null;
                 if (LABELXSD == "7.0")
                 {
                     xsinoNamespaceSchemaLocation.Value = "LabelsFile_Xsd_V30.7.0.xsd";
@@ -1232,8 +1232,8 @@ namespace WindowsApplication1
                     ADMINDATA.AppendChild(DOCREVISIONS);
                     XmlElement DOCREVISION = xmlLabelCreate.CreateElement(string.Empty, "DOC-REVISION", string.Empty);
                     DOCREVISIONS.AppendChild(DOCREVISION);
-                    element1 = xmlLabelCreate.CreateElement(string.Empty, "REVISIONS-SFT", string.Empty);
-                    DOCREVISION.AppendChild(element1);
+                    REVISIONSSFT = xmlLabelCreate.CreateElement(string.Empty, "REVISIONS-SFT", string.Empty);
+                    DOCREVISION.AppendChild(REVISIONSSFT);
                     XmlElement REVISIONLABEL = xmlLabelCreate.CreateElement(string.Empty, "REVISION-LABEL", string.Empty);
                     REVISIONLABEL.InnerText = "LabelsFile_Xsd_V30.7.0";
                     DOCREVISION.AppendChild(REVISIONLABEL);
@@ -1254,8 +1254,8 @@ namespace WindowsApplication1
                     ADMINDATA.AppendChild(DOCREVISIONS);
                     XmlElement DOCREVISION = xmlLabelCreate.CreateElement(string.Empty, "DOC-REVISION", string.Empty);
                     DOCREVISIONS.AppendChild(DOCREVISION);
-                    element1 = xmlLabelCreate.CreateElement(string.Empty, "REVISIONS-SFT", string.Empty);
-                    DOCREVISION.AppendChild(element1);
+                    REVISIONSSFT = xmlLabelCreate.CreateElement(string.Empty, "REVISIONS-SFT", string.Empty);
+                    DOCREVISION.AppendChild(REVISIONSSFT);
                     XmlElement REVISIONLABEL = xmlLabelCreate.CreateElement(string.Empty, "REVISION-LABEL", string.Empty);
                     REVISIONLABEL.InnerText = "LabelsFile_Xsd_V30.7.1";
                     DOCREVISION.AppendChild(REVISIONLABEL);
@@ -1287,8 +1287,8 @@ namespace WindowsApplication1
                     ADMINDATA.AppendChild(DOCREVISIONS);
                     XmlElement DOCREVISION = xmlLabelCreate.CreateElement(string.Empty, "DOC-REVISION", string.Empty);
                     DOCREVISIONS.AppendChild(DOCREVISION);
-                    element1 = xmlLabelCreate.CreateElement(string.Empty, "REVISIONS-SFT", string.Empty);
-                    DOCREVISION.AppendChild(element1);
+                    REVISIONSSFT = xmlLabelCreate.CreateElement(string.Empty, "REVISIONS-SFT", string.Empty);
+                    DOCREVISION.AppendChild(REVISIONSSFT);
                     XmlElement REVISIONLABEL = xmlLabelCreate.CreateElement(string.Empty, "REVISION-LABEL", string.Empty);
                     REVISIONLABEL.InnerText = "LabelsFile_Xsd_V30.7.2";
                     DOCREVISION.AppendChild(REVISIONLABEL);
@@ -1320,39 +1320,39 @@ namespace WindowsApplication1
                 // Section order follows the sequence the schema expects. DCAL exists only for 7.1
                 // and 7.2, and DataSaving only for 7.2, so Traite* templates aimed at them need
                 // those releases; with other releases their labels are logged and left out.
-                element3 = xmlLabelCreate.CreateElement(string.Empty, "Readable", string.Empty);
-                elemlabel.AppendChild(element3);
-                element4 = xmlLabelCreate.CreateElement(string.Empty, "Writable", string.Empty);
-                elemlabel.AppendChild(element4);
-                element5 = xmlLabelCreate.CreateElement(string.Empty, "IOControl", string.Empty);
-                elemlabel.AppendChild(element5);
-                element55 = xmlLabelCreate.CreateElement(string.Empty, "Routine", string.Empty);
-                elemlabel.AppendChild(element55);
-                element555 = xmlLabelCreate.CreateElement(string.Empty, "Scripts", string.Empty);
-                elemlabel.AppendChild(element555);
-                element6 = xmlLabelCreate.CreateElement(string.Empty, "Snapshot", string.Empty);
-                elemlabel.AppendChild(element6);
-                element7 = xmlLabelCreate.CreateElement(string.Empty, "Extended", string.Empty);
-                elemlabel.AppendChild(element7);
-                element8 = xmlLabelCreate.CreateElement(string.Empty, "Fault", string.Empty);
-                elemlabel.AppendChild(element8);
+                ReadableElem = xmlLabelCreate.CreateElement(string.Empty, "Readable", string.Empty);
+                elemlabel.AppendChild(ReadableElem);
+                WritableElem = xmlLabelCreate.CreateElement(string.Empty, "Writable", string.Empty);
+                elemlabel.AppendChild(WritableElem);
+                IOControlElem = xmlLabelCreate.CreateElement(string.Empty, "IOControl", string.Empty);
+                elemlabel.AppendChild(IOControlElem);
+                RoutineElem = xmlLabelCreate.CreateElement(string.Empty, "Routine", string.Empty);
+                elemlabel.AppendChild(RoutineElem);
+                ScriptsElem = xmlLabelCreate.CreateElement(string.Empty, "Scripts", string.Empty);
+                elemlabel.AppendChild(ScriptsElem);
+                SnapshotElem = xmlLabelCreate.CreateElement(string.Empty, "Snapshot", string.Empty);
+                elemlabel.AppendChild(SnapshotElem);
+                ExtendedElem = xmlLabelCreate.CreateElement(string.Empty, "Extended", string.Empty);
+                elemlabel.AppendChild(ExtendedElem);
+                FaultElem = xmlLabelCreate.CreateElement(string.Empty, "Fault", string.Empty);
+                elemlabel.AppendChild(FaultElem);
 
-                element82 = xmlLabelCreate.CreateElement(string.Empty, "Request", string.Empty);
-                elemlabel.AppendChild(element82);
-                element9 = null;
-                element99 = null;
+                RequestElem = xmlLabelCreate.CreateElement(string.Empty, "Request", string.Empty);
+                elemlabel.AppendChild(RequestElem);
+                DCALElem = null;
+                DataSavingElem = null;
                 if (LABELXSD == "7.1")
                 {
-                    element9 = xmlLabelCreate.CreateElement(string.Empty, "DCAL", string.Empty);
-                    elemlabel.AppendChild(element9);
+                    DCALElem = xmlLabelCreate.CreateElement(string.Empty, "DCAL", string.Empty);
+                    elemlabel.AppendChild(DCALElem);
                 }
 
                 if (LABELXSD == "7.2")
                 {
-                    element9 = xmlLabelCreate.CreateElement(string.Empty, "DCAL", string.Empty);
-                    elemlabel.AppendChild(element9);
-                    element99 = xmlLabelCreate.CreateElement(string.Empty, "DataSaving", string.Empty);
-                    elemlabel.AppendChild(element99);
+                    DCALElem = xmlLabelCreate.CreateElement(string.Empty, "DCAL", string.Empty);
+                    elemlabel.AppendChild(DCALElem);
+                    DataSavingElem = xmlLabelCreate.CreateElement(string.Empty, "DataSaving", string.Empty);
+                    elemlabel.AppendChild(DataSavingElem);
                 }
 
                 // Registers are cleared per run so labels from a previous generation do not
@@ -1425,13 +1425,13 @@ namespace WindowsApplication1
                                     UpdateLabel |= TraiteLabel(DiagGenericList, GenericFunctionFlag, xmlLabelCreate);
                                 }
 
-                                if (UpdateLabel == 1 && element1 != null)
+                                if (UpdateLabel == 1 && REVISIONSSFT != null)
                                 {
                                     // REVISION
                                     XmlElement REVISIONLabel;
                                     REVISIONLabel = xmlLabelCreate.CreateElement(string.Empty, "REVISION-SFT", string.Empty);
                                     REVISIONLabel.InnerText = CurrentFile;
-                                    element1.AppendChild(REVISIONLabel);
+                                    REVISIONSSFT.AppendChild(REVISIONLabel);
                                 }
 
                             }
@@ -1515,12 +1515,12 @@ namespace WindowsApplication1
             // Generic Read Id
             //---------------------------
             XmlNode elemlabel = LabelFile.SelectSingleNode("LabelsFile/Labels");
-            XmlNode element1 = elemlabel.SelectSingleNode("Fault");
+            XmlNode LabelChild = elemlabel.SelectSingleNode("Fault");
 
             // Labels.Fault.Label
             XmlElement XmlElem1_1;
             XmlElem1_1 = LabelFile.CreateElement(string.Empty, "Label", string.Empty);
-            element1.AppendChild(XmlElem1_1);
+            LabelChild.AppendChild(XmlElem1_1);
             // Attributs Labels.Read.Label
             XmlNode ElemLabelNameAttribute = LabelFile.CreateNode(XmlNodeType.Attribute, "Name", null);
             ElemLabelNameAttribute.Value = LabelName;
@@ -1592,12 +1592,12 @@ namespace WindowsApplication1
             //---------------------------
             // Labels.Read
             XmlNode elemlabel = LabelFile.SelectSingleNode("LabelsFile/Labels");
-            XmlNode element1 = elemlabel.SelectSingleNode("Readable");
+            XmlNode LabelChild = elemlabel.SelectSingleNode("Readable");
 
             // Labels.Read.Label
             XmlElement XmlElem1_1;
             XmlElem1_1 = LabelFile.CreateElement(string.Empty, "Label", string.Empty);
-            element1.AppendChild(XmlElem1_1);
+            LabelChild.AppendChild(XmlElem1_1);
             // Attributs Labels.Read.Label
             XmlNode ElemLabelNameAttribute = LabelFile.CreateNode(XmlNodeType.Attribute, "Name", null);
             ElemLabelNameAttribute.Value = LabelName;
@@ -1668,12 +1668,12 @@ namespace WindowsApplication1
             //---------------------------
             // Labels.Read
             XmlNode elemlabel = LabelFile.SelectSingleNode("LabelsFile/Labels");
-            XmlNode element1 = elemlabel.SelectSingleNode("DataSaving");
+            XmlNode LabelChild = elemlabel.SelectSingleNode("DataSaving");
 
             // Labels.Read.Label
             XmlElement XmlElem1_1;
             XmlElem1_1 = LabelFile.CreateElement(string.Empty, "Label", string.Empty);
-            element1.AppendChild(XmlElem1_1);
+            LabelChild.AppendChild(XmlElem1_1);
             // Attributs Labels.Read.Label
             XmlNode ElemLabelNameAttribute = LabelFile.CreateNode(XmlNodeType.Attribute, "Name", null);
             ElemLabelNameAttribute.Value = LabelName;
@@ -1743,12 +1743,12 @@ namespace WindowsApplication1
             // Generic Read Id
             //---------------------------
             XmlNode elemlabel = LabelFile.SelectSingleNode("LabelsFile/Labels");
-            XmlNode element1 = elemlabel.SelectSingleNode("Snapshot");
+            XmlNode LabelChild = elemlabel.SelectSingleNode("Snapshot");
 
             // Labels.Fault.Label
             XmlElement XmlElem1_1;
             XmlElem1_1 = LabelFile.CreateElement(string.Empty, "Label", string.Empty);
-            element1.AppendChild(XmlElem1_1);
+            LabelChild.AppendChild(XmlElem1_1);
             // Attributs Labels.Read.Label
             XmlNode ElemLabelNameAttribute = LabelFile.CreateNode(XmlNodeType.Attribute, "Name", null);
             ElemLabelNameAttribute.Value = LabelName;
@@ -1820,12 +1820,12 @@ namespace WindowsApplication1
             // Generic Read Id
             //---------------------------
             XmlNode elemlabel = LabelFile.SelectSingleNode("LabelsFile/Labels");
-            XmlNode element1 = elemlabel.SelectSingleNode("Scripts");
+            XmlNode LabelChild = elemlabel.SelectSingleNode("Scripts");
 
             // Labels.Fault.Label
             XmlElement XmlElem1_1;
             XmlElem1_1 = LabelFile.CreateElement(string.Empty, "Label", string.Empty);
-            element1.AppendChild(XmlElem1_1);
+            LabelChild.AppendChild(XmlElem1_1);
             // Attributs Labels.Read.Label
             XmlNode ElemLabelNameAttribute = LabelFile.CreateNode(XmlNodeType.Attribute, "Name", null);
             ElemLabelNameAttribute.Value = LabelName;
@@ -1887,12 +1887,12 @@ namespace WindowsApplication1
             // Generic Read Id
             //---------------------------
             XmlNode elemlabel = LabelFile.SelectSingleNode("LabelsFile/Labels");
-            XmlNode element1 = elemlabel.SelectSingleNode("DCAL");
+            XmlNode LabelChild = elemlabel.SelectSingleNode("DCAL");
 
             // Labels.Fault.Label
             XmlElement XmlElem1_1;
             XmlElem1_1 = LabelFile.CreateElement(string.Empty, "Label", string.Empty);
-            element1.AppendChild(XmlElem1_1);
+            LabelChild.AppendChild(XmlElem1_1);
             // Attributs Labels.Read.Label
             XmlNode ElemLabelNameAttribute = LabelFile.CreateNode(XmlNodeType.Attribute, "Name", null);
             ElemLabelNameAttribute.Value = LabelName;
@@ -1948,12 +1948,12 @@ namespace WindowsApplication1
             // Generic Read Id
             //---------------------------
             XmlNode elemlabel = LabelFile.SelectSingleNode("LabelsFile/Labels");
-            XmlNode element1 = elemlabel.SelectSingleNode("Extended");
+            XmlNode LabelChild = elemlabel.SelectSingleNode("Extended");
 
             // Labels.Fault.Label
             XmlElement XmlElem1_1;
             XmlElem1_1 = LabelFile.CreateElement(string.Empty, "Label", string.Empty);
-            element1.AppendChild(XmlElem1_1);
+            LabelChild.AppendChild(XmlElem1_1);
             // Attributs Labels.Read.Label
             XmlNode ElemLabelNameAttribute = LabelFile.CreateNode(XmlNodeType.Attribute, "Name", null);
             ElemLabelNameAttribute.Value = LabelName;
@@ -2024,12 +2024,12 @@ namespace WindowsApplication1
             // Generic Read Id
             //---------------------------
             XmlNode elemlabel = LabelFile.SelectSingleNode("LabelsFile/Labels");
-            XmlNode element1 = elemlabel.SelectSingleNode("Writable");
+            XmlNode LabelChild = elemlabel.SelectSingleNode("Writable");
 
             // Labels.Writable.Label
             XmlElement XmlElem1_1;
             XmlElem1_1 = LabelFile.CreateElement(string.Empty, "Label", string.Empty);
-            element1.AppendChild(XmlElem1_1);
+            LabelChild.AppendChild(XmlElem1_1);
             // Attributs Labels.Read.Label
             XmlNode ElemLabelNameAttribute = LabelFile.CreateNode(XmlNodeType.Attribute, "Name", null);
             ElemLabelNameAttribute.Value = LabelName;
@@ -2099,12 +2099,12 @@ namespace WindowsApplication1
             // Generic Read Id
             //---------------------------
             XmlNode elemlabel = LabelFile.SelectSingleNode("LabelsFile/Labels");
-            XmlNode element1 = elemlabel.SelectSingleNode("Writable");
+            XmlNode LabelChild = elemlabel.SelectSingleNode("Writable");
 
             // Labels.Writable.Label
             XmlElement XmlElem1_1;
             XmlElem1_1 = LabelFile.CreateElement(string.Empty, "Label", string.Empty);
-            element1.AppendChild(XmlElem1_1);
+            LabelChild.AppendChild(XmlElem1_1);
             // Attributs Labels.Read.Label
             XmlNode ElemLabelNameAttribute = LabelFile.CreateNode(XmlNodeType.Attribute, "Name", null);
             ElemLabelNameAttribute.Value = LabelName;
@@ -2175,12 +2175,12 @@ namespace WindowsApplication1
             // Generic Read Id
             //---------------------------
             XmlNode elemlabel = LabelFile.SelectSingleNode("LabelsFile/Labels");
-            XmlNode element1 = elemlabel.SelectSingleNode("Writable");
+            XmlNode LabelChild = elemlabel.SelectSingleNode("Writable");
 
             // Labels.Writable.Label
             XmlElement XmlElem1_1;
             XmlElem1_1 = LabelFile.CreateElement(string.Empty, "Label", string.Empty);
-            element1.AppendChild(XmlElem1_1);
+            LabelChild.AppendChild(XmlElem1_1);
             // Attributs Labels.Read.Label
             XmlNode ElemLabelNameAttribute = LabelFile.CreateNode(XmlNodeType.Attribute, "Name", null);
             ElemLabelNameAttribute.Value = LabelName;
@@ -2250,12 +2250,12 @@ namespace WindowsApplication1
             // Generic Read Id
             //---------------------------
             XmlNode elemlabel = LabelFile.SelectSingleNode("LabelsFile/Labels");
-            XmlNode element1 = elemlabel.SelectSingleNode("IOControl");
+            XmlNode LabelChild = elemlabel.SelectSingleNode("IOControl");
 
             // Labels.IO.Label
             XmlElement XmlElem1_1;
             XmlElem1_1 = LabelFile.CreateElement(string.Empty, "Label", string.Empty);
-            element1.AppendChild(XmlElem1_1);
+            LabelChild.AppendChild(XmlElem1_1);
             // Attributs Labels.Read.Label
             XmlNode ElemLabelNameAttribute = LabelFile.CreateNode(XmlNodeType.Attribute, "Name", null);
             ElemLabelNameAttribute.Value = LabelName;
@@ -2326,12 +2326,12 @@ namespace WindowsApplication1
             // Generic Read Id
             //---------------------------
             XmlNode elemlabel = LabelFile.SelectSingleNode("LabelsFile/Labels");
-            XmlNode element1 = elemlabel.SelectSingleNode("Routine");
+            XmlNode LabelChild = elemlabel.SelectSingleNode("Routine");
 
             // Labels.IO.Label
             XmlElement XmlElem1_1;
             XmlElem1_1 = LabelFile.CreateElement(string.Empty, "Label", string.Empty);
-            element1.AppendChild(XmlElem1_1);
+            LabelChild.AppendChild(XmlElem1_1);
             // Attributs Labels.IO.Label
             XmlNode ElemLabelNameAttribute = LabelFile.CreateNode(XmlNodeType.Attribute, "Name", null);
             ElemLabelNameAttribute.Value = LabelName;
