@@ -68,17 +68,17 @@ namespace WindowsApplication1
 		String ListLabelScripts = "" ;
 		String ListLabelDCAL = "" ;
 		String ListLabelDataSaving = "" ;
-		XmlElement element3 = null ;
-		XmlElement element4 = null ;
-		XmlElement element5 = null ;
-		XmlElement element55 = null ;
-		XmlElement element555 = null ;
-		XmlElement element6 = null ;
-		XmlElement element7 = null ;
-		XmlElement element8 = null ;
-		XmlElement element82 = null ;
-		XmlElement element9 = null ;
-		XmlElement element99 = null ;
+		XmlElement ReadableElem = null ;
+		XmlElement WritableElem = null ;
+		XmlElement IOControlElem = null ;
+		XmlElement RoutineElem = null ;
+		XmlElement ScriptsElem = null ;
+		XmlElement SnapshotElem = null ;
+		XmlElement ExtendedElem = null ;
+		XmlElement FaultElem = null ;
+		XmlElement RequestElem = null ;
+		XmlElement DCALElem = null ;
+		XmlElement DataSavingElem = null ;
 		XmlNodeList GenericReadableList = null ;
 		XmlNodeList GenericWritableList = null ;
 		XmlNodeList GenericIOList = null ;
@@ -168,6 +168,8 @@ namespace WindowsApplication1
 		}
 		public void Notify_Repertoire( String message  )
 		{
+			// Marshals to the UI thread because it is called from the worker thread started in
+			// Process_Start; other threads must not touch DDTVariant directly.
 			if ( this.DDTVariant.InvokeRequired ) {
 				SetTextCallback d = new SetTextCallback(Notify_Repertoire );
 				this.Invoke(d,new object[] {message});
@@ -677,7 +679,7 @@ namespace WindowsApplication1
 									ListLabelDefault += " | " + LabelName ;
 									// A generic or functional template is copied first. A label is
 									// built from scratch only when no template has that name.
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , element8 , GenericFaultList , FunctionnalFaultList ) ;
+									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , FaultElem , GenericFaultList , FunctionnalFaultList ) ;
 									if ( flag == false )
 									{
 										TraiteDefaut(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,LabelFormula,DDTVariant.Text,ListLabelRead);
@@ -700,7 +702,7 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "ID" ) 
 								{
 									ListLabelRead += " | " + LabelName ;
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , element3 , GenericReadableList , FunctionnalReadableList );
+									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , ReadableElem , GenericReadableList , FunctionnalReadableList );
 									if ( flag == false )
 									{
 										TraiteRead(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelRead);
@@ -723,7 +725,7 @@ namespace WindowsApplication1
 								{
 									ListLabelIO += " | " + LabelName ;
 									// "IO" and "AC" types both accept only AC prefixes.
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , element5 , GenericIOList , FunctionnalIOList );
+									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , IOControlElem , GenericIOList , FunctionnalIOList );
 									if ( flag == false )
 									{
 								TraiteIO(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelIO);
@@ -748,7 +750,7 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "VP" || LabelName.Substring(0,2) == "SC" || LabelName.Substring(0,2) == "AC" )
 								{
 									ListLabelRout += " | " + LabelName ;
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , element55 , GenericRoutList , FunctionnalRoutList );
+									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , RoutineElem , GenericRoutList , FunctionnalRoutList );
 									if ( flag == false )
 									{
 								TraiteRoutine(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelRout);
@@ -771,7 +773,7 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "VP" ) 
 								{
 									ListLabelWrite += " | " + LabelName ;
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , element4 , GenericWritableList , FunctionnalWritableList );
+									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , WritableElem , GenericWritableList , FunctionnalWritableList );
 									if ( flag == false )
 									{
 								TraiteWriteCF(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelWrite);
@@ -791,7 +793,7 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "RZ" ) 
 								{
 									ListLabelWrite += " | " + LabelName ;
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , element4 , GenericWritableList , FunctionnalWritableList );
+									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , WritableElem , GenericWritableList , FunctionnalWritableList );
 									if ( flag == false )
 									{
 								TraiteWriteRZ(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelWrite);
@@ -813,7 +815,7 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "VP" || LabelName.Substring(0,2) == "RZ" ) 
 								{
 									ListLabelWrite += " | " + LabelName ;
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , element4 , GenericWritableList , FunctionnalWritableList );
+									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , WritableElem , GenericWritableList , FunctionnalWritableList );
 									if ( flag == false )
 									{
 								TraiteWrite(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelWrite);
@@ -834,7 +836,7 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "PR" ) 
 								{
 									ListLabelExtended += " | " + LabelName ;
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , element7 , GenericExtendedList , FunctionnalExtendedList );
+									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , ExtendedElem , GenericExtendedList , FunctionnalExtendedList );
 									if ( flag == false )
 									{
 								TraiteExtended(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelExtended);
@@ -857,7 +859,7 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "ET" || LabelName.Substring(0,2) == "PR" || LabelName.Substring(0,2) == "ID" ) 
 								{
 									ListLabelSnapshot += " | " + LabelName ;
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , element6 , GenericSnapshotList , FunctionnalSnapshotList );
+									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , SnapshotElem , GenericSnapshotList , FunctionnalSnapshotList );
 									if ( flag == false )
 									{
 								TraiteSnapShot(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelSnapshot);
@@ -879,7 +881,7 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "ET" || LabelName.Substring(0,2) == "PR" || LabelName.Substring(0,2) == "ID" ) 
 								{
 									ListLabelRead += " | " + LabelName ;
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , element3 , GenericReadableList , FunctionnalReadableList );
+									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , ReadableElem , GenericReadableList , FunctionnalReadableList );
 									if ( flag == false )
 									{
 								TraiteRead(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelRead);
@@ -900,7 +902,7 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "VP" || LabelName.Substring(0,2) == "SC" || LabelName.Substring(0,2) == "RZ" ) 
 								{
 									ListLabelScripts += " | " + LabelName ;
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , element555 , GenericScriptsList , FunctionnalScriptsList );
+									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , ScriptsElem , GenericScriptsList , FunctionnalScriptsList );
 									if ( flag == false )
 									{
 										TraiteScripts(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelScripts);
@@ -916,7 +918,7 @@ namespace WindowsApplication1
 							break ;
 						// DCAL
 						case "DC":
-							if ( element9 == null )
+							if ( DCALElem == null )
 							{
 								LogBox.Items.Add("ERROR --> Label : " + LabelName + " Not accepted no DCAL section in Labelxsd (" + LABELXSD + ")"  );
 							}
@@ -925,7 +927,7 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "DC"	 )
 								{
 									ListLabelDCAL += " | " + LabelName ;
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , element9 , GenericDCALList , FunctionnalDCALList );
+									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , DCALElem , GenericDCALList , FunctionnalDCALList );
 									if ( flag == false )
 									{
 										TraiteDCAL(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelDCAL);
@@ -942,7 +944,7 @@ namespace WindowsApplication1
 						// DataSaving
 						case "DO":
 						case "DM":
-							if ( element99 == null )
+							if ( DataSavingElem == null )
 							{
 								LogBox.Items.Add("ERROR --> Label : " + LabelName + " Not accepted no DataSaving section in Labelxsd (" + LABELXSD + ")"  );
 							}
@@ -951,7 +953,7 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "DO" || LabelName.Substring(0,2) == "DM" ) 
 								{
 									ListLabelDataSaving += " | " + LabelName ;
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , element99 , GenericDataSavingList , FunctionnalDataSavingList );
+									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , DataSavingElem , GenericDataSavingList , FunctionnalDataSavingList );
 									if ( flag == false )
 									{
 										TraiteDataSaving(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelDataSaving);
@@ -1173,147 +1175,145 @@ namespace WindowsApplication1
 				attrlocat.Value = "" ;
 				LabelsFileElem.Attributes.SetNamedItem(attrlocat);
 				
-				// element2 stays null for the default schema, which turns off the per-file
+				// REVISIONSSFT stays null for the default schema, which turns off the per-file
 				// REVISION-SFT entries later.
-				XmlElement element2 = null ;
+				XmlElement REVISIONSSFT = null ;
 				if ( LABELXSD == "7.0" ) {
 					attrlocat.Value = @"LabelsFile_Xsd_V30.7.0.xsd";
-					XmlElement element1 = labelFile.CreateElement(string.Empty, "ADMIN-DATA", string.Empty);
-					LabelsFileElem.AppendChild(element1);
-					XmlElement element1Sub1 = labelFile.CreateElement(string.Empty, "LANGUAGE", string.Empty);
-					element1Sub1.InnerText = "en-US";
-					element1.AppendChild(element1Sub1);
-					XmlElement element1Sub2 = labelFile.CreateElement(string.Empty, "DOC-REVISIONS", string.Empty);
-					element1.AppendChild(element1Sub2);
-					XmlElement element1Sub22 = labelFile.CreateElement(string.Empty, "DOC-REVISION", string.Empty);
-					element1Sub2.AppendChild(element1Sub22);
+					XmlElement ADMINDATA = labelFile.CreateElement(string.Empty, "ADMIN-DATA", string.Empty);
+					LabelsFileElem.AppendChild(ADMINDATA);
+					XmlElement LANGUAGE = labelFile.CreateElement(string.Empty, "LANGUAGE", string.Empty);
+					LANGUAGE.InnerText = "en-US";
+					ADMINDATA.AppendChild(LANGUAGE);
+					XmlElement DOCREVISIONS = labelFile.CreateElement(string.Empty, "DOC-REVISIONS", string.Empty);
+					ADMINDATA.AppendChild(DOCREVISIONS);
+					XmlElement DOCREVISION = labelFile.CreateElement(string.Empty, "DOC-REVISION", string.Empty);
+					DOCREVISIONS.AppendChild(DOCREVISION);
 
-					element2 = labelFile.CreateElement(string.Empty, "REVISIONS-SFT", string.Empty);
-					element1Sub22.AppendChild(element2);
+					REVISIONSSFT = labelFile.CreateElement(string.Empty, "REVISIONS-SFT", string.Empty);
+					DOCREVISION.AppendChild(REVISIONSSFT);
 
-					XmlElement element1Sub10 = labelFile.CreateElement(string.Empty, "REVISION-LABEL", string.Empty);
-					element1Sub10.InnerText = @"LabelsFile_Xsd_V30.7.0";
-					element1Sub22.AppendChild(element1Sub10);
-					XmlElement element1Sub3 = labelFile.CreateElement(string.Empty, "DATE", string.Empty);
+					XmlElement REVISIONLABEL = labelFile.CreateElement(string.Empty, "REVISION-LABEL", string.Empty);
+					REVISIONLABEL.InnerText = @"LabelsFile_Xsd_V30.7.0";
+					DOCREVISION.AppendChild(REVISIONLABEL);
+					XmlElement DATE = labelFile.CreateElement(string.Empty, "DATE", string.Empty);
 					// Only the 7.0 layout fills DATE and TOOL. In 7.1 and 7.2 these elements stay
 					// empty and the version goes into REVISION-LABEL-CREATOR.
-					element1Sub3.InnerText = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss"); 
-					element1Sub22.AppendChild(element1Sub3);
-					XmlElement element1Sub4 = labelFile.CreateElement(string.Empty, "TOOL", string.Empty);
-					element1Sub4.InnerText = @"Alliance LabelCreator " + Assembly.GetExecutingAssembly().GetName().Version.ToString() ;
-					element1Sub22.AppendChild(element1Sub4);
+					DATE.InnerText = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss"); 
+					DOCREVISION.AppendChild(DATE);
+					XmlElement TOOL = labelFile.CreateElement(string.Empty, "TOOL", string.Empty);
+					TOOL.InnerText = @"Alliance LabelCreator " + Assembly.GetExecutingAssembly().GetName().Version.ToString() ;
+					DOCREVISION.AppendChild(TOOL);
 				}
 				else if ( LABELXSD == "7.1" ) {
 					attrlocat.Value = @"LabelsFile_Xsd_V30.7.1.xsd";
-					XmlElement element1 = labelFile.CreateElement(string.Empty, "ADMIN-DATA", string.Empty);
-					LabelsFileElem.AppendChild(element1);
-					XmlElement element1Sub1 = labelFile.CreateElement(string.Empty, "LANGUAGE", string.Empty);
-					element1Sub1.InnerText = "en-US";
-					element1.AppendChild(element1Sub1);
-					XmlElement element1Sub2 = labelFile.CreateElement(string.Empty, "DOC-REVISIONS", string.Empty);
-					element1.AppendChild(element1Sub2);
-					XmlElement element1Sub22 = labelFile.CreateElement(string.Empty, "DOC-REVISION", string.Empty);
-					element1Sub2.AppendChild(element1Sub22);
+					XmlElement ADMINDATA = labelFile.CreateElement(string.Empty, "ADMIN-DATA", string.Empty);
+					LabelsFileElem.AppendChild(ADMINDATA);
+					XmlElement LANGUAGE = labelFile.CreateElement(string.Empty, "LANGUAGE", string.Empty);
+					LANGUAGE.InnerText = "en-US";
+					ADMINDATA.AppendChild(LANGUAGE);
+					XmlElement DOCREVISIONS = labelFile.CreateElement(string.Empty, "DOC-REVISIONS", string.Empty);
+					ADMINDATA.AppendChild(DOCREVISIONS);
+					XmlElement DOCREVISION = labelFile.CreateElement(string.Empty, "DOC-REVISION", string.Empty);
+					DOCREVISIONS.AppendChild(DOCREVISION);
 					
-					element2 = labelFile.CreateElement(string.Empty, "REVISIONS-SFT", string.Empty);
-					element1Sub22.AppendChild(element2);
+					REVISIONSSFT = labelFile.CreateElement(string.Empty, "REVISIONS-SFT", string.Empty);
+					DOCREVISION.AppendChild(REVISIONSSFT);
 					
-					XmlElement element1Sub10 = labelFile.CreateElement(string.Empty, "REVISION-LABEL", string.Empty);
-					element1Sub10.InnerText = @"LabelsFile_Xsd_V30.7.1";
-					element1Sub22.AppendChild(element1Sub10);
-					XmlElement element1Sub10A = labelFile.CreateElement(string.Empty, "REVISION-LABEL-CREATOR", string.Empty);
+					XmlElement REVISIONLABEL = labelFile.CreateElement(string.Empty, "REVISION-LABEL", string.Empty);
+					REVISIONLABEL.InnerText = @"LabelsFile_Xsd_V30.7.1";
+					DOCREVISION.AppendChild(REVISIONLABEL);
+					XmlElement REVISIONLABELCREATOR = labelFile.CreateElement(string.Empty, "REVISION-LABEL-CREATOR", string.Empty);
 					String VERSION = Assembly.GetExecutingAssembly().GetName().Version.ToString() ;
-					element1Sub10A.InnerText = @"Alliance LabelCreator V" + VERSION ;
-					element1Sub22.AppendChild(element1Sub10A);
-					XmlElement element1Sub10B = labelFile.CreateElement(string.Empty, "REVISION-LABEL-MERGER", string.Empty);
-					element1Sub22.AppendChild(element1Sub10B);
-					XmlElement element1Sub10C = labelFile.CreateElement(string.Empty, "REVISION-MERGER-TOOL", string.Empty);
-					element1Sub22.AppendChild(element1Sub10C);
-					XmlElement element1Sub10D = labelFile.CreateElement(string.Empty, "STATE", string.Empty);
-					element1Sub10D.InnerText = @"Officialised";
-					element1Sub22.AppendChild(element1Sub10D);
-					XmlElement element1Sub3 = labelFile.CreateElement(string.Empty, "DATE", string.Empty);
-					element1Sub22.AppendChild(element1Sub3);
-					XmlElement element1Sub4 = labelFile.CreateElement(string.Empty, "TOOL", string.Empty);
-					element1Sub22.AppendChild(element1Sub4);
+					REVISIONLABELCREATOR.InnerText = @"Alliance LabelCreator V" + VERSION ;
+					DOCREVISION.AppendChild(REVISIONLABELCREATOR);
+					XmlElement REVISIONLABELMERGER = labelFile.CreateElement(string.Empty, "REVISION-LABEL-MERGER", string.Empty);
+					DOCREVISION.AppendChild(REVISIONLABELMERGER);
+					XmlElement REVISIONMERGERTOOL = labelFile.CreateElement(string.Empty, "REVISION-MERGER-TOOL", string.Empty);
+					DOCREVISION.AppendChild(REVISIONMERGERTOOL);
+					XmlElement STATE = labelFile.CreateElement(string.Empty, "STATE", string.Empty);
+					STATE.InnerText = @"Officialised";
+					DOCREVISION.AppendChild(STATE);
+					XmlElement DATE = labelFile.CreateElement(string.Empty, "DATE", string.Empty);
+					DOCREVISION.AppendChild(DATE);
+					XmlElement TOOL = labelFile.CreateElement(string.Empty, "TOOL", string.Empty);
+					DOCREVISION.AppendChild(TOOL);
 				}
 				else if ( LABELXSD == "7.2" ) {
 					attrlocat.Value = @"LabelsFile_Xsd_V30.7.2.xsd";
-					XmlElement element1 = labelFile.CreateElement(string.Empty, "ADMIN-DATA", string.Empty);
-					// Marshals to the UI thread because it is called from the worker thread
-					// started in Process_Start; other threads must not touch DDTVariant directly.
-					LabelsFileElem.AppendChild(element1);
-					XmlElement element1Sub1 = labelFile.CreateElement(string.Empty, "LANGUAGE", string.Empty);
-					element1Sub1.InnerText = "en-US";
-					element1.AppendChild(element1Sub1);
-					XmlElement element1Sub2 = labelFile.CreateElement(string.Empty, "DOC-REVISIONS", string.Empty);
-					element1.AppendChild(element1Sub2);
-					XmlElement element1Sub22 = labelFile.CreateElement(string.Empty, "DOC-REVISION", string.Empty);
-					element1Sub2.AppendChild(element1Sub22);
+					XmlElement ADMINDATA = labelFile.CreateElement(string.Empty, "ADMIN-DATA", string.Empty);
+					LabelsFileElem.AppendChild(ADMINDATA);
+					XmlElement LANGUAGE = labelFile.CreateElement(string.Empty, "LANGUAGE", string.Empty);
+					LANGUAGE.InnerText = "en-US";
+					ADMINDATA.AppendChild(LANGUAGE);
+					XmlElement DOCREVISIONS = labelFile.CreateElement(string.Empty, "DOC-REVISIONS", string.Empty);
+					ADMINDATA.AppendChild(DOCREVISIONS);
+					XmlElement DOCREVISION = labelFile.CreateElement(string.Empty, "DOC-REVISION", string.Empty);
+					DOCREVISIONS.AppendChild(DOCREVISION);
 					
-					element2 = labelFile.CreateElement(string.Empty, "REVISIONS-SFT", string.Empty);
-					element1Sub22.AppendChild(element2);
+					REVISIONSSFT = labelFile.CreateElement(string.Empty, "REVISIONS-SFT", string.Empty);
+					DOCREVISION.AppendChild(REVISIONSSFT);
 					
-					XmlElement element1Sub10 = labelFile.CreateElement(string.Empty, "REVISION-LABEL", string.Empty);
-					element1Sub10.InnerText = @"LabelsFile_Xsd_V30.7.2";
-					element1Sub22.AppendChild(element1Sub10);
-					XmlElement element1Sub10A = labelFile.CreateElement(string.Empty, "REVISION-LABEL-CREATOR", string.Empty);
+					XmlElement REVISIONLABEL = labelFile.CreateElement(string.Empty, "REVISION-LABEL", string.Empty);
+					REVISIONLABEL.InnerText = @"LabelsFile_Xsd_V30.7.2";
+					DOCREVISION.AppendChild(REVISIONLABEL);
+					XmlElement REVISIONLABELCREATOR = labelFile.CreateElement(string.Empty, "REVISION-LABEL-CREATOR", string.Empty);
 					String VERSION = Assembly.GetExecutingAssembly().GetName().Version.ToString() ;
-					element1Sub10A.InnerText = @"Alliance LabelCreator V" + VERSION ;
-					element1Sub22.AppendChild(element1Sub10A);
-					XmlElement element1Sub10B = labelFile.CreateElement(string.Empty, "REVISION-LABEL-MERGER", string.Empty);
-					element1Sub22.AppendChild(element1Sub10B);
-					XmlElement element1Sub10C = labelFile.CreateElement(string.Empty, "REVISION-MERGER-TOOL", string.Empty);
-					element1Sub22.AppendChild(element1Sub10C);
-					XmlElement element1Sub10D = labelFile.CreateElement(string.Empty, "STATE", string.Empty);
-					element1Sub10D.InnerText = @"Officialised";
-					element1Sub22.AppendChild(element1Sub10D);
-					XmlElement element1Sub3 = labelFile.CreateElement(string.Empty, "DATE", string.Empty);
-					element1Sub22.AppendChild(element1Sub3);
-					XmlElement element1Sub4 = labelFile.CreateElement(string.Empty, "TOOL", string.Empty);
-					element1Sub22.AppendChild(element1Sub4);
-					XmlElement element1Sub5 = labelFile.CreateElement(string.Empty, "MERGER_TOOL", string.Empty);
-					element1Sub22.AppendChild(element1Sub5);
+					REVISIONLABELCREATOR.InnerText = @"Alliance LabelCreator V" + VERSION ;
+					DOCREVISION.AppendChild(REVISIONLABELCREATOR);
+					XmlElement REVISIONLABELMERGER = labelFile.CreateElement(string.Empty, "REVISION-LABEL-MERGER", string.Empty);
+					DOCREVISION.AppendChild(REVISIONLABELMERGER);
+					XmlElement REVISIONMERGERTOOL = labelFile.CreateElement(string.Empty, "REVISION-MERGER-TOOL", string.Empty);
+					DOCREVISION.AppendChild(REVISIONMERGERTOOL);
+					XmlElement STATE = labelFile.CreateElement(string.Empty, "STATE", string.Empty);
+					STATE.InnerText = @"Officialised";
+					DOCREVISION.AppendChild(STATE);
+					XmlElement DATE = labelFile.CreateElement(string.Empty, "DATE", string.Empty);
+					DOCREVISION.AppendChild(DATE);
+					XmlElement TOOL = labelFile.CreateElement(string.Empty, "TOOL", string.Empty);
+					DOCREVISION.AppendChild(TOOL);
+					XmlElement MERGER_TOOL = labelFile.CreateElement(string.Empty, "MERGER_TOOL", string.Empty);
+					DOCREVISION.AppendChild(MERGER_TOOL);
 				}
 				// Section order under Labels is fixed here. The Traite* methods find their section
 				// by name, so a missing section makes their SelectSingleNode return null.
 				XmlElement LabelsElem = labelFile.CreateElement(string.Empty, "Labels", string.Empty);
 				LabelsFileElem.AppendChild(LabelsElem);
 
-				element3 = labelFile.CreateElement(string.Empty, "Readable", string.Empty);
-				LabelsElem.AppendChild(element3);
-				element4 = labelFile.CreateElement(string.Empty, "Writable", string.Empty);
-				LabelsElem.AppendChild(element4);
-				element5 = labelFile.CreateElement(string.Empty, "IOControl", string.Empty);
-				LabelsElem.AppendChild(element5);
-				element55 = labelFile.CreateElement(string.Empty, "Routine", string.Empty);
-				LabelsElem.AppendChild(element55);
+				ReadableElem = labelFile.CreateElement(string.Empty, "Readable", string.Empty);
+				LabelsElem.AppendChild(ReadableElem);
+				WritableElem = labelFile.CreateElement(string.Empty, "Writable", string.Empty);
+				LabelsElem.AppendChild(WritableElem);
+				IOControlElem = labelFile.CreateElement(string.Empty, "IOControl", string.Empty);
+				LabelsElem.AppendChild(IOControlElem);
+				RoutineElem = labelFile.CreateElement(string.Empty, "Routine", string.Empty);
+				LabelsElem.AppendChild(RoutineElem);
 
-				element555 = labelFile.CreateElement(string.Empty, "Scripts", string.Empty);
-				LabelsElem.AppendChild(element555);
+				ScriptsElem = labelFile.CreateElement(string.Empty, "Scripts", string.Empty);
+				LabelsElem.AppendChild(ScriptsElem);
 
-				element6 = labelFile.CreateElement(string.Empty, "Snapshot", string.Empty);
-				LabelsElem.AppendChild(element6);
-				element7 = labelFile.CreateElement(string.Empty, "Extended", string.Empty);
-				LabelsElem.AppendChild(element7);
-				element8 = labelFile.CreateElement(string.Empty, "Fault", string.Empty);
-				LabelsElem.AppendChild(element8);
-				element82 = labelFile.CreateElement(string.Empty, "Request", string.Empty);
-				LabelsElem.AppendChild(element82);
+				SnapshotElem = labelFile.CreateElement(string.Empty, "Snapshot", string.Empty);
+				LabelsElem.AppendChild(SnapshotElem);
+				ExtendedElem = labelFile.CreateElement(string.Empty, "Extended", string.Empty);
+				LabelsElem.AppendChild(ExtendedElem);
+				FaultElem = labelFile.CreateElement(string.Empty, "Fault", string.Empty);
+				LabelsElem.AppendChild(FaultElem);
+				RequestElem = labelFile.CreateElement(string.Empty, "Request", string.Empty);
+				LabelsElem.AppendChild(RequestElem);
 				// DCAL exists only for 7.1 and 7.2, and DataSaving only for 7.2. Under other
-				// schemas element9 and element99 stay null, and their labels are logged and left
+				// schemas DCALElem and DataSavingElem stay null, and their labels are logged and left
 				// out.
-				element9 = null ;
-				element99 = null ;
+				DCALElem = null ;
+				DataSavingElem = null ;
 				if ( LABELXSD == "7.1" ) {
-					element9 = labelFile.CreateElement(string.Empty, "DCAL", string.Empty);
-					LabelsElem.AppendChild(element9);
+					DCALElem = labelFile.CreateElement(string.Empty, "DCAL", string.Empty);
+					LabelsElem.AppendChild(DCALElem);
 				}
 				if ( LABELXSD == "7.2" ) {
-					element9 = labelFile.CreateElement(string.Empty, "DCAL", string.Empty);
-					LabelsElem.AppendChild(element9);
-					element99 = labelFile.CreateElement(string.Empty, "DataSaving", string.Empty);
-					LabelsElem.AppendChild(element99);
+					DCALElem = labelFile.CreateElement(string.Empty, "DCAL", string.Empty);
+					LabelsElem.AppendChild(DCALElem);
+					DataSavingElem = labelFile.CreateElement(string.Empty, "DataSaving", string.Empty);
+					LabelsElem.AppendChild(DataSavingElem);
 				}
 
 				// Per-run reset of the seen-lists. De-duplication spans all files of one run,
@@ -1373,10 +1373,10 @@ namespace WindowsApplication1
 							// A REVISION-SFT entry named after the source file (without extension)
 							// is recorded only when a section matched the selected ECU and the
 							// schema created REVISIONS-SFT.
-							if ( Status == 1 && element2 != null ) {
-								XmlElement element1Sub51 = labelFile.CreateElement(string.Empty, "REVISION-SFT", string.Empty);
-								element1Sub51.InnerText = fileNameNoExt;
-								element2.AppendChild(element1Sub51);
+							if ( Status == 1 && REVISIONSSFT != null ) {
+								XmlElement REVISIONLabel = labelFile.CreateElement(string.Empty, "REVISION-SFT", string.Empty);
+								REVISIONLabel.InnerText = fileNameNoExt;
+								REVISIONSSFT.AppendChild(REVISIONLabel);
 							}
 						}
 					}
