@@ -195,11 +195,11 @@ namespace LorvoFen
                 // each single category sorts by label id.
                 if(_labelFile.Alls.Where(x=>!x.IsValid).Count()>0)
                 {
-                _sortLblFileLabelSelection.SortSelection  = "LblFileLabels_Status";
+                _sortLblFileLabelSelection.SortSelection  = ColumnsLblLabels.Tags.Status;
                 }
                 else
                 {
-                _sortLblFileLabelSelection.SortSelection  = "LblFileLabels_LabelType";
+                _sortLblFileLabelSelection.SortSelection  = ColumnsLblLabels.Tags.Type;
                 }
             }
             else if (cmbItLabelRead.IsSelected)
@@ -207,11 +207,11 @@ namespace LorvoFen
                 _sortLblFileLabelSelection.ListView.ItemsSource = _labelFile.Readable.Labels;
                 if (_labelFile.Readable.Labels.Where(x => !x.IsValid).Count() > 0)
                 {
-                    _sortLblFileLabelSelection.SortSelection = "LblFileLabels_Status";
+                    _sortLblFileLabelSelection.SortSelection = ColumnsLblLabels.Tags.Status;
                 }
                 else
                 {
-                    _sortLblFileLabelSelection.SortSelection = "LblFileLabels_LabelId";
+                    _sortLblFileLabelSelection.SortSelection = ColumnsLblLabels.Tags.LabelId;
                 }
             }
             else if (cmbItLabelWrite.IsSelected)
@@ -219,11 +219,11 @@ namespace LorvoFen
                 _sortLblFileLabelSelection.ListView.ItemsSource = _labelFile.Writable.Labels;
                 if (_labelFile.Writable.Labels.Where(x => !x.IsValid).Count() > 0)
                 {
-                    _sortLblFileLabelSelection.SortSelection = "LblFileLabels_Status";
+                    _sortLblFileLabelSelection.SortSelection = ColumnsLblLabels.Tags.Status;
                 }
                 else
                 {
-                    _sortLblFileLabelSelection.SortSelection = "LblFileLabels_LabelId";
+                    _sortLblFileLabelSelection.SortSelection = ColumnsLblLabels.Tags.LabelId;
                 }
             }
             else if (cmbItLabelIoControl.IsSelected)
@@ -231,11 +231,11 @@ namespace LorvoFen
                 _sortLblFileLabelSelection.ListView.ItemsSource = _labelFile.IOControl.Labels;
                 if (_labelFile.IOControl.Labels.Where(x => !x.IsValid).Count() > 0)
                 {
-                    _sortLblFileLabelSelection.SortSelection = "LblFileLabels_Status";
+                    _sortLblFileLabelSelection.SortSelection = ColumnsLblLabels.Tags.Status;
                 }
                 else
                 {
-                    _sortLblFileLabelSelection.SortSelection = "LblFileLabels_LabelId";
+                    _sortLblFileLabelSelection.SortSelection = ColumnsLblLabels.Tags.LabelId;
                 }
             }
             else if (cmbItLabelRoutine.IsSelected)
@@ -243,11 +243,11 @@ namespace LorvoFen
                 _sortLblFileLabelSelection.ListView.ItemsSource = _labelFile.Routine.Labels;
                 if (_labelFile.Routine.Labels.Where(x => !x.IsValid).Count() > 0)
                 {
-                    _sortLblFileLabelSelection.SortSelection = "LblFileLabels_Status";
+                    _sortLblFileLabelSelection.SortSelection = ColumnsLblLabels.Tags.Status;
                 }
                 else
                 {
-                    _sortLblFileLabelSelection.SortSelection = "LblFileLabels_LabelId";
+                    _sortLblFileLabelSelection.SortSelection = ColumnsLblLabels.Tags.LabelId;
                 }
             }
             else if (cmbItLabelScripts.IsSelected)
@@ -255,11 +255,11 @@ namespace LorvoFen
                 _sortLblFileLabelSelection.ListView.ItemsSource = _labelFile.Scripts.Labels;
                 if (_labelFile.Scripts.Labels.Where(x => !x.IsValid).Count() > 0)
                 {
-                    _sortLblFileLabelSelection.SortSelection = "LblFileLabels_Status";
+                    _sortLblFileLabelSelection.SortSelection = ColumnsLblLabels.Tags.Status;
                 }
                 else
                 {
-                    _sortLblFileLabelSelection.SortSelection = "LblFileLabels_LabelId";
+                    _sortLblFileLabelSelection.SortSelection = ColumnsLblLabels.Tags.LabelId;
                 }
             }
             else if (cmbItLabelSnapshot.IsSelected)
@@ -267,11 +267,11 @@ namespace LorvoFen
                 _sortLblFileLabelSelection.ListView.ItemsSource = _labelFile.Snapshot.Labels;
                 if (_labelFile.Snapshot.Labels.Where(x => !x.IsValid).Count() > 0)
                 {
-                    _sortLblFileLabelSelection.SortSelection = "LblFileLabels_Status";
+                    _sortLblFileLabelSelection.SortSelection = ColumnsLblLabels.Tags.Status;
                 }
                 else
                 {
-                    _sortLblFileLabelSelection.SortSelection = "LblFileLabels_LabelId";
+                    _sortLblFileLabelSelection.SortSelection = ColumnsLblLabels.Tags.LabelId;
                 }
             }
             else if (cmbItLabelExtended.IsSelected)
@@ -279,11 +279,11 @@ namespace LorvoFen
                 _sortLblFileLabelSelection.ListView.ItemsSource = _labelFile.Extended.Labels;
                 if (_labelFile.Extended.Labels.Where(x => !x.IsValid).Count() > 0)
                 {
-                    _sortLblFileLabelSelection.SortSelection = "LblFileLabels_Status";
+                    _sortLblFileLabelSelection.SortSelection = ColumnsLblLabels.Tags.Status;
                 }
                 else
                 {
-                    _sortLblFileLabelSelection.SortSelection = "LblFileLabels_LabelId";
+                    _sortLblFileLabelSelection.SortSelection = ColumnsLblLabels.Tags.LabelId;
                 }
             }
             else if (cmbItLabelFault.IsSelected)
@@ -291,11 +291,11 @@ namespace LorvoFen
                 _sortLblFileLabelSelection.ListView.ItemsSource = _labelFile.Fault.Labels;
                 if (_labelFile.Fault.Labels.Where(x => !x.IsValid).Count() > 0)
                 {
-                    _sortLblFileLabelSelection.SortSelection = "LblFileLabels_Status";
+                    _sortLblFileLabelSelection.SortSelection = ColumnsLblLabels.Tags.Status;
                 }
                 else
                 {
-                    _sortLblFileLabelSelection.SortSelection = "LblFileLabels_LabelId";
+                    _sortLblFileLabelSelection.SortSelection = ColumnsLblLabels.Tags.LabelId;
                 }
             }
             else if (cmbItLabelDcal.IsSelected)
@@ -303,11 +303,11 @@ namespace LorvoFen
                 _sortLblFileLabelSelection.ListView.ItemsSource = _labelFile.DCAL.Labels;
                 if (_labelFile.DCAL.Labels.Where(x => !x.IsValid).Count() > 0)
                 {
-                    _sortLblFileLabelSelection.SortSelection = "LblFileLabels_Status";
+                    _sortLblFileLabelSelection.SortSelection = ColumnsLblLabels.Tags.Status;
                 }
                 else
                 {
-                    _sortLblFileLabelSelection.SortSelection = "LblFileLabels_LabelId";
+                    _sortLblFileLabelSelection.SortSelection = ColumnsLblLabels.Tags.LabelId;
                 }
             }
             else if (cmbItLabelDataSaving.IsSelected)
@@ -315,11 +315,11 @@ namespace LorvoFen
                 _sortLblFileLabelSelection.ListView.ItemsSource = _labelFile.DataSaving.Labels;
                 if (_labelFile.DataSaving.Labels.Where(x => !x.IsValid).Count() > 0)
                 {
-                    _sortLblFileLabelSelection.SortSelection = "LblFileLabels_Status";
+                    _sortLblFileLabelSelection.SortSelection = ColumnsLblLabels.Tags.Status;
                 }
                 else
                 {
-                    _sortLblFileLabelSelection.SortSelection = "LblFileLabels_LabelId";
+                    _sortLblFileLabelSelection.SortSelection = ColumnsLblLabels.Tags.LabelId;
                 }
             }
             // If no ComboBox item is selected, ItemsSource and SortSelection keep their previous

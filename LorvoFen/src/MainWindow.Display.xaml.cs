@@ -288,14 +288,14 @@ namespace LorvoFen
           //** Comparer for sorting
           _sortDdtFileLinkSelection =
             new ContextMenuSortInformation(cmDdtFileLinkDidValueServiceData, lvDdtFileLinkDidValueServiceData,
-            "DdtFileLinkDidValueServiceData_DidValue");
+            ColumnsDdtLinks.Tags.DidValueServiceData.LidDidValue);
 
           // The sort object is built fresh for each label and sorts on the link status column by
           // default. ItemsSource is set in the initializer, so the list is filled before
           // RefreshListviews.
           _sortLblFileLinkSelection =
             new ContextMenuSortInformation(cmLblFileLinkServiceData, lvLblFileLinkServiceData,
-              "LblFileLinkCommon_Status")
+              ColumnsLblLinks.Tags.Common.Status)
           { ItemsSource = labelRd.DataLinks };
           // Called after both sort objects are built, so the refresh works on this label's lists.
           RefreshListviews();
@@ -322,11 +322,11 @@ namespace LorvoFen
           //** Comparer for sorting
           _sortDdtFileLinkSelection =
            new ContextMenuSortInformation(cmDdtFileLinkDidValueServiceData, lvDdtFileLinkDidValueServiceData,
-           "DdtFileLinkDidValueServiceData_DidValue");
+           ColumnsDdtLinks.Tags.DidValueServiceData.LidDidValue);
 
           _sortLblFileLinkSelection =
             new ContextMenuSortInformation(cmLblFileLinkServiceData, lvLblFileLinkServiceData,
-            "LblFileLinkCommon_Status")
+            ColumnsLblLinks.Tags.Common.Status)
           { ItemsSource = labelWt.DataLinks };
 
           RefreshListviews();
@@ -352,11 +352,11 @@ namespace LorvoFen
           //** Comparer for sorting
           _sortDdtFileLinkSelection =
             new ContextMenuSortInformation(cmDdtFileLinkFrameService, lvDdtFileLinkFrameService,
-            "DdtFileLinkFrameService_Template");
+            ColumnsDdtLinks.Tags.FrameService.Frame);
 
           _sortLblFileLinkSelection =
             new ContextMenuSortInformation(cmLblFileLinkServiceData, lvLblFileLinkServiceData,
-            "LblFileLinkCommon_Status")
+            ColumnsLblLinks.Tags.Common.Status)
           { ItemsSource = labelIo.DataLinks };
           RefreshListviews();
 
@@ -378,11 +378,11 @@ namespace LorvoFen
           //** Comparer for sorting
           _sortDdtFileLinkSelection =
             new ContextMenuSortInformation(cmDdtFileLinkFrameService, lvDdtFileLinkFrameService,
-            "DdtFileLinkFrameService_Template");
+            ColumnsDdtLinks.Tags.FrameService.Frame);
 
           _sortLblFileLinkSelection =
             new ContextMenuSortInformation(cmLblFileLinkServiceData, lvLblFileLinkServiceData,
-            "LblFileLinkCommon_Status")
+            ColumnsLblLinks.Tags.Common.Status)
           { ItemsSource = labelRt.DataLinks };
           RefreshListviews();
 
@@ -406,11 +406,11 @@ namespace LorvoFen
           //** Comparer for sorting
           _sortDdtFileLinkSelection =
             new ContextMenuSortInformation(cmDdtFileLinkFrameService, lvDdtFileLinkFrameService,
-            "DdtFileLinkFrameService_Template");
+            ColumnsDdtLinks.Tags.FrameService.Frame);
 
           _sortLblFileLinkSelection =
             new ContextMenuSortInformation(cmLblFileLinkScripts, lvLblFileLinkScripts,
-            "LblFileLinkCommon_Status")
+            ColumnsLblLinks.Tags.Common.Status)
           { ItemsSource = labelSc.DataLinks };
           RefreshListviews();
 
@@ -433,11 +433,11 @@ namespace LorvoFen
           //** Comparer for sorting
           _sortDdtFileLinkSelection =
             new ContextMenuSortInformation(cmDdtFileLinkDidValueServiceData, lvDdtFileLinkDidValueServiceData,
-            "DdtFileLinkDidValueServiceData_DidValue");
+            ColumnsDdtLinks.Tags.DidValueServiceData.LidDidValue);
 
           _sortLblFileLinkSelection =
             new ContextMenuSortInformation(cmLblFileLinkServiceData, lvLblFileLinkServiceData,
-            "LblFileLinkCommon_Status")
+            ColumnsLblLinks.Tags.Common.Status)
           { ItemsSource = labelSr.DataLinks };
           RefreshListviews();
 
@@ -463,11 +463,11 @@ namespace LorvoFen
           //** Comparer for sorting
           _sortDdtFileLinkSelection =
             new ContextMenuSortInformation(cmDdtFileLinkFrameServiceData, lvDdtFileLinkFrameServiceData,
-            "DdtFileLinkFrameServiceData_Template");
+            ColumnsDdtLinks.Tags.FrameServiceData.Frame);
 
           _sortLblFileLinkSelection =
             new ContextMenuSortInformation(cmLblFileLinkServiceData, lvLblFileLinkServiceData,
-            "LblFileLinkCommon_Status")
+            ColumnsLblLinks.Tags.Common.Status)
           { ItemsSource = labelEx.DataLinks };
           RefreshListviews();
 
@@ -491,11 +491,11 @@ namespace LorvoFen
           //** Comparer for sorting
           _sortDdtFileLinkSelection =
             new ContextMenuSortInformation(cmDdtFileLinkDevice, lvDdtFileLinkDevice,
-            "DdtFileLinkDevice_FaultCode");
+            ColumnsDdtLinks.Tags.DdtDevice.DeviceValue);
 
           _sortLblFileLinkSelection =
             new ContextMenuSortInformation(cmLblFileLinkFault, lvLblFileLinkFault,
-            "LblFileLinkCommon_Status")
+            ColumnsLblLinks.Tags.Common.Status)
           { ItemsSource = labelFt.DataLinks };
           RefreshListviews();
 
@@ -511,11 +511,11 @@ namespace LorvoFen
           //** Comparer for sorting
           _sortDdtFileLinkSelection =
             new ContextMenuSortInformation(cmDdtFileLinkDidValueDidName, lvDdtFileLinkDidValueDidName,
-            "DdtFileLinkDidValueDidName_DidValue");
+            ColumnsDdtLinks.Tags.DidValueDidName.DidValue);
 
           _sortLblFileLinkSelection =
             new ContextMenuSortInformation(cmLblFileLinkDcal, lvLblFileLinkDcal,
-            "LblFileLinkCommon_Status")
+            ColumnsLblLinks.Tags.Common.Status)
           { ItemsSource = labelDcal.DataLinks };
           RefreshListviews();
 
@@ -558,12 +558,12 @@ namespace LorvoFen
           //** Comparer for sorting
           _sortDdtFileLinkSelection =
             new ContextMenuSortInformation(cmDdtFileLinkDidValueDidName, lvDdtFileLinkDidValueDidName,
-            "DdtFileLinkDidValueDidName_DidValue");
+            ColumnsDdtLinks.Tags.DidValueDidName.DidValue);
 
 
           _sortLblFileLinkSelection =
             new ContextMenuSortInformation(cmLblFileLinkDataSaving, lvLblFileLinkDataSaving,
-            "LblFileLinkCommon_Status")
+            ColumnsLblLinks.Tags.Common.Status)
           { ItemsSource = labelDs.DataLinks };
           RefreshListviews();
 

@@ -8,8 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using Microsoft.Win32;
-using Alliance = LorvoFen.Properties.Resources;
-using TFStrings= Tools.Strings.TString;
+using TFStrings = Tools.Strings.TString;
 
 namespace LorvoFen
 {
@@ -50,7 +49,7 @@ namespace LorvoFen
             // needed.
             if (!b)
             {
-                MessageBox.Show(Alliance.msbMsgInfBottomOfList, Alliance.msbTitWarning);
+                MessageBox.Show(Properties.Resources.msbMsgInfBottomOfList, Properties.Resources.msbTitWarning);
             }
             else
             {
@@ -321,7 +320,7 @@ namespace LorvoFen
         private bool LoadEcuList()
         {
             // The progress window is placed relative to the main window, 200 down and 100 right.
-            _information = new Information(Alliance.INF_loadingEcuList, Top + 200, Left + 100);
+            _information = new Information(Properties.Resources.INF_loadingEcuList, Top + INFORMATION_OFFSET.Top, Left + INFORMATION_OFFSET.Left);
 
             _eculist = null;
             _ecuListMessages = string.Empty;
@@ -340,7 +339,7 @@ namespace LorvoFen
                 // Only StatusError makes the list unavailable; other statuses count as usable.
                 if (EcuListLibrary.EcuList.StatusValues.Error == _eculist.Status)
                 {
-                    MessageBox.Show(_ecuListMessages, Alliance.msbTitEcuListErrors);
+                    MessageBox.Show(_ecuListMessages, Properties.Resources.msbTitEcuListErrors);
                     isEcuListAvailable = false;
                 }
                 else
@@ -351,7 +350,7 @@ namespace LorvoFen
             catch (Exception ex)
             {
                 isEcuListAvailable = false;
-                MessageBox.Show(ex.Message, Alliance.msbTitEcuListErrors);
+                MessageBox.Show(ex.Message, Properties.Resources.msbTitEcuListErrors);
             }
 
             _information.IsClosingAllow = true;
@@ -366,7 +365,7 @@ namespace LorvoFen
         {
             bool isBaseLabelAvailable = false;
 
-            _information = new Information(Alliance.INF_loadingLabelBase, Top + 200, Left + 100);
+            _information = new Information(Properties.Resources.INF_loadingLabelBase, Top + INFORMATION_OFFSET.Top, Left + INFORMATION_OFFSET.Left);
 
             _baseLabels = new BaseLabelsLibrary.BaseLabels();
             isBaseLabelAvailable = BaseLabelsLibrary.BaseLabels.BaseLabelModes.NotAvailable != _baseLabels.BaseLabelMode;
@@ -392,52 +391,52 @@ namespace LorvoFen
                         // so a read error hides any duplicate warning.
                         if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.LabelError))
                         {
-                            MessageBox.Show(Alliance.ERR_labelError, Alliance.msbTitError);
+                            MessageBox.Show(Properties.Resources.ERR_labelError, Properties.Resources.msbTitError);
                         }
                         else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.LabelDuplicated))
                         {
-                            MessageBox.Show(Alliance.WAR_labelDuplicated, Alliance.msbTitWarning);
+                            MessageBox.Show(Properties.Resources.WAR_labelDuplicated, Properties.Resources.msbTitWarning);
                         }
                         else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.EcuError))
                         {
-                            MessageBox.Show(Alliance.ERR_ecuError, Alliance.msbTitError);
+                            MessageBox.Show(Properties.Resources.ERR_ecuError, Properties.Resources.msbTitError);
                         }
                         else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.EcuDuplicated))
                         {
-                            MessageBox.Show(Alliance.WAR_ecuDuplicated, Alliance.msbTitWarning);
+                            MessageBox.Show(Properties.Resources.WAR_ecuDuplicated, Properties.Resources.msbTitWarning);
                         }
                         else
                         {
                             // No flag set in unknown mode means the base was loaded on line.
-                            MessageBox.Show(Alliance.INF_baseLabelLoadInLine, Alliance.msbTitInfo);
+                            MessageBox.Show(Properties.Resources.INF_baseLabelLoadInLine, Properties.Resources.msbTitInfo);
                         }
                         break;
                     case BaseLabelsLibrary.BaseLabels.BaseLabelModes.OffLine:
                         if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.LabelError))
                         {
-                            MessageBox.Show(Alliance.ERR_labelError, Alliance.msbTitError);
+                            MessageBox.Show(Properties.Resources.ERR_labelError, Properties.Resources.msbTitError);
                         }
                         else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.LabelDuplicated))
                         {
-                            MessageBox.Show(Alliance.WAR_labelDuplicated, Alliance.msbTitWarning);
+                            MessageBox.Show(Properties.Resources.WAR_labelDuplicated, Properties.Resources.msbTitWarning);
                         }
                         else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.EcuError))
                         {
-                            MessageBox.Show(Alliance.ERR_ecuError, Alliance.msbTitError);
+                            MessageBox.Show(Properties.Resources.ERR_ecuError, Properties.Resources.msbTitError);
                         }
                         else if (_baseLabels.Status.HasFlag(BaseLabelsLibrary.BaseLabels.StatusValues.EcuDuplicated))
                         {
-                            MessageBox.Show(Alliance.WAR_ecuDuplicated, Alliance.msbTitWarning);
+                            MessageBox.Show(Properties.Resources.WAR_ecuDuplicated, Properties.Resources.msbTitWarning);
                         }
                         else
                         {
                             // No flag set in internal mode means the base is working off line.
-                            MessageBox.Show(Alliance.WAR_baseLabelLoadOffLine, Alliance.msbTitWarning);
+                            MessageBox.Show(Properties.Resources.WAR_baseLabelLoadOffLine, Properties.Resources.msbTitWarning);
                         }
                         break;
                     case BaseLabelsLibrary.BaseLabels.BaseLabelModes.NotAvailable:
                     default:
-                        MessageBox.Show(Alliance.ERR_centralBaseLabelDisconnected, Alliance.msbTitError);
+                        MessageBox.Show(Properties.Resources.ERR_centralBaseLabelDisconnected, Properties.Resources.msbTitError);
                         break;
                 }
             }
@@ -454,10 +453,10 @@ namespace LorvoFen
                         switch (_labelFile.BaseLabelCheckingMode)
                         {
                             case LabelFileLibrary.LabelFile.BaseLabelCheckingModes.NoCheck:
-                                MessageBox.Show(Alliance.ERR_centralBaseLabelWasError, Alliance.msbTitError);
+                                MessageBox.Show(Properties.Resources.ERR_centralBaseLabelWasError, Properties.Resources.msbTitError);
                                 break;
                             case LabelFileLibrary.LabelFile.BaseLabelCheckingModes.UnknowChecking:
-                                MessageBox.Show(Alliance.WAR_centralBaseLabelWasOffLine, Alliance.msbTitError);
+                                MessageBox.Show(Properties.Resources.WAR_centralBaseLabelWasOffLine, Properties.Resources.msbTitError);
                                 break;
                         }
                         break;
@@ -465,16 +464,16 @@ namespace LorvoFen
                         switch (_labelFile.BaseLabelCheckingMode)
                         {
                             case LabelFileLibrary.LabelFile.BaseLabelCheckingModes.NoCheck:
-                                MessageBox.Show(Alliance.ERR_centralBaseLabelWasError, Alliance.msbTitError);
+                                MessageBox.Show(Properties.Resources.ERR_centralBaseLabelWasError, Properties.Resources.msbTitError);
                                 break;
                             case LabelFileLibrary.LabelFile.BaseLabelCheckingModes.UnknowChecking:
-                                MessageBox.Show(Alliance.WAR_centralBaseLabelOffLine, Alliance.msbTitWarning);
+                                MessageBox.Show(Properties.Resources.WAR_centralBaseLabelOffLine, Properties.Resources.msbTitWarning);
                                 break;
                         }
                         break;
                     case BaseLabelsLibrary.BaseLabels.BaseLabelModes.NotAvailable:
                     default:
-                        MessageBox.Show(Alliance.ERR_centralBaseLabelDisconnected, Alliance.msbTitError);
+                        MessageBox.Show(Properties.Resources.ERR_centralBaseLabelDisconnected, Properties.Resources.msbTitError);
                         break;
                 }
             }
@@ -520,7 +519,7 @@ namespace LorvoFen
             mniExport.IsEnabled = false;
 
             ResetAllDisplay();
-            Title = String.Format(Alliance.mainTitleLoadLabelFile, lblFileInfo.Name);
+            Title = String.Format(Properties.Resources.mainTitleLoadLabelFile, lblFileInfo.Name);
 
             Mouse.OverrideCursor = Cursors.Wait;
             ClearDisplay();
@@ -539,11 +538,11 @@ namespace LorvoFen
             }
             catch (System.Xml.XmlException ex)
             {
-                MessageBox.Show(Alliance.msbMsgInvalidLabelFile + Environment.NewLine + ex.Message, Alliance.msbTitError);
+                MessageBox.Show(Properties.Resources.msbMsgInvalidLabelFile + Environment.NewLine + ex.Message, Properties.Resources.msbTitError);
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message, Alliance.msbTitError);
+                MessageBox.Show(ex.Message, Properties.Resources.msbTitError);
             }
 
             Mouse.OverrideCursor = null;
@@ -562,7 +561,7 @@ namespace LorvoFen
                 //LorvoFen.update-dev-ddt, ajout clause if(!_labelFile.LabelFileInfo.Name.Contains(_labelFile.DdtVariant)) suite à une opération rename-dev en l'absence de re-export de labels 
                 if (!_labelFile.LabelFileInfo.Name.Contains(_labelFile.DdtVariant))
                 {
-                    MessageBox.Show(string.Format(Alliance.ERR_DdtVariantNotMatchLabelFileName, _labelFile.LabelFileInfo.Name, _labelFile.DdtVariant, "Label_" + _labelFile.DdtVariant + ".xml", "Src_Label_" + _labelFile.DdtVariant + ".xml"), Alliance.msbTitError);
+                    MessageBox.Show(string.Format(Properties.Resources.ERR_DdtVariantNotMatchLabelFileName, _labelFile.LabelFileInfo.Name, _labelFile.DdtVariant, "Label_" + _labelFile.DdtVariant + ".xml", "Src_Label_" + _labelFile.DdtVariant + ".xml"), Properties.Resources.msbTitError);
                 }
 
                 // Only categories holding labels are enabled in the type selector.
@@ -607,7 +606,7 @@ namespace LorvoFen
                     }
                     else
                     {
-                        MessageBox.Show(string.Format(Alliance.msbMsgDdtNotFoundAuto, _labelFile.DdtVariant), Alliance.msbTitWarning);
+                        MessageBox.Show(string.Format(Properties.Resources.msbMsgDdtNotFoundAuto, _labelFile.DdtVariant), Properties.Resources.msbTitWarning);
                     }
                     //le fichier de validation n'a pas été trouvé, on relance l'ouverture d'un fichier de validation
                     OpenDdtFileDialog();
@@ -670,7 +669,7 @@ namespace LorvoFen
                 // label file as modified, answering No drops it and leaves Save As disabled.
                 if (ddtFile.EcuInfos.Name != _labelFile.DdtVariant)
                 {
-                    if (MessageBoxResult.Yes == MessageBox.Show(String.Format(Alliance.msbMsgVariantNotMatch, ddtFile.EcuInfos.Name, _labelFile.DdtVariant), Alliance.msbTitInfo, MessageBoxButton.YesNo))
+                    if (MessageBoxResult.Yes == MessageBox.Show(String.Format(Properties.Resources.msbMsgVariantNotMatch, ddtFile.EcuInfos.Name, _labelFile.DdtVariant), Properties.Resources.msbTitInfo, MessageBoxButton.YesNo))
                     {
                         _isModify = true;
                         tbVariantName.FontWeight = FontWeights.Bold;
@@ -687,7 +686,7 @@ namespace LorvoFen
                 else
                 {
                     Mouse.OverrideCursor = Cursors.Wait;
-                    Title = string.Format(Alliance.mwTitCheckingfile, ddtFileInfo.Name);
+                    Title = string.Format(Properties.Resources.mwTitCheckingfile, ddtFileInfo.Name);
 
                     // Linking runs the consistency check whose result is read just below.
                     _labelFile.LinkDdtFile(ddtFile);
@@ -727,12 +726,12 @@ namespace LorvoFen
                     if (ddtFileInfo.FullName.StartsWith(DDT2000_LOCAL_DIRECTORY))
                     {
                         tbDdtFileName.Background = Brushes.Green;
-                        tbTTDdtFileName.Text = Alliance.INF_ddtServer;
+                        tbTTDdtFileName.Text = Properties.Resources.INF_ddtServer;
                     }
                     else
                     {
                         tbDdtFileName.Background = Brushes.Red;
-                        tbTTDdtFileName.Text = Alliance.ERR_ddtLocal;
+                        tbTTDdtFileName.Text = Properties.Resources.ERR_ddtLocal;
                     }
                     tbEcuName.Text = ddtFile.EcuInfos.Name;
 
@@ -747,7 +746,7 @@ namespace LorvoFen
                     // permet l'export des labels!
                     mniExport.IsEnabled = true;
 
-                    MessageBox.Show(string.Format(Alliance.msbMsgDdtLoadOk, ddtFileInfo.FullName));
+                    MessageBox.Show(string.Format(Properties.Resources.msbMsgDdtLoadOk, ddtFileInfo.FullName));
 
                     isDdtLinked = true;
                 }
@@ -755,7 +754,7 @@ namespace LorvoFen
             catch (Exception ex)
             {
                 // Any failure clears the wait cursor and leaves the method returning false.
-                MessageBox.Show(ex.Message, Alliance.msbTitError);
+                MessageBox.Show(ex.Message, Properties.Resources.msbTitError);
                 Mouse.OverrideCursor = null;
             }
             return isDdtLinked;
@@ -774,13 +773,13 @@ namespace LorvoFen
             if (!_labelFile.DdtFile.CheckerResult.IsDone)
             {
                 isAllowed = false;
-                MessageBox.Show(Alliance.ERR_exportDdtFileNotChecked, Alliance.msbTitError);
+                MessageBox.Show(Properties.Resources.ERR_exportDdtFileNotChecked, Properties.Resources.msbTitError);
             }
             else
             {
                 if (_isModify)
                 {
-                    if (MessageBoxResult.Yes == MessageBox.Show(Alliance.ERR_exportLabelFileNotSaved, Alliance.msbTitError, MessageBoxButton.YesNo))
+                    if (MessageBoxResult.Yes == MessageBox.Show(Properties.Resources.ERR_exportLabelFileNotSaved, Properties.Resources.msbTitError, MessageBoxButton.YesNo))
                     {
                         // Saving here lets the export go on with the saved state.
                         _labelFile.Save();

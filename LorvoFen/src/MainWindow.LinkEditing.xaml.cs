@@ -144,7 +144,7 @@ namespace LorvoFen
                     // Clearing first stops entries from an earlier opening, or another category,
                     // from piling up.
                     _sortDdtFileLinkSelection.ContextMenu.Items.Clear();
-                    MenuItem msLblDdtUpdate = new MenuItem() { Header = Properties.Resources.mnihdUpdate, Tag = "Update" };
+                    MenuItem msLblDdtUpdate = new MenuItem() { Header = Properties.Resources.mnihdUpdate, Tag = MenuItems.Tags.Update };
                     msLblDdtUpdate.Click += new RoutedEventHandler(Mni_UpdateItem);
                     msLblDdtUpdate.IsEnabled = false;
                     _sortDdtFileLinkSelection.ContextMenu.Items.Add(msLblDdtUpdate);
@@ -164,15 +164,15 @@ namespace LorvoFen
                 case Labels.Categories.Fault:
                 case Labels.Categories.DataSaving:
                     _sortDdtFileLinkSelection.ContextMenu.Items.Clear();
-                    MenuItem msLblDdtAddNew = new MenuItem() { Header = Properties.Resources.mnihdAdd, Tag = "Add" };
+                    MenuItem msLblDdtAddNew = new MenuItem() { Header = Properties.Resources.mnihdAdd, Tag = MenuItems.Tags.Add };
                     msLblDdtAddNew.Click += new RoutedEventHandler(Mni_AddItem);
                     msLblDdtAddNew.IsEnabled = false;
                     _sortDdtFileLinkSelection.ContextMenu.Items.Add(msLblDdtAddNew);
-                    MenuItem msLblDdtUpDate = new MenuItem() { Header = Properties.Resources.mnihdUpdate, Tag = "Update" };
+                    MenuItem msLblDdtUpDate = new MenuItem() { Header = Properties.Resources.mnihdUpdate, Tag = MenuItems.Tags.Update };
                     msLblDdtUpDate.Click += new RoutedEventHandler(Mni_UpdateItem);
                     msLblDdtUpDate.IsEnabled = false;
                     _sortDdtFileLinkSelection.ContextMenu.Items.Add(msLblDdtUpDate);
-                    MenuItem msLblDynIdIns = new MenuItem() { Header = Properties.Resources.mnihdInsert, Tag = "Insert" };
+                    MenuItem msLblDynIdIns = new MenuItem() { Header = Properties.Resources.mnihdInsert, Tag = MenuItems.Tags.Insert };
                     msLblDynIdIns.Click += new RoutedEventHandler(Mni_InsertItem);
                     msLblDynIdIns.IsEnabled = false;
                     _sortDdtFileLinkSelection.ContextMenu.Items.Add(msLblDynIdIns);
@@ -188,7 +188,7 @@ namespace LorvoFen
                             // position is only meaningful when the grid is shown in link order,
                             // ascending. With any other sort, the row the user picked would not
                             // match where the link lands.
-                            if (_sortLblFileLinkSelection.SortSelection == "LblFileLinkCommon_Order"
+                            if (_sortLblFileLinkSelection.SortSelection == ColumnsLblLinks.Tags.Common.Order
                             && _sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                             {
                                 msLblDynIdIns.IsEnabled = true;
@@ -200,11 +200,11 @@ namespace LorvoFen
                 // follows the same order rule as above.
                 case Labels.Categories.DataCalibration: // 8
                     _sortDdtFileLinkSelection.ContextMenu.Items.Clear();
-                    MenuItem msLblDynIdAdd = new MenuItem() { Header = Properties.Resources.mnihdAdd, Tag = "Add" };
+                    MenuItem msLblDynIdAdd = new MenuItem() { Header = Properties.Resources.mnihdAdd, Tag = MenuItems.Tags.Add };
                     msLblDynIdAdd.Click += new RoutedEventHandler(Mni_AddItem);
                     msLblDynIdAdd.IsEnabled = false;
                     _sortDdtFileLinkSelection.ContextMenu.Items.Add(msLblDynIdAdd);
-                    MenuItem msLblDynIdIs = new MenuItem() { Header = Properties.Resources.mnihdInsert, Tag = "Insert" };
+                    MenuItem msLblDynIdIs = new MenuItem() { Header = Properties.Resources.mnihdInsert, Tag = MenuItems.Tags.Insert };
                     msLblDynIdIs.Click += new RoutedEventHandler(Mni_InsertItem);
                     msLblDynIdIs.IsEnabled = false;
                     _sortDdtFileLinkSelection.ContextMenu.Items.Add(msLblDynIdIs);
@@ -213,7 +213,7 @@ namespace LorvoFen
                     {
                         msLblDynIdAdd.IsEnabled = true;
                         if (_sortLblFileLinkSelection.SelectedItem != null
-                        && _sortLblFileLinkSelection.SortSelection == "LblFileLinkCommon_Order"
+                        && _sortLblFileLinkSelection.SortSelection == ColumnsLblLinks.Tags.Common.Order
                         && _sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
                             msLblDynIdIs.IsEnabled = true;
@@ -229,15 +229,15 @@ namespace LorvoFen
         /// </summary>
         private void CmLblFileLinks_Opened(object sender, RoutedEventArgs e)
         {
-            Labels.Categories Category_ = ((Label)_sortLblFileLabelSelection.SelectedItem).Category;
-            switch (Category_)
+            Labels.Categories category = ((Label)_sortLblFileLabelSelection.SelectedItem).Category;
+            switch (category)
             {
                 case Labels.Categories.Write:
                 case Labels.Categories.Io:
                 case Labels.Categories.Routine:
                 case Labels.Categories.Extended:
                     _sortLblFileLinkSelection.ContextMenu.Items.Clear();
-                    MenuItem msLblDataUpdate = new MenuItem() { Header = Properties.Resources.mnihdUpdate, Tag = "Update" };
+                    MenuItem msLblDataUpdate = new MenuItem() { Header = Properties.Resources.mnihdUpdate, Tag = MenuItems.Tags.Update };
                     msLblDataUpdate.Click += new RoutedEventHandler(Mni_UpdateItem);
                     msLblDataUpdate.IsEnabled = false;
                     _sortLblFileLinkSelection.ContextMenu.Items.Add(msLblDataUpdate);
@@ -254,20 +254,20 @@ namespace LorvoFen
                 case Labels.Categories.Fault:
                 case Labels.Categories.DataSaving:
                     _sortLblFileLinkSelection.ContextMenu.Items.Clear();
-                    MenuItem msLblDataAddNew = new MenuItem() { Header = Properties.Resources.mnihdAdd, Tag = "Add" };
+                    MenuItem msLblDataAddNew = new MenuItem() { Header = Properties.Resources.mnihdAdd, Tag = MenuItems.Tags.Add };
                     msLblDataAddNew.Click += new RoutedEventHandler(Mni_AddItem);
                     msLblDataAddNew.IsEnabled = false;
                     _sortLblFileLinkSelection.ContextMenu.Items.Add(msLblDataAddNew);
 
-                    MenuItem msLblDataRefresh = new MenuItem() { Header = Properties.Resources.mnihdUpdate, Tag = "Update" };
+                    MenuItem msLblDataRefresh = new MenuItem() { Header = Properties.Resources.mnihdUpdate, Tag = MenuItems.Tags.Update };
                     msLblDataRefresh.Click += new RoutedEventHandler(Mni_UpdateItem);
                     msLblDataRefresh.IsEnabled = false;
                     _sortLblFileLinkSelection.ContextMenu.Items.Add(msLblDataRefresh);
-                    MenuItem msLblDataIns = new MenuItem() { Header = Properties.Resources.mnihdInsert, Tag = "Insert" };
+                    MenuItem msLblDataIns = new MenuItem() { Header = Properties.Resources.mnihdInsert, Tag = MenuItems.Tags.Insert };
                     msLblDataIns.Click += new RoutedEventHandler(Mni_InsertItem);
                     msLblDataIns.IsEnabled = false;
                     _sortLblFileLinkSelection.ContextMenu.Items.Add(msLblDataIns);
-                    MenuItem msLblDataRemove = new MenuItem() { Header = Properties.Resources.mnihdDel, Tag = "Remove" };
+                    MenuItem msLblDataRemove = new MenuItem() { Header = Properties.Resources.mnihdDel, Tag = MenuItems.Tags.Del };
                     msLblDataRemove.Click += new RoutedEventHandler(Mni_RemoveItem);
                     msLblDataRemove.IsEnabled = false;
                     _sortLblFileLinkSelection.ContextMenu.Items.Add(msLblDataRemove);
@@ -286,7 +286,7 @@ namespace LorvoFen
                             msLblDataRefresh.IsEnabled = true;
                             // Insert is allowed only in common order ascending, so the selected
                             // row's position matches the stored order.
-                            if (_sortLblFileLinkSelection.SortSelection == "LblFileLinkCommon_Order"
+                            if (_sortLblFileLinkSelection.SortSelection == ColumnsLblLinks.Tags.Common.Order
                             && _sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                             {
                                 msLblDataIns.IsEnabled = true;
@@ -296,15 +296,15 @@ namespace LorvoFen
                     break;
                 case Labels.Categories.DataCalibration:
                     _sortLblFileLinkSelection.ContextMenu.Items.Clear();
-                    MenuItem msLblDynIdAdd = new MenuItem() { Header = Properties.Resources.mnihdAdd, Tag = "Add" };
+                    MenuItem msLblDynIdAdd = new MenuItem() { Header = Properties.Resources.mnihdAdd, Tag = MenuItems.Tags.Add };
                     msLblDynIdAdd.Click += new RoutedEventHandler(Mni_AddItem);
                     msLblDynIdAdd.IsEnabled = false;
                     _sortLblFileLinkSelection.ContextMenu.Items.Add(msLblDynIdAdd);
-                    MenuItem msLblDynIdIns = new MenuItem() { Header = Properties.Resources.mnihdInsert, Tag = "Insert" };
+                    MenuItem msLblDynIdIns = new MenuItem() { Header = Properties.Resources.mnihdInsert, Tag = MenuItems.Tags.Insert };
                     msLblDynIdIns.Click += new RoutedEventHandler(Mni_InsertItem);
                     msLblDynIdIns.IsEnabled = false;
                     _sortLblFileLinkSelection.ContextMenu.Items.Add(msLblDynIdIns);
-                    MenuItem msLblDynIdRemove = new MenuItem() { Header = Properties.Resources.mnihdDel, Tag = "Remove" };
+                    MenuItem msLblDynIdRemove = new MenuItem() { Header = Properties.Resources.mnihdDel, Tag = MenuItems.Tags.Del };
                     msLblDynIdRemove.Click += new RoutedEventHandler(Mni_RemoveItem);
                     msLblDynIdRemove.IsEnabled = false;
                     _sortLblFileLinkSelection.ContextMenu.Items.Add(msLblDynIdRemove);
@@ -318,7 +318,7 @@ namespace LorvoFen
                             msLblDynIdRemove.IsEnabled = true;
                         }
                         if (_sortLblFileLinkSelection.SelectedItem != null
-                        && _sortLblFileLinkSelection.SortSelection == "LblFileLinkCommon_Order"
+                        && _sortLblFileLinkSelection.SortSelection == ColumnsLblLinks.Tags.Common.Order
                         && _sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
                             msLblDynIdIns.IsEnabled = true;
@@ -335,11 +335,11 @@ namespace LorvoFen
         /// </summary>
         private void AddItem()
         {
-            Label lblItem_ = (Label)_sortLblFileLabelSelection.SelectedItem;
+            Label lblItem = (Label)_sortLblFileLabelSelection.SelectedItem;
             // A wait cursor covers the edit and refresh. It is cleared only at the end of the
             // method.
             System.Windows.Input.Mouse.OverrideCursor = Cursors.Wait;
-            switch (lblItem_.Category)
+            switch (lblItem.Category)
             {
                 case Labels.Categories.Read:
                     DDT_DisplayServiceData ddtDatSrv = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayServiceData;
@@ -358,8 +358,8 @@ namespace LorvoFen
                     ((Label_Ft)_sortLblFileLabelSelection.SelectedItem).AddNewDataLink(ddtDevFt.Device, ddtDevFt.FailureType);
                     break;
                 case Labels.Categories.DataCalibration:
-                    DDT_DID ddtDidRqRqSe = _sortDdtFileLinkSelection.SelectedItem as DDT_DID;
-                    ((Label_Dc)_sortLblFileLabelSelection.SelectedItem).AddNewDid(ddtDidRqRqSe);
+                    DDT_DID ddtDid = _sortDdtFileLinkSelection.SelectedItem as DDT_DID;
+                    ((Label_Dc)_sortLblFileLabelSelection.SelectedItem).AddNewDid(ddtDid);
                     break;
                 case Labels.Categories.DataSaving:
                     DDT_DID ddtDat = _sortDdtFileLinkSelection.SelectedItem as DDT_DID;
@@ -381,63 +381,63 @@ namespace LorvoFen
         /// </summary>
         private void UpdateItem()
         {
-            Label lblItem_ = (Label)_sortLblFileLabelSelection.SelectedItem;
+            Label lblItem = (Label)_sortLblFileLabelSelection.SelectedItem;
             System.Windows.Input.Mouse.OverrideCursor = Cursors.Wait;
-            switch (lblItem_.Category)
+            switch (lblItem.Category)
             {
                 case Labels.Categories.Read:
                     DDT_DisplayServiceData ddtDatSrv = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayServiceData;
                     DataLink_Rd lblDatLnkR = _sortLblFileLinkSelection.SelectedItem as DataLink_Rd;
-                    ((Label_Rd)lblItem_).InsertNewDataLink(ddtDatSrv.Service, ddtDatSrv.Data, lblDatLnkR.SubName);
-                    lblItem_.RemoveLink(lblDatLnkR);
+                    ((Label_Rd)lblItem).InsertNewDataLink(ddtDatSrv.Service, ddtDatSrv.Data, lblDatLnkR.SubName);
+                    lblItem.RemoveLink(lblDatLnkR);
                     break;
                 case Labels.Categories.Write:
                     DDT_DisplayServiceData ddtDatSrvW = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayServiceData;
                     DataLink_Wt lblDatLnkW = _sortLblFileLinkSelection.SelectedItem as DataLink_Wt;
-                    ((Label_Wt)lblItem_).InsertNewDataLink(ddtDatSrvW.Service, ddtDatSrvW.Data, lblDatLnkW.SubName);
-                    lblItem_.RemoveLink(lblDatLnkW);
+                    ((Label_Wt)lblItem).InsertNewDataLink(ddtDatSrvW.Service, ddtDatSrvW.Data, lblDatLnkW.SubName);
+                    lblItem.RemoveLink(lblDatLnkW);
                     break;
                 case Labels.Categories.Io:
                     DDT_DisplayService ddtSrvIo = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayService;
                     DataLink_Io lblDatLnkIo = _sortLblFileLinkSelection.SelectedItem as DataLink_Io;
-                    ((Label_Io)lblItem_).InsertNewDataLink(ddtSrvIo.Service, lblDatLnkIo.SubName);
-                    lblItem_.RemoveLink(lblDatLnkIo);
+                    ((Label_Io)lblItem).InsertNewDataLink(ddtSrvIo.Service, lblDatLnkIo.SubName);
+                    lblItem.RemoveLink(lblDatLnkIo);
                     break;
                 case Labels.Categories.Routine:
                     DDT_DisplayService ddtSrvRt = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayService;
                     DataLink_Rt lblDatLnkRt = _sortLblFileLinkSelection.SelectedItem as DataLink_Rt;
-                    ((Label_Rt)lblItem_).InsertNewDataLink(ddtSrvRt.Service, lblDatLnkRt.SubName);
-                    lblItem_.RemoveLink(lblDatLnkRt);
+                    ((Label_Rt)lblItem).InsertNewDataLink(ddtSrvRt.Service, lblDatLnkRt.SubName);
+                    lblItem.RemoveLink(lblDatLnkRt);
                     break;
                 case Labels.Categories.Scripts:
                     DDT_DisplayService ddtSrvSc = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayService;
                     RqLink_Sc lblDatLnkSc = _sortLblFileLinkSelection.SelectedItem as RqLink_Sc;
-                    ((Label_Sc)lblItem_).InsertNewRqLink(ddtSrvSc.Service, lblDatLnkSc.SubName);
-                    lblItem_.RemoveLink(lblDatLnkSc);
+                    ((Label_Sc)lblItem).InsertNewRqLink(ddtSrvSc.Service, lblDatLnkSc.SubName);
+                    lblItem.RemoveLink(lblDatLnkSc);
                     break;
                 case Labels.Categories.Snapshot:
                     DDT_DisplayServiceData ddtSrvRoSr = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayServiceData;
                     DataLink_Sr lblDatLnkSr = _sortLblFileLinkSelection.SelectedItem as DataLink_Sr;
-                    ((Label_Sr)lblItem_).InsertNewDataLink(ddtSrvRoSr.Service, ddtSrvRoSr.Data, lblDatLnkSr.SubName);
-                    lblItem_.RemoveLink(lblDatLnkSr);
+                    ((Label_Sr)lblItem).InsertNewDataLink(ddtSrvRoSr.Service, ddtSrvRoSr.Data, lblDatLnkSr.SubName);
+                    lblItem.RemoveLink(lblDatLnkSr);
                     break;
                 case Labels.Categories.Extended:
                     DDT_DisplayServiceData ddtSrvRoEx = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayServiceData;
                     DataLink_Ex lblDatLnkEx = _sortLblFileLinkSelection.SelectedItem as DataLink_Ex;
-                    ((Label_Ex)lblItem_).InsertNewDataLink(ddtSrvRoEx.Service, ddtSrvRoEx.Data, lblDatLnkEx.SubName);
-                    lblItem_.RemoveLink(lblDatLnkEx);
+                    ((Label_Ex)lblItem).InsertNewDataLink(ddtSrvRoEx.Service, ddtSrvRoEx.Data, lblDatLnkEx.SubName);
+                    lblItem.RemoveLink(lblDatLnkEx);
                     break;
                 case Labels.Categories.Fault:
                     DDT_DisplayDevice ddtDevFt = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayDevice;
                     DataLink_Ft lblDatLnkFt = _sortLblFileLinkSelection.SelectedItem as DataLink_Ft;
-                    ((Label_Ft)lblItem_).InsertNewDataLink(ddtDevFt.Device, ddtDevFt.FailureType, lblDatLnkFt.SubName);
-                    lblItem_.RemoveLink(lblDatLnkFt);
+                    ((Label_Ft)lblItem).InsertNewDataLink(ddtDevFt.Device, ddtDevFt.FailureType, lblDatLnkFt.SubName);
+                    lblItem.RemoveLink(lblDatLnkFt);
                     break;
                 case Labels.Categories.DataSaving:
                     DDT_DID ddtDat = _sortDdtFileLinkSelection.SelectedItem as DDT_DID;
                     DataLink_Ds lblDatLnkDs = _sortLblFileLinkSelection.SelectedItem as DataLink_Ds;
-                    ((Label_Ds)lblItem_).InsertNewDataLink(ddtDat, lblDatLnkDs.SubName);
-                    lblItem_.RemoveLink(lblDatLnkDs);
+                    ((Label_Ds)lblItem).InsertNewDataLink(ddtDat, lblDatLnkDs.SubName);
+                    lblItem.RemoveLink(lblDatLnkDs);
                     break;
             }
             SortLblFileLabels(_sortLblFileLabelSelection.SortSelection);
@@ -453,35 +453,35 @@ namespace LorvoFen
         /// </summary>
         private void InsertItem()
         {
-            Label lblItem_ = (Label)_sortLblFileLabelSelection.SelectedItem;
+            Label lblItem = (Label)_sortLblFileLabelSelection.SelectedItem;
             System.Windows.Input.Mouse.OverrideCursor = Cursors.Wait;
-            switch (lblItem_.Category)
+            switch (lblItem.Category)
             {
                 case Labels.Categories.Read:
                     DDT_DisplayServiceData ddtDatSrv = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayServiceData;
-                    ((Label_Rd)lblItem_).InsertNewDataLink(ddtDatSrv.Service, ddtDatSrv.Data, ((LinkGeneric)_sortLblFileLinkSelection.SelectedItem).SubName);
+                    ((Label_Rd)lblItem).InsertNewDataLink(ddtDatSrv.Service, ddtDatSrv.Data, ((LinkGeneric)_sortLblFileLinkSelection.SelectedItem).SubName);
                     break;
                 case Labels.Categories.Scripts:
-                    DDT_DisplayService ddtDatSrvW = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayService;
-                    ((Label_Sc)lblItem_).InsertNewRqLink(ddtDatSrvW.Service, ((LinkGeneric)_sortLblFileLinkSelection.SelectedItem).SubName);
+                    DDT_DisplayService ddtSrv = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayService;
+                    ((Label_Sc)lblItem).InsertNewRqLink(ddtSrv.Service, ((LinkGeneric)_sortLblFileLinkSelection.SelectedItem).SubName);
                     break;
                 case Labels.Categories.Snapshot:
-                    DDT_DisplayServiceData ddtSrvIo = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayServiceData;
-                    ((Label_Sr)lblItem_).InsertNewDataLink(ddtSrvIo.Service, ddtSrvIo.Data, ((LinkGeneric)_sortLblFileLinkSelection.SelectedItem).SubName);
+                    DDT_DisplayServiceData ddtResSrv = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayServiceData;
+                    ((Label_Sr)lblItem).InsertNewDataLink(ddtResSrv.Service, ddtResSrv.Data, ((LinkGeneric)_sortLblFileLinkSelection.SelectedItem).SubName);
                     break;
                 case Labels.Categories.Fault:
-                    DDT_DisplayDevice ddtSrvRt = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayDevice;
-                    ((Label_Ft)lblItem_).InsertNewDataLink(ddtSrvRt.Device, ddtSrvRt.FailureType, ((LinkGeneric)_sortLblFileLinkSelection.SelectedItem).SubName);
+                    DDT_DisplayDevice ddtDevFt = _sortDdtFileLinkSelection.SelectedItem as DDT_DisplayDevice;
+                    ((Label_Ft)lblItem).InsertNewDataLink(ddtDevFt.Device, ddtDevFt.FailureType, ((LinkGeneric)_sortLblFileLinkSelection.SelectedItem).SubName);
                     break;
                 case Labels.Categories.DataCalibration:
                     // Session labels insert a whole DID relative to the selected link object,
                     // rather than by SubName.
-                    DDT_DID ddtSrvSc = _sortDdtFileLinkSelection.SelectedItem as DDT_DID;
-                    ((Label_Dc)lblItem_).InsertNewDid(ddtSrvSc, ((DataLink_Dc)_sortLblFileLinkSelection.SelectedItem));
+                    DDT_DID ddtDid = _sortDdtFileLinkSelection.SelectedItem as DDT_DID;
+                    ((Label_Dc)lblItem).InsertNewDid(ddtDid, ((DataLink_Dc)_sortLblFileLinkSelection.SelectedItem));
                     break;
                 case Labels.Categories.DataSaving:
-                    DDT_DID ddtRoDat = _sortDdtFileLinkSelection.SelectedItem as DDT_DID;
-                    ((Label_Ds)lblItem_).InsertNewDataLink(ddtRoDat, ((LinkGeneric)_sortLblFileLinkSelection.SelectedItem).SubName);
+                    DDT_DID ddtDat = _sortDdtFileLinkSelection.SelectedItem as DDT_DID;
+                    ((Label_Ds)lblItem).InsertNewDataLink(ddtDat, ((LinkGeneric)_sortLblFileLinkSelection.SelectedItem).SubName);
                     break;
             }
             SortLblFileLabels(_sortLblFileLabelSelection.SortSelection);
@@ -497,26 +497,26 @@ namespace LorvoFen
         /// </summary>
         private void RemoveItem()
         {
-            Label lblItem_ = (Label)_sortLblFileLabelSelection.SelectedItem;
-            LinkGeneric linkGen_ = (LinkGeneric)_sortLblFileLinkSelection.SelectedItem;
+            Label lblItem = (Label)_sortLblFileLabelSelection.SelectedItem;
+            LinkGeneric linkGen = (LinkGeneric)_sortLblFileLinkSelection.SelectedItem;
             // The menu and the button stay enabled when the user clears the link selection;
             // with no link selected there is nothing to remove.
-            if (null == linkGen_)
+            if (null == linkGen)
             {
                 return;
             }
             System.Windows.Input.Mouse.OverrideCursor = Cursors.Wait;
-            if (Labels.Categories.DataCalibration != lblItem_.Category)
+            if (Labels.Categories.DataCalibration != lblItem.Category)
             {
-                if (false == lblItem_.RemoveLink(linkGen_))
+                if (false == lblItem.RemoveLink(linkGen))
                 {
                     MessageBox.Show(Properties.Resources.msbMsgInfBottomOfList, Properties.Resources.msbTitError);
                 }
             }
             else
             {
-                Label_Dc lblDynIdGrp = lblItem_ as Label_Dc;
-                DataLink_Dc dlkDynIdGrp = linkGen_ as DataLink_Dc;
+                Label_Dc lblDynIdGrp = lblItem as Label_Dc;
+                DataLink_Dc dlkDynIdGrp = linkGen as DataLink_Dc;
                 IEnumerable<DataLink_Dc> lstDatLnkGrp = null;
                 // The group of links sharing the DDTRQLink is looked up only when that link is
                 // non-empty. With an empty link the group stays null, and only the single link can
@@ -535,7 +535,7 @@ namespace LorvoFen
                     {
                         if (MessageBoxResult.Yes == MessageBox.Show(Properties.Resources.msbMsgRemoveDid, Properties.Resources.msbTitInfo, MessageBoxButton.YesNo))
                         {
-                            if (!((Label_Dc)lblItem_).RemoveDid((DataLink_Dc)linkGen_))
+                            if (!lblDynIdGrp.RemoveDid(dlkDynIdGrp))
                             {
                                 MessageBox.Show(Properties.Resources.msbMsgInfBottomOfList, Properties.Resources.msbTitError);
                             }
@@ -543,7 +543,7 @@ namespace LorvoFen
                     }
                     else
                     {
-                        if (false == lblItem_.RemoveLink(linkGen_))
+                        if (false == lblItem.RemoveLink(linkGen))
                         {
                             MessageBox.Show(Properties.Resources.msbMsgInfBottomOfList, Properties.Resources.msbTitError);
                         }
@@ -559,13 +559,13 @@ namespace LorvoFen
                         switch (MessageBox.Show(Properties.Resources.msbMsgSeveralDataLinkToRemove, Properties.Resources.msbTitInfo, MessageBoxButton.YesNoCancel))
                         {
                             case MessageBoxResult.Yes:
-                                if (!((Label_Dc)lblItem_).RemoveDid((DataLink_Dc)linkGen_))
+                                if (!lblDynIdGrp.RemoveDid(dlkDynIdGrp))
                                 {
                                     MessageBox.Show(Properties.Resources.msbMsgInfBottomOfList, Properties.Resources.msbTitError);
                                 }
                                 break;
                             case MessageBoxResult.No:
-                                if (false == lblItem_.RemoveLink(linkGen_))
+                                if (false == lblItem.RemoveLink(linkGen))
                                 {
                                     MessageBox.Show(Properties.Resources.msbMsgInfBottomOfList, Properties.Resources.msbTitError);
                                 }
@@ -574,7 +574,7 @@ namespace LorvoFen
                     }
                     else
                     {
-                        if (false == lblItem_.RemoveLink(linkGen_))
+                        if (false == lblItem.RemoveLink(linkGen))
                         {
                             MessageBox.Show(Properties.Resources.msbMsgInfBottomOfList, Properties.Resources.msbTitError);
                         }

@@ -108,7 +108,7 @@ namespace LorvoFen
                 switch (columnHeaderTag)
                 {
                     //Did/Value
-                    case "DdtFileLinkDidValueServiceData_DidValue":
+                    case ColumnsDdtLinks.Tags.DidValueServiceData.LidDidValue:
                         hdtbDdtFileLinkDidValueServiceData_DidValue.FontWeight = FontWeights.Bold;
                         if (_sortDdtFileLinkSelection.Direction == ListSortDirection.Descending)
                         {
@@ -124,7 +124,7 @@ namespace LorvoFen
                         break;
 
                     //Service
-                    case "DdtFileLinkDidValueServiceData_ServiceName":
+                    case ColumnsDdtLinks.Tags.DidValueServiceData.Service:
                         hdtbDdtFileLinkDidValueServiceData_ServiceName.FontWeight = FontWeights.Bold;
                         if (_sortDdtFileLinkSelection.Direction == ListSortDirection.Descending)
                         {
@@ -142,7 +142,7 @@ namespace LorvoFen
                         break;
 
                     //Data
-                    case "DdtFileLinkDidValueServiceData_DataName":
+                    case ColumnsDdtLinks.Tags.DidValueServiceData.Data:
                         hdtbDdtFileLinkDidValueServiceData_DataName.FontWeight = FontWeights.Bold;
                         if (_sortDdtFileLinkSelection.Direction == ListSortDirection.Descending)
                         {
@@ -196,7 +196,7 @@ namespace LorvoFen
                 switch (columnHeaderTag)
                 {
                     //Did/Value
-                    case "DdtFileLinkDidValueDidName_DidValue":
+                    case ColumnsDdtLinks.Tags.DidValueDidName.DidValue:
                         hdtbDdtFileLinkDidValueDidName_DidValue.FontWeight = FontWeights.Bold;
                         if (_sortDdtFileLinkSelection.Direction == ListSortDirection.Descending)
                         {
@@ -212,7 +212,7 @@ namespace LorvoFen
                         break;
 
                     //Did
-                    case "DdtFileLinkDidValueDidName_DidName":
+                    case ColumnsDdtLinks.Tags.DidValueDidName.DidName:
                         hdtbDdtFileLinkDidValueDidName_DidName.FontWeight = FontWeights.Bold;
                         if (_sortDdtFileLinkSelection.Direction == ListSortDirection.Descending)
                         {
@@ -262,7 +262,7 @@ namespace LorvoFen
                 switch (columnHeaderTag)
                 {
                     //Frame
-                    case "DdtFileLinkFrameServiceData_Template":
+                    case ColumnsDdtLinks.Tags.FrameServiceData.Frame:
                         hdtbDdtFileLinkFrameServiceData_Template.FontWeight = FontWeights.Bold;
                         if (_sortDdtFileLinkSelection.Direction == ListSortDirection.Descending)
                         {
@@ -278,7 +278,7 @@ namespace LorvoFen
                         break;
 
                     //Data
-                    case "DdtFileLinkFrameServiceData_DataName":
+                    case ColumnsDdtLinks.Tags.FrameServiceData.Data:
                         hdtbDdtFileLinkFrameServiceData_DataName.FontWeight = FontWeights.Bold;
                         if (_sortDdtFileLinkSelection.Direction == ListSortDirection.Descending)
                         {
@@ -294,7 +294,7 @@ namespace LorvoFen
                         break;
 
                     //Service
-                    case "DdtFileLinkFrameServiceData_ServiceName":
+                    case ColumnsDdtLinks.Tags.FrameServiceData.Service:
                         hdtbDdtFileLinkFrameServiceData_ServiceName.FontWeight = FontWeights.Bold;
                         if (_sortDdtFileLinkSelection.Direction == ListSortDirection.Descending)
                         {
@@ -344,7 +344,7 @@ namespace LorvoFen
                 switch (columnHeaderTag)
                 {
                     //Frame
-                    case "DdtFileLinkFrameService_Template":
+                    case ColumnsDdtLinks.Tags.FrameService.Frame:
                         hdtbDdtFileLinkFrameService_Template.FontWeight = FontWeights.Bold;
                         if (_sortDdtFileLinkSelection.Direction == ListSortDirection.Descending)
                         {
@@ -359,7 +359,7 @@ namespace LorvoFen
                         break;
 
                     //Service
-                    case "DdtFileLinkFrameService_ServiceName":
+                    case ColumnsDdtLinks.Tags.FrameService.Service:
                         hdtbDdtFileLinkFrameService_ServiceName.FontWeight = FontWeights.Bold;
                         if (_sortDdtFileLinkSelection.Direction == ListSortDirection.Descending)
                         {
@@ -409,7 +409,7 @@ namespace LorvoFen
                 switch (columnHeaderTag)
                 {
                     //Fault
-                    case "DdtFileLinkDevice_FaultCode":
+                    case ColumnsDdtLinks.Tags.DdtDevice.DeviceValue:
                         hdtbDdtFileLinkDevice_FaultCode.FontWeight = FontWeights.Bold;
                         if (_sortDdtFileLinkSelection.Direction == ListSortDirection.Descending)
                         {
@@ -425,7 +425,7 @@ namespace LorvoFen
                         break;
 
                     //Failure type
-                    case "DdtFileLinkDevice_FailureType":
+                    case ColumnsDdtLinks.Tags.DdtDevice.FailureType:
                         hdtbDdtFileLinkDevice_FailureType.FontWeight = FontWeights.Bold;
                         if (_sortDdtFileLinkSelection.Direction == ListSortDirection.Descending)
                         {
@@ -441,7 +441,7 @@ namespace LorvoFen
                         break;
 
                     //Device  
-                    case "DdtFileLinkDevice_DeviceName":
+                    case ColumnsDdtLinks.Tags.DdtDevice.DeviceName:
                         hdtbDdtFileLinkDevice_DeviceName.FontWeight = FontWeights.Bold;
                         if (_sortDdtFileLinkSelection.Direction == ListSortDirection.Descending)
                         {
@@ -548,7 +548,7 @@ namespace LorvoFen
                 switch (sortSelectionTag)
                 {
                     //Type
-                    case "LblFileLabels_LabelType":
+                    case ColumnsLblLabels.Tags.Type:
                         hdtbLblFileLabels_LabelType.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLabelSelection.Direction == ListSortDirection.Descending)
                         {
@@ -563,7 +563,7 @@ namespace LorvoFen
                         _sortLblFileLabelSelection.Add("LabelId", ListSortDirection.Ascending);
                         break;
                     //Id
-                    case "LblFileLabels_LabelId":
+                    case ColumnsLblLabels.Tags.LabelId:
                         hdtbLblFileLabels_LabelId.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLabelSelection.Direction == ListSortDirection.Descending)
                         {
@@ -578,7 +578,7 @@ namespace LorvoFen
                         _sortLblFileLabelSelection.Add("Category", ListSortDirection.Ascending);
                         break;
                     //Status
-                    case "LblFileLabels_Status":
+                    case ColumnsLblLabels.Tags.Status:
                         hdtbLblFileLabels_LabelStatus.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLabelSelection.Direction == ListSortDirection.Descending)
                         {
@@ -817,7 +817,7 @@ namespace LorvoFen
                 switch (columnHeaderTag)
                 {
                     //Order
-                    case "LblFileLinkCommon_Order":
+                    case ColumnsLblLinks.Tags.Common.Order:
                         hdtbLblFileLinkServiceData_Order.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Descending)
                         {
@@ -838,7 +838,7 @@ namespace LorvoFen
                         break;
 
                     //Status
-                    case "LblFileLinkCommon_Status":
+                    case ColumnsLblLinks.Tags.Common.Status:
                         hdtbLblFileServiceData_Status.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Descending)
                         {
@@ -855,7 +855,7 @@ namespace LorvoFen
                         break;
 
                     //Service
-                    case "LblFileLinkServiceData_ServiceName":
+                    case ColumnsLblLinks.Tags.LinkServiceData.DdtRqLink:
                         hdtbLblFileLinkServiceData_ServiceName.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Descending)
                         {
@@ -873,7 +873,7 @@ namespace LorvoFen
                         break;
 
                     //Data
-                    case "LblFileLinkServiceData_DataName":
+                    case ColumnsLblLinks.Tags.LinkServiceData.DdtLink:
                         hdtbLblFileLinkServiceData_DataName.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Descending)
                         {

@@ -59,7 +59,7 @@ namespace LorvoFen
             {
                 switch (columnHeaderTag)
                 {
-                    case "LblFileLinkCommon_Order":
+                    case ColumnsLblLinks.Tags.Common.Order:
                         hdtbLblFileLinkFault_Order.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
@@ -77,7 +77,7 @@ namespace LorvoFen
                             btnDown.IsEnabled = true;
                         }
                         break;
-                    case "LblFileLinkCommon_Status":
+                    case ColumnsLblLinks.Tags.Common.Status:
                         hdtbLblFileLinkFault_Status.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
@@ -94,7 +94,7 @@ namespace LorvoFen
                         _sortLblFileLinkSelection.Add("DTC_FT", ListSortDirection.Ascending);
 
                         break;
-                    case "LblFileLinkFault_DtcCode":
+                    case ColumnsLblLinks.Tags.LinkFault.IdDtc:
                         hdtbLblFileLinkFault_DtcCode.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
@@ -111,7 +111,7 @@ namespace LorvoFen
                         _sortLblFileLinkSelection.Add("DTC_FT", _sortLblFileLinkSelection.Direction);
 
                         break;
-                    case "LblFileLinkFault_DtcFt":
+                    case ColumnsLblLinks.Tags.LinkFault.DtcFt:
                         hdtbLblFileLinkFault_DtcFt.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
@@ -126,7 +126,7 @@ namespace LorvoFen
                         _sortLblFileLinkSelection.Add("ID_DTC", _sortLblFileLinkSelection.Direction);
 
                         break;
-                    case "LblFileLinkFault_DtcName":
+                    case ColumnsLblLinks.Tags.LinkFault.DdtLink:
                         hdTbLblFileLinkFault_DtcName.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
@@ -178,7 +178,7 @@ namespace LorvoFen
             {
                 switch (columnHeaderTag)
                 {
-                    case "LblFileLinkCommon_Order":
+                    case ColumnsLblLinks.Tags.Common.Order:
                         hdtbLblFileLinkScripts_Order.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
@@ -197,7 +197,7 @@ namespace LorvoFen
                             btnDown.IsEnabled = true;
                         }
                         break;
-                    case "LblFileLinkCommon_Status":
+                    case ColumnsLblLinks.Tags.Common.Status:
                         hdtbLblFileLinkScripts_Status.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
@@ -211,7 +211,7 @@ namespace LorvoFen
                         _sortLblFileLinkSelection.Add("StatusOkKo", _sortLblFileLinkSelection.Direction);
                         _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
                         break;
-                    case "LblFileLinkScripts_Template":
+                    case ColumnsLblLinks.Tags.LinkScripts.Template:
                         hdtbLblFileLinkScripts_Template.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
@@ -225,7 +225,7 @@ namespace LorvoFen
                         _sortLblFileLinkSelection.Add("StatusOkKo", ListSortDirection.Ascending);
                         _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
                         break;
-                    case "LblFileLinkScripts_ServiceName":
+                    case ColumnsLblLinks.Tags.LinkScripts.DdtRqLink:
                         hdtbLblFileLinkScripts_ServiceName.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
@@ -241,7 +241,7 @@ namespace LorvoFen
                         _sortLblFileLinkSelection.Add("StatusOkKo", ListSortDirection.Ascending);
                         _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
                         break;
-                    case "LblFileLinkScripts_Time":
+                    case ColumnsLblLinks.Tags.LinkScripts.Time:
                         hdtbLblFileLinkScripts_Time.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
@@ -291,7 +291,7 @@ namespace LorvoFen
             {
                 switch (columnHeaderTag)
                 {
-                    case "LblFileLinkCommon_Order":
+                    case ColumnsLblLinks.Tags.Common.Order:
                         hdtbLblFileLinkDcal_Order.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
@@ -309,7 +309,7 @@ namespace LorvoFen
                             btnDown.IsEnabled = true;
                         }
                         break;
-                    case "LblFileLinkCommon_Status":
+                    case ColumnsLblLinks.Tags.Common.Status:
                         hdtbLblFileLinkDcal_Status.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
@@ -322,7 +322,7 @@ namespace LorvoFen
                         _sortLblFileLinkSelection.Add("StatusOkKo", _sortLblFileLinkSelection.Direction);
                         _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
                         break;
-                    case "LblFileLinkDcal_DidValue":
+                    case ColumnsLblLinks.Tags.LinkDcal.DidValue:
                         hdtbLblFileLinkDcal_DidValue.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
@@ -338,7 +338,7 @@ namespace LorvoFen
                         _sortLblFileLinkSelection.Add("StatusOkKo", ListSortDirection.Ascending);
                         _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
                         break;
-                    case "LblFileLinkDcal_DidName":
+                    case ColumnsLblLinks.Tags.LinkDcal.DidName:
                         hdtbLblFileLinkDcal_DidName.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
@@ -353,7 +353,7 @@ namespace LorvoFen
                         _sortLblFileLinkSelection.Add("StatusOkKo", ListSortDirection.Ascending);
                         _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
                         break;
-                    case "LblFileLinkDcal_Data":
+                    case ColumnsLblLinks.Tags.LinkDcal.DdtLink:
                         hdtbLblFileLinkDcal_Data.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
@@ -402,7 +402,7 @@ namespace LorvoFen
             {
                 switch (columnHeaderTag)
                 {
-                    case "LblFileLinkCommon_Order":
+                    case ColumnsLblLinks.Tags.Common.Order:
                         hdtbLblFileLinkDataSaving_Order.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
@@ -420,7 +420,7 @@ namespace LorvoFen
                             btnDown.IsEnabled = true;
                         }
                         break;
-                    case "LblFileLinkCommon_Status":
+                    case ColumnsLblLinks.Tags.Common.Status:
                         hdtbLblFileLinkDataSaving_Status.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
@@ -433,7 +433,7 @@ namespace LorvoFen
                         _sortLblFileLinkSelection.Add("StatusOkKo", _sortLblFileLinkSelection.Direction);
                         _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
                         break;
-                    case "LblFileLinkDataSaving_DidValue":
+                    case ColumnsLblLinks.Tags.LinkDataSaving.DidValue:
                         hdtbLblFileLinkDataSaving_DidValue.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
@@ -449,7 +449,7 @@ namespace LorvoFen
                         _sortLblFileLinkSelection.Add("StatusOkKo", ListSortDirection.Ascending);
                         _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
                         break;
-                    case "LblFileLinkDataSaving_DidName":
+                    case ColumnsLblLinks.Tags.LinkDataSaving.DdtRqLink:
                         hdtbLblFileLinkDataSaving_DidName.FontWeight = FontWeights.Bold;
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
