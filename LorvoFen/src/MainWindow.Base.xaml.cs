@@ -138,12 +138,12 @@ namespace LorvoFen
             // second contains the first, the first test alone decides.
             if (_labelFile.IsLabelFileLoaded)
             {
-                string ddtVariant = "Label_" + _labelFile.DdtVariant + ".xml";
-                string projectFile = "Src_" + ddtVariant;
+                string labelFileName = "Label_" + _labelFile.DdtVariant + ".xml";
+                string sourceFileName = "Src_" + labelFileName;
 
-                if (!_labelFile.LabelFileInfo.Name.ToLower().Contains(ddtVariant.ToLower()) && !_labelFile.LabelFileInfo.Name.ToLower().Contains(projectFile.ToLower()))
+                if (!_labelFile.LabelFileInfo.Name.ToLower().Contains(labelFileName.ToLower()) && !_labelFile.LabelFileInfo.Name.ToLower().Contains(sourceFileName.ToLower()))
                 {
-                    tbTTLabelFileName.Text = String.Format(Properties.Resources.ERR_DdtVariantNotMatchLabelFileName, _labelFile.LabelFileInfo.Name, _labelFile.DdtVariant, ddtVariant, projectFile);
+                    tbTTLabelFileName.Text = String.Format(Properties.Resources.ERR_DdtVariantNotMatchLabelFileName, _labelFile.LabelFileInfo.Name, _labelFile.DdtVariant, labelFileName, sourceFileName);
                     tbLabelFileName.FontWeight = FontWeights.Bold;
                     tbLabelFileName.Foreground = Brushes.Red;
                     ttLabelFileName.Visibility = Visibility.Visible;

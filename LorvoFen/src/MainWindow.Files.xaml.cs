@@ -33,21 +33,21 @@ namespace LorvoFen
         private void BtnDown_Click(object sender, RoutedEventArgs e)
         {
             Mouse.OverrideCursor = Cursors.Wait;
-            bool b;
+            bool moved;
             // Data calibration links are moved as a whole DID group; any other label moves the
             // single link.
             if (LabelFileLibrary.Labels.Categories.DataCalibration == (_sortLblFileLabelSelection.SelectedItem as LabelFileLibrary.Label).Category)
             {
-                b = (_sortLblFileLinkSelection.SelectedItem as LabelFileLibrary.DataLink_Dc).MoveDidDown();
+                moved = (_sortLblFileLinkSelection.SelectedItem as LabelFileLibrary.DataLink_Dc).MoveDidDown();
             }
             else
             {
-                b = (_sortLblFileLinkSelection.SelectedItem as LabelFileLibrary.LinkGeneric).MoveDown();
+                moved = (_sortLblFileLinkSelection.SelectedItem as LabelFileLibrary.LinkGeneric).MoveDown();
             }
 
             // A false result means the item is already last, so nothing moved and no re-sort is
             // needed.
-            if (!b)
+            if (!moved)
             {
                 MessageBox.Show(Properties.Resources.msbMsgInfBottomOfList, Properties.Resources.msbTitWarning);
             }
@@ -57,7 +57,7 @@ namespace LorvoFen
                 _sortLblFileLinkSelection.ListView.Items.SortDescriptions.Clear();
                 // Sort descriptions are cleared first so SubName is the only key and the new order
                 // shows immediately.
-                _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
+                _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.SubName, ListSortDirection.Ascending);
             }
             Mouse.OverrideCursor = null;
         }
@@ -308,10 +308,10 @@ namespace LorvoFen
             }
             // Missing folder keys are created empty so later reads return an empty string, which
             // the dialogs treat as "no remembered folder".
-            if (_appConfig.Get("FolderLabel") == null) _appConfig.Add("FolderLabel", string.Empty);
-            if (_appConfig.Get("FolderDdt") == null) _appConfig.Add("FolderDdt", string.Empty);
-            if (_appConfig.Get("FolderXls") == null) _appConfig.Add("FolderXls", string.Empty);
-            if (_appConfig.Get("FolderCsv") == null) _appConfig.Add("FolderCsv", string.Empty);
+            if (_appConfig.Get(CONFIG.KEYS.FOLDER_LBL) == null) _appConfig.Add(CONFIG.KEYS.FOLDER_LBL, string.Empty);
+            if (_appConfig.Get(CONFIG.KEYS.FOLDER_DDT) == null) _appConfig.Add(CONFIG.KEYS.FOLDER_DDT, string.Empty);
+            if (_appConfig.Get(CONFIG.KEYS.FOLDER_XLS) == null) _appConfig.Add(CONFIG.KEYS.FOLDER_XLS, string.Empty);
+            if (_appConfig.Get(CONFIG.KEYS.FOLDER_CSV) == null) _appConfig.Add(CONFIG.KEYS.FOLDER_CSV, string.Empty);
         }
 
         /// <summary>
@@ -492,7 +492,7 @@ namespace LorvoFen
         {
             var openFileDialog = new OpenFileDialog();
             // An empty remembered folder leaves the dialog on its own default directory.
-            if (string.Empty != _appConfig.Get("FolderLabel")) openFileDialog.InitialDirectory = _appConfig.Get("FolderLabel");
+            if (string.Empty != _appConfig.Get(CONFIG.KEYS.FOLDER_LBL)) openFileDialog.InitialDirectory = _appConfig.Get(CONFIG.KEYS.FOLDER_LBL);
             // Two filter entries: index files "Label_*.xml" and source files "Src_Label_*.xml".
             openFileDialog.Filter = "Labels files (*.xml)|Label_*.xml|Source labels files (*.xml)|Src_Label_*.xml";
             openFileDialog.Multiselect = false;
@@ -501,7 +501,7 @@ namespace LorvoFen
                 var lblFileinfo = new FileInfo(openFileDialog.FileName);
 
                 // The chosen folder is remembered for the next opening.
-                _appConfig.Set("FolderLabel", lblFileinfo.DirectoryName);
+                _appConfig.Set(CONFIG.KEYS.FOLDER_LBL, lblFileinfo.DirectoryName);
 
                 // Opening through the dialog always tries to link the DDT file automatically.
                 LoadLabelFile(lblFileinfo, true);
@@ -632,7 +632,7 @@ namespace LorvoFen
         {
             var openFileDialog = new OpenFileDialog();
             // Same rule as labels: an empty remembered folder keeps the dialog default.
-            if (string.Empty != _appConfig.Get("FolderDdt")) openFileDialog.InitialDirectory = _appConfig.Get("FolderDdt");
+            if (string.Empty != _appConfig.Get(CONFIG.KEYS.FOLDER_DDT)) openFileDialog.InitialDirectory = _appConfig.Get(CONFIG.KEYS.FOLDER_DDT);
             openFileDialog.FileName = _labelFile.DdtVariant + ".xml";
             // The filter only lists files whose name starts with the label file's variant.
             openFileDialog.Filter = "DDT files (*.xml)|" + _labelFile.DdtVariant + "*.xml";
@@ -642,7 +642,7 @@ namespace LorvoFen
                 FileInfo ddtFileInfo = new FileInfo(openFileDialog.FileName);
 
                 // The chosen DDT folder is remembered for the next opening.
-                _appConfig.Set("FolderDdt", ddtFileInfo.DirectoryName);
+                _appConfig.Set(CONFIG.KEYS.FOLDER_DDT, ddtFileInfo.DirectoryName);
 
                 LinkDDTFile(ddtFileInfo);
 

@@ -614,7 +614,7 @@ namespace LorvoFen
                 // After a successful move, the link grid sort is reset to SubName ascending, so
                 // the moved link appears in its new place.
                 _sortLblFileLinkSelection.Clear();
-                _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
+                _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.SubName, ListSortDirection.Ascending);
             }
             System.Windows.Input.Mouse.OverrideCursor = null;
         }

@@ -120,7 +120,7 @@ namespace LorvoFen
                         }
                         // Only the sort key name is registered here. It must be a property of the
                         // bound row items.
-                        _sortDdtFileLinkSelection.Add("LidDidValue", _sortDdtFileLinkSelection.Direction);
+                        _sortDdtFileLinkSelection.Add(ColumnsDdtLinks.Properties.LidDidValue, _sortDdtFileLinkSelection.Direction);
                         break;
 
                     //Service
@@ -134,11 +134,11 @@ namespace LorvoFen
                         {
                             hdtbDdtFileLinkDidValueServiceData_ServiceName.Text += "▲";
                         }
-                        _sortDdtFileLinkSelection.Add("ServiceName", _sortDdtFileLinkSelection.Direction);
+                        _sortDdtFileLinkSelection.Add(ColumnsDdtLinks.Properties.Service, _sortDdtFileLinkSelection.Direction);
 
                         //IF Descending = selecting two Service columns are sorted normally;
                         //     does not become descending inside the same groep any longer
-                        _sortDdtFileLinkSelection.Add("LidDidValue", ListSortDirection.Ascending);
+                        _sortDdtFileLinkSelection.Add(ColumnsDdtLinks.Properties.LidDidValue, ListSortDirection.Ascending);
                         break;
 
                     //Data
@@ -152,11 +152,11 @@ namespace LorvoFen
                         {
                             hdtbDdtFileLinkDidValueServiceData_DataName.Text += "▲";
                         }
-                        _sortDdtFileLinkSelection.Add("DataName", _sortDdtFileLinkSelection.Direction);
+                        _sortDdtFileLinkSelection.Add(ColumnsDdtLinks.Properties.Data, _sortDdtFileLinkSelection.Direction);
 
                         //IF Descending = selecting two Data columns are sorted normally;
                         //     does not become descending inside the same groep any longer
-                        _sortDdtFileLinkSelection.Add("LidDidValue", ListSortDirection.Ascending);
+                        _sortDdtFileLinkSelection.Add(ColumnsDdtLinks.Properties.LidDidValue, ListSortDirection.Ascending);
                         break;
 
                     default:
@@ -208,7 +208,7 @@ namespace LorvoFen
                         }
                         // This list has a single key per column and no tie-breaker, so the order
                         // of equal values is not fixed by this code.
-                        _sortDdtFileLinkSelection.Add("Value", _sortDdtFileLinkSelection.Direction);
+                        _sortDdtFileLinkSelection.Add(ColumnsDdtLinks.Properties.DidValue, _sortDdtFileLinkSelection.Direction);
                         break;
 
                     //Did
@@ -222,7 +222,7 @@ namespace LorvoFen
                         {
                             hdtbDdtFileLinkDidValueDidName_DidName.Text += "▲";
                         }
-                        _sortDdtFileLinkSelection.Add("Name", _sortDdtFileLinkSelection.Direction);
+                        _sortDdtFileLinkSelection.Add(ColumnsDdtLinks.Properties.DidName, _sortDdtFileLinkSelection.Direction);
                         break;
 
                     default:
@@ -272,9 +272,9 @@ namespace LorvoFen
                         {
                             hdtbDdtFileLinkFrameServiceData_Template.Text += "▲";
                         }
-                        _sortDdtFileLinkSelection.Add("Frame", _sortDdtFileLinkSelection.Direction);
+                        _sortDdtFileLinkSelection.Add(ColumnsDdtLinks.Properties.Frame, _sortDdtFileLinkSelection.Direction);
                         // The secondary key stays ascending whatever the primary direction is.
-                        _sortDdtFileLinkSelection.Add("DataName", ListSortDirection.Ascending);
+                        _sortDdtFileLinkSelection.Add(ColumnsDdtLinks.Properties.Data, ListSortDirection.Ascending);
                         break;
 
                     //Data
@@ -288,9 +288,9 @@ namespace LorvoFen
                         {
                             hdtbDdtFileLinkFrameServiceData_DataName.Text += "▲";
                         }
-                        _sortDdtFileLinkSelection.Add("DataName", _sortDdtFileLinkSelection.Direction);
+                        _sortDdtFileLinkSelection.Add(ColumnsDdtLinks.Properties.Data, _sortDdtFileLinkSelection.Direction);
                         // The secondary key stays ascending whatever the primary direction is.
-                        _sortDdtFileLinkSelection.Add("Frame", ListSortDirection.Ascending);
+                        _sortDdtFileLinkSelection.Add(ColumnsDdtLinks.Properties.Frame, ListSortDirection.Ascending);
                         break;
 
                     //Service
@@ -304,9 +304,9 @@ namespace LorvoFen
                         {
                             hdtbDdtFileLinkFrameServiceData_ServiceName.Text += "▲";
                         }
-                        _sortDdtFileLinkSelection.Add("ServiceName", _sortDdtFileLinkSelection.Direction);
+                        _sortDdtFileLinkSelection.Add(ColumnsDdtLinks.Properties.Service, _sortDdtFileLinkSelection.Direction);
                         // The secondary key stays ascending whatever the primary direction is.
-                        _sortDdtFileLinkSelection.Add("DataName", ListSortDirection.Ascending);
+                        _sortDdtFileLinkSelection.Add(ColumnsDdtLinks.Properties.Data, ListSortDirection.Ascending);
                         break;
 
                     default:
@@ -355,7 +355,7 @@ namespace LorvoFen
                             hdtbDdtFileLinkFrameService_Template.Text += "▲";
                         }
                         // A single key per column, with no tie-breaker.
-                        _sortDdtFileLinkSelection.Add("Frame", _sortDdtFileLinkSelection.Direction);
+                        _sortDdtFileLinkSelection.Add(ColumnsDdtLinks.Properties.Frame, _sortDdtFileLinkSelection.Direction);
                         break;
 
                     //Service
@@ -369,7 +369,7 @@ namespace LorvoFen
                         {
                             hdtbDdtFileLinkFrameService_ServiceName.Text += "▲";
                         }
-                        _sortDdtFileLinkSelection.Add("ServiceName", _sortDdtFileLinkSelection.Direction);
+                        _sortDdtFileLinkSelection.Add(ColumnsDdtLinks.Properties.Service, _sortDdtFileLinkSelection.Direction);
                         break;
 
                     default:
@@ -420,8 +420,8 @@ namespace LorvoFen
                             hdtbDdtFileLinkDevice_FaultCode.Text += "▲";
                         }
                         //Not a DDT element
-                        _sortDdtFileLinkSelection.Add("DeviceValue", _sortDdtFileLinkSelection.Direction);
-                        _sortDdtFileLinkSelection.Add("FailureTypeValue", _sortDdtFileLinkSelection.Direction);
+                        _sortDdtFileLinkSelection.Add(ColumnsDdtLinks.Properties.DeviceValue, _sortDdtFileLinkSelection.Direction);
+                        _sortDdtFileLinkSelection.Add(ColumnsDdtLinks.Properties.FailureType, _sortDdtFileLinkSelection.Direction);
                         break;
 
                     //Failure type
@@ -436,8 +436,8 @@ namespace LorvoFen
                             hdtbDdtFileLinkDevice_FailureType.Text += "▲";
                         }
                         //Not a DDT element
-                        _sortDdtFileLinkSelection.Add("FailureTypeValue", _sortDdtFileLinkSelection.Direction);
-                        _sortDdtFileLinkSelection.Add("DeviceValue", _sortDdtFileLinkSelection.Direction);
+                        _sortDdtFileLinkSelection.Add(ColumnsDdtLinks.Properties.FailureType, _sortDdtFileLinkSelection.Direction);
+                        _sortDdtFileLinkSelection.Add(ColumnsDdtLinks.Properties.DeviceValue, _sortDdtFileLinkSelection.Direction);
                         break;
 
                     //Device  
@@ -452,8 +452,8 @@ namespace LorvoFen
                             hdtbDdtFileLinkDevice_DeviceName.Text += "▲";
                         }
                         //Not a DDT element
-                        _sortDdtFileLinkSelection.Add("DeviceName", _sortDdtFileLinkSelection.Direction);
-                        _sortDdtFileLinkSelection.Add("FailureTypeValue", _sortDdtFileLinkSelection.Direction);
+                        _sortDdtFileLinkSelection.Add(ColumnsDdtLinks.Properties.DeviceName, _sortDdtFileLinkSelection.Direction);
+                        _sortDdtFileLinkSelection.Add(ColumnsDdtLinks.Properties.FailureType, _sortDdtFileLinkSelection.Direction);
                         break;
 
                     default:
@@ -558,9 +558,9 @@ namespace LorvoFen
                         {
                             hdtbLblFileLabels_LabelType.Text += "▲";
                         }
-                        _sortLblFileLabelSelection.Add("Category", _sortLblFileLabelSelection.Direction);
-                        _sortLblFileLabelSelection.Add("Status", ListSortDirection.Ascending);
-                        _sortLblFileLabelSelection.Add("LabelId", ListSortDirection.Ascending);
+                        _sortLblFileLabelSelection.Add(ColumnsLblLabels.Properties.Type, _sortLblFileLabelSelection.Direction);
+                        _sortLblFileLabelSelection.Add(ColumnsLblLabels.Properties.Status, ListSortDirection.Ascending);
+                        _sortLblFileLabelSelection.Add(ColumnsLblLabels.Properties.LabelId, ListSortDirection.Ascending);
                         break;
                     //Id
                     case ColumnsLblLabels.Tags.LabelId:
@@ -573,9 +573,9 @@ namespace LorvoFen
                         {
                             hdtbLblFileLabels_LabelId.Text += "▲";
                         }
-                        _sortLblFileLabelSelection.Add("LabelId", _sortLblFileLabelSelection.Direction);
-                        _sortLblFileLabelSelection.Add("Status", ListSortDirection.Ascending);
-                        _sortLblFileLabelSelection.Add("Category", ListSortDirection.Ascending);
+                        _sortLblFileLabelSelection.Add(ColumnsLblLabels.Properties.LabelId, _sortLblFileLabelSelection.Direction);
+                        _sortLblFileLabelSelection.Add(ColumnsLblLabels.Properties.Status, ListSortDirection.Ascending);
+                        _sortLblFileLabelSelection.Add(ColumnsLblLabels.Properties.Type, ListSortDirection.Ascending);
                         break;
                     //Status
                     case ColumnsLblLabels.Tags.Status:
@@ -588,9 +588,9 @@ namespace LorvoFen
                         {
                             hdtbLblFileLabels_LabelStatus.Text += "▲";
                         }
-                        _sortLblFileLabelSelection.Add("Status", _sortLblFileLabelSelection.Direction);
-                        _sortLblFileLabelSelection.Add("Category", ListSortDirection.Ascending);
-                        _sortLblFileLabelSelection.Add("LabelId", ListSortDirection.Ascending);
+                        _sortLblFileLabelSelection.Add(ColumnsLblLabels.Properties.Status, _sortLblFileLabelSelection.Direction);
+                        _sortLblFileLabelSelection.Add(ColumnsLblLabels.Properties.Type, ListSortDirection.Ascending);
+                        _sortLblFileLabelSelection.Add(ColumnsLblLabels.Properties.LabelId, ListSortDirection.Ascending);
                         break;
 
                     default:
@@ -828,7 +828,7 @@ namespace LorvoFen
                             hdtbLblFileLinkServiceData_Order.Text += "▲";
                         }
                         // The Order column sorts by SubName.
-                        _sortLblFileLinkSelection.Add("SubName", _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.SubName, _sortLblFileLinkSelection.Direction);
                         // Only enable buttons when sorted on this column as lowest number to be sorted
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
@@ -850,8 +850,8 @@ namespace LorvoFen
                         }
                         // StatusOkKo follows the chosen direction. SubName stays ascending, so
                         // rows with the same status keep their stored order.
-                        _sortLblFileLinkSelection.Add("StatusOkKo", _sortLblFileLinkSelection.Direction);
-                        _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.Status, _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.SubName, ListSortDirection.Ascending);
                         break;
 
                     //Service
@@ -867,9 +867,9 @@ namespace LorvoFen
                         }
                         // The Service column sorts by DDTRQLink. Status and SubName break ties in
                         // ascending order.
-                        _sortLblFileLinkSelection.Add("DDTRQLink", _sortLblFileLinkSelection.Direction);
-                        _sortLblFileLinkSelection.Add("StatusOkKo", ListSortDirection.Ascending);
-                        _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.DdtRqLink, _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.Status, ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.SubName, ListSortDirection.Ascending);
                         break;
 
                     //Data
@@ -885,9 +885,9 @@ namespace LorvoFen
                         }
                         // The Data column sorts by DDTLink. Status and SubName break ties in
                         // ascending order.
-                        _sortLblFileLinkSelection.Add("DDTLink", _sortLblFileLinkSelection.Direction);
-                        _sortLblFileLinkSelection.Add("StatusOkKo", ListSortDirection.Ascending);
-                        _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.DdtLink, _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.Status, ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.SubName, ListSortDirection.Ascending);
                         break;
 
                     default:

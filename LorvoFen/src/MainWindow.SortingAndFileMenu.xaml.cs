@@ -70,7 +70,7 @@ namespace LorvoFen
                             this.hdtbLblFileLinkFault_Order.Text += "▼";
                         }
                         // The Order column sorts on the SubName property, not on SubOrder.
-                        _sortLblFileLinkSelection.Add("SubName", _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.SubName, _sortLblFileLinkSelection.Direction);
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
                             btnUp.IsEnabled = true;
@@ -87,11 +87,11 @@ namespace LorvoFen
                         {
                             this.hdtbLblFileLinkFault_Status.Text += "▼";
                         }
-                        _sortLblFileLinkSelection.Add("StatusOkKo", _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.Status, _sortLblFileLinkSelection.Direction);
                         // The extra keys break ties between rows with the same status. They stay
                         // ascending whichever way the status column is sorted.
-                        _sortLblFileLinkSelection.Add("ID_DTC", ListSortDirection.Ascending);
-                        _sortLblFileLinkSelection.Add("DTC_FT", ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.BaseDTC, ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.FailureType, ListSortDirection.Ascending);
 
                         break;
                     case ColumnsLblLinks.Tags.LinkFault.IdDtc:
@@ -106,9 +106,9 @@ namespace LorvoFen
                         }
                         // The failure type follows the clicked direction, while the status in
                         // between is always ascending.
-                        _sortLblFileLinkSelection.Add("ID_DTC", _sortLblFileLinkSelection.Direction);
-                        _sortLblFileLinkSelection.Add("StatusOkKo", ListSortDirection.Ascending);
-                        _sortLblFileLinkSelection.Add("DTC_FT", _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.BaseDTC, _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.Status, ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.FailureType, _sortLblFileLinkSelection.Direction);
 
                         break;
                     case ColumnsLblLinks.Tags.LinkFault.DtcFt:
@@ -121,9 +121,9 @@ namespace LorvoFen
                         {
                             this.hdtbLblFileLinkFault_DtcFt.Text += "▼";
                         }
-                        _sortLblFileLinkSelection.Add("DTC_FT", _sortLblFileLinkSelection.Direction);
-                        _sortLblFileLinkSelection.Add("StatusOkKo", ListSortDirection.Ascending);
-                        _sortLblFileLinkSelection.Add("ID_DTC", _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.FailureType, _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.Status, ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.BaseDTC, _sortLblFileLinkSelection.Direction);
 
                         break;
                     case ColumnsLblLinks.Tags.LinkFault.DdtLink:
@@ -136,9 +136,9 @@ namespace LorvoFen
                         {
                             this.hdTbLblFileLinkFault_DtcName.Text += "▼";
                         }
-                        _sortLblFileLinkSelection.Add("DDTLink", _sortLblFileLinkSelection.Direction);
-                        _sortLblFileLinkSelection.Add("StatusOkKo", ListSortDirection.Ascending);
-                        _sortLblFileLinkSelection.Add("DTC_FT", _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.DdtLink, _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.Status, ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.FailureType, _sortLblFileLinkSelection.Direction);
 
                         break;
                 }
@@ -190,7 +190,7 @@ namespace LorvoFen
                         }
                         // As in the fault table, Order sorts on SubName, and moving rows is only
                         // offered when the sort is ascending.
-                        _sortLblFileLinkSelection.Add("SubName", _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.SubName, _sortLblFileLinkSelection.Direction);
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
                             btnUp.IsEnabled = true;
@@ -208,8 +208,8 @@ namespace LorvoFen
                             this.hdtbLblFileLinkScripts_Status.Text += "▼";
                         }
                         // Rows with the same status keep the ascending SubName order.
-                        _sortLblFileLinkSelection.Add("StatusOkKo", _sortLblFileLinkSelection.Direction);
-                        _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.Status, _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.SubName, ListSortDirection.Ascending);
                         break;
                     case ColumnsLblLinks.Tags.LinkScripts.Template:
                         hdtbLblFileLinkScripts_Template.FontWeight = FontWeights.Bold;
@@ -221,9 +221,9 @@ namespace LorvoFen
                         {
                             this.hdtbLblFileLinkScripts_Template.Text += "▼";
                         }
-                        _sortLblFileLinkSelection.Add("Template", _sortLblFileLinkSelection.Direction);
-                        _sortLblFileLinkSelection.Add("StatusOkKo", ListSortDirection.Ascending);
-                        _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.SendingFrame, _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.Status, ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.SubName, ListSortDirection.Ascending);
                         break;
                     case ColumnsLblLinks.Tags.LinkScripts.DdtRqLink:
                         hdtbLblFileLinkScripts_ServiceName.FontWeight = FontWeights.Bold;
@@ -237,9 +237,9 @@ namespace LorvoFen
                         }
                         // The service-name column sorts on the DDTRQLink property, not on the
                         // displayed text.
-                        _sortLblFileLinkSelection.Add("DDTRQLink", _sortLblFileLinkSelection.Direction);
-                        _sortLblFileLinkSelection.Add("StatusOkKo", ListSortDirection.Ascending);
-                        _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.DdtRqLink, _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.Status, ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.SubName, ListSortDirection.Ascending);
                         break;
                     case ColumnsLblLinks.Tags.LinkScripts.Time:
                         hdtbLblFileLinkScripts_Time.FontWeight = FontWeights.Bold;
@@ -252,9 +252,9 @@ namespace LorvoFen
                             this.hdtbLblFileLinkScripts_Time.Text += "▼";
                         }
                         // The time column sorts on the Time property.
-                        _sortLblFileLinkSelection.Add("Time", _sortLblFileLinkSelection.Direction);
-                        _sortLblFileLinkSelection.Add("StatusOkKo", ListSortDirection.Ascending);
-                        _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.Time, _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.Status, ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.SubName, ListSortDirection.Ascending);
                         break;
                 }
 
@@ -302,7 +302,7 @@ namespace LorvoFen
                             this.hdtbLblFileLinkDcal_Order.Text += "▼";
                         }
                         // Order sorts on SubName.
-                        _sortLblFileLinkSelection.Add("SubName", _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.SubName, _sortLblFileLinkSelection.Direction);
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
                             btnUp.IsEnabled = true;
@@ -319,8 +319,8 @@ namespace LorvoFen
                         {
                             this.hdtbLblFileLinkDcal_Status.Text += "▼";
                         }
-                        _sortLblFileLinkSelection.Add("StatusOkKo", _sortLblFileLinkSelection.Direction);
-                        _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.Status, _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.SubName, ListSortDirection.Ascending);
                         break;
                     case ColumnsLblLinks.Tags.LinkDcal.DidValue:
                         hdtbLblFileLinkDcal_DidValue.FontWeight = FontWeights.Bold;
@@ -334,9 +334,9 @@ namespace LorvoFen
                         }
                         // DIDValue is the main key; status and SubName, both ascending, settle
                         // equal values.
-                        _sortLblFileLinkSelection.Add("DIDValue", _sortLblFileLinkSelection.Direction);
-                        _sortLblFileLinkSelection.Add("StatusOkKo", ListSortDirection.Ascending);
-                        _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.DidValue, _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.Status, ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.SubName, ListSortDirection.Ascending);
                         break;
                     case ColumnsLblLinks.Tags.LinkDcal.DidName:
                         hdtbLblFileLinkDcal_DidName.FontWeight = FontWeights.Bold;
@@ -349,9 +349,9 @@ namespace LorvoFen
                             this.hdtbLblFileLinkDcal_DidName.Text += "▼";
                         }
                         // The DID name column sorts on DDTRQLink.
-                        _sortLblFileLinkSelection.Add("DDTRQLink", _sortLblFileLinkSelection.Direction);
-                        _sortLblFileLinkSelection.Add("StatusOkKo", ListSortDirection.Ascending);
-                        _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.DdtRqLink, _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.Status, ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.SubName, ListSortDirection.Ascending);
                         break;
                     case ColumnsLblLinks.Tags.LinkDcal.DdtLink:
                         hdtbLblFileLinkDcal_Data.FontWeight = FontWeights.Bold;
@@ -364,9 +364,9 @@ namespace LorvoFen
                             this.hdtbLblFileLinkDcal_Data.Text += "▼";
                         }
                         // The data column sorts on DDTLink.
-                        _sortLblFileLinkSelection.Add("DDTLink", _sortLblFileLinkSelection.Direction);
-                        _sortLblFileLinkSelection.Add("StatusOkKo", ListSortDirection.Ascending);
-                        _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.DdtLink, _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.Status, ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.SubName, ListSortDirection.Ascending);
                         break;
                 }
 
@@ -413,7 +413,7 @@ namespace LorvoFen
                             this.hdtbLblFileLinkDataSaving_Order.Text += "▼";
                         }
                         // Order sorts on SubName.
-                        _sortLblFileLinkSelection.Add("SubName", _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.SubName, _sortLblFileLinkSelection.Direction);
                         if (_sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
                             btnUp.IsEnabled = true;
@@ -430,8 +430,8 @@ namespace LorvoFen
                         {
                             this.hdtbLblFileLinkDataSaving_Status.Text += "▼";
                         }
-                        _sortLblFileLinkSelection.Add("StatusOkKo", _sortLblFileLinkSelection.Direction);
-                        _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.Status, _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.SubName, ListSortDirection.Ascending);
                         break;
                     case ColumnsLblLinks.Tags.LinkDataSaving.DidValue:
                         hdtbLblFileLinkDataSaving_DidValue.FontWeight = FontWeights.Bold;
@@ -445,9 +445,9 @@ namespace LorvoFen
                         }
                         // DIDValue is the main key, with ascending status and SubName as
                         // tie-breakers.
-                        _sortLblFileLinkSelection.Add("DIDValue", _sortLblFileLinkSelection.Direction);
-                        _sortLblFileLinkSelection.Add("StatusOkKo", ListSortDirection.Ascending);
-                        _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.DidValue, _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.Status, ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.SubName, ListSortDirection.Ascending);
                         break;
                     case ColumnsLblLinks.Tags.LinkDataSaving.DdtRqLink:
                         hdtbLblFileLinkDataSaving_DidName.FontWeight = FontWeights.Bold;
@@ -460,9 +460,9 @@ namespace LorvoFen
                             this.hdtbLblFileLinkDataSaving_DidName.Text += "▼";
                         }
                         // The DID name column sorts on DDTRQLink.
-                        _sortLblFileLinkSelection.Add("DDTRQLink", _sortLblFileLinkSelection.Direction);
-                        _sortLblFileLinkSelection.Add("StatusOkKo", ListSortDirection.Ascending);
-                        _sortLblFileLinkSelection.Add("SubName", ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.DdtRqLink, _sortLblFileLinkSelection.Direction);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.Status, ListSortDirection.Ascending);
+                        _sortLblFileLinkSelection.Add(ColumnsLblLinks.Properties.SubName, ListSortDirection.Ascending);
                         break;
                 }
 
@@ -598,11 +598,11 @@ namespace LorvoFen
             SaveFileDialog dialog = new SaveFileDialog();
 
             // Config: remember latest path
-            if (string.Empty != _appConfig.Get("FolderLabel"))
+            if (string.Empty != _appConfig.Get(CONFIG.KEYS.FOLDER_LBL))
             {
                 // Start in the folder used last time. When nothing is stored, the dialog falls
                 // back to its default folder.
-                dialog.InitialDirectory = _appConfig.Get("FolderLabel");
+                dialog.InitialDirectory = _appConfig.Get(CONFIG.KEYS.FOLDER_LBL);
             }
 
             // Propose a file name to the user
@@ -617,7 +617,7 @@ namespace LorvoFen
                 FileInfo fileinfo = new FileInfo(dialog.FileName);
 
                 // Config: remember latest path
-                _appConfig.Set("FolderLabel", fileinfo.DirectoryName);
+                _appConfig.Set(CONFIG.KEYS.FOLDER_LBL, fileinfo.DirectoryName);
 
                 // Update the admin data concerning the tool version
                 _labelFile.AdminData.DocRevisions.First().Tool = TOOL_REF;
@@ -652,9 +652,9 @@ namespace LorvoFen
                 SaveFileDialog dialog = new SaveFileDialog();
 
                 // Config: remember latest path
-                if (string.Empty != _appConfig.Get("FolderXls"))
+                if (string.Empty != _appConfig.Get(CONFIG.KEYS.FOLDER_XLS))
                 {
-                    dialog.InitialDirectory = _appConfig.Get("FolderXls");
+                    dialog.InitialDirectory = _appConfig.Get(CONFIG.KEYS.FOLDER_XLS);
                 }
 
                 // Right name for these files
@@ -666,7 +666,7 @@ namespace LorvoFen
                     FileInfo fileinfo = new FileInfo(dialog.FileName);
 
                     // Config: remember latest path
-                    _appConfig.Set("FolderXls", fileinfo.DirectoryName);
+                    _appConfig.Set(CONFIG.KEYS.FOLDER_XLS, fileinfo.DirectoryName);
 
                     // The lock test is only made for a file that already exists. A new file is
                     // written straight away.
@@ -718,9 +718,9 @@ namespace LorvoFen
                 SaveFileDialog dialog = new SaveFileDialog();
 
                 // Config: remember latest path
-                if (string.Empty != _appConfig.Get("FolderCsv"))
+                if (string.Empty != _appConfig.Get(CONFIG.KEYS.FOLDER_CSV))
                 {
-                    dialog.InitialDirectory = _appConfig.Get("FolderCsv");
+                    dialog.InitialDirectory = _appConfig.Get(CONFIG.KEYS.FOLDER_CSV);
                 }
 
                 // Right name for these files
@@ -733,7 +733,7 @@ namespace LorvoFen
                     FileInfo fileinfo = new FileInfo(dialog.FileName);
 
                     // Config: remember latest path
-                    _appConfig.Set("FolderCsv", fileinfo.DirectoryName);
+                    _appConfig.Set(CONFIG.KEYS.FOLDER_CSV, fileinfo.DirectoryName);
 
                     // As for Excel, only an existing file is tested for a lock.
                     if ((fileinfo.Exists == true) && (true == TFiles.IsFileLocked(fileinfo)))
