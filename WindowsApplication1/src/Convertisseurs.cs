@@ -651,7 +651,6 @@ namespace WindowsApplication1
             string LabelRsc = "";
             string LabelDDTRsc = "";
             string LabelFormula = "";
-            string ResMethod = "";
             int UpdateLabel = 0;
 
             foreach (XmlNode noeud in DiagList)
@@ -1375,12 +1374,6 @@ namespace WindowsApplication1
                 String[] ListFichierSFT = Directory.GetFiles(RepertoireSource.Text);
                 foreach (String FichierSFT in ListFichierSFT)
                 {
-                    string LabelName = "";
-                    string LabelCom = "";
-                    string LabelRsc = "";
-                    string LabelDDTRsc = "";
-                    string LabelFormula = "";
-                    string ResMethod = "";
                     if (File.Exists(FichierSFT))
                     {
                         if (Path.GetExtension(FichierSFT) == ".xml")
