@@ -1332,12 +1332,6 @@ namespace WindowsApplication1
 
 				string[] QFichiers = Directory. GetFiles(RepertoireSource.Text) ;
 				foreach ( string f in QFichiers ) {
-					string LabelReadName = "" ;
-					string LabelReadCom = "" ;
-					string LabelReadRsc = "" ;
-					string LabelReadDDTRsc = "" ;
-					string LabelReadFormula = "" ;
-					string LabelDFName = "" ;
 					// Only top-level .xml files whose root is SFT_Label are processed. Other XML
 					// files are loaded and then ignored.
 					if ( File.Exists(f) && Path.GetExtension(f) == ".xml" ) { 
