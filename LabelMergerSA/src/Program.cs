@@ -120,7 +120,6 @@ namespace LabelMergerSA
 		/// </summary>
 		private static void LabelLinkFlatDCALWrite(XmlDocument xmlLabel, XmlNodeList NodeRsc, XmlNodeList NodeLabel, String type,String NomVariantDDT,String NomVariantODX)
 		{
-			XmlNode ndLabels = xmlLabel.SelectSingleNode("LabelsFile/Labels");
 			int pubTrouve = 0;
 			foreach (XmlNode NodeLb in NodeLabel)
 			{
@@ -1100,8 +1099,6 @@ namespace LabelMergerSA
 				}
 			}
 
-			StreamReader LabelText = StreamReader.Null;
-
 			XmlDocument DocLabel = new XmlDocument();
 			XmlDocument DocRF = new XmlDocument();
 			// Only the label file is checked here. If the label file exists and no "RF_" file
@@ -1184,12 +1181,8 @@ namespace LabelMergerSA
 						nRevisionLabelMerger.InnerText = "Contoso LabelMerger V" + strVersion;
 				}
 
-				XmlNode ndLabels = LabelRoot.SelectSingleNode("Labels");
 				XmlNodeList Lb_Readable = LabelRoot.SelectNodes("Labels/Readable/Label");
 				XmlNodeList Lb_Writable = LabelRoot.SelectNodes("Labels/Writable/Label");
-				// Lb_Fault, ndLabels and vnVariantNodes are fetched but not read further in this
-				// method.
-				XmlNode Lb_Fault = LabelRoot.SelectSingleNode("Labels/Fault/Label");
 				XmlNodeList Lb_Faults = LabelRoot.SelectNodes("Labels/Fault/Label");
 				XmlNodeList Lb_Snapshot = LabelRoot.SelectNodes("Labels/Snapshot/Label");
 				XmlNodeList Lb_IO = LabelRoot.SelectNodes("Labels/IOControl/Label");
@@ -1200,8 +1193,6 @@ namespace LabelMergerSA
 				XmlNodeList Lb_DCAL = LabelRoot.SelectNodes("Labels/DCAL/Label");
                 XmlNodeList Lb_DataSaving = LabelRoot.SelectNodes("Labels/DataSaving/Label");
 
-				XmlNodeList vnVariantNodes = RFRoot.SelectNodes("BASE/VARIANT");
-
 				// Each list gathers Service nodes from every BASE/VARIANT. Variant matching,
 				// however, is done against the name of the first VARIANT only (see below).
 				XmlNodeList nReadable = RFRoot.SelectNodes("BASE/VARIANT/READ/Service");
@@ -1210,8 +1201,6 @@ namespace LabelMergerSA
 				XmlNodeList nCnC = RFRoot.SelectNodes("BASE/VARIANT/IOCTRL/Service");
 				XmlNodeList nExtended = RFRoot.SelectNodes("BASE/VARIANT/EXTENDED/Service");
 				XmlNodeList nRoutine = RFRoot.SelectNodes("BASE/VARIANT/ROUTINE/Service");
-                // nScript is gathered but never passed to a linking pass.
-                XmlNodeList nScript = RFRoot.SelectNodes("BASE/VARIANT/FLAT/Service");
 				XmlNodeList nReadable2 = RFRoot.SelectNodes("BASE/VARIANT/FLAT-READ/Service");
 				XmlNodeList nWriteable2 = RFRoot.SelectNodes("BASE/VARIANT/FLAT-WRITE/Service");
 				XmlNodeList nCnC2 = RFRoot.SelectNodes("BASE/VARIANT/FLAT-IO/Service");
@@ -3200,7 +3189,6 @@ namespace LabelMergerSA
 		/// </summary>
 		private static void LabelLinkWriteDCal(XmlDocument xmlLabel, XmlNodeList NodeRsc, XmlNodeList NodeLabel, String typeLabel, String NomVariantDDT, String NomVariantODX, XmlNodeList Lb_Request, XmlNode LogNode, System.Xml.XmlDocument LogFile)
 		{
-			XmlNode ndLabels = xmlLabel.SelectSingleNode("LabelsFile/Labels");
 			int pubTrouve = 0;
 			foreach (XmlNode NodeLb in NodeLabel)
 			{
