@@ -1293,16 +1293,16 @@ namespace LabelMergerSA
 		/// </summary>
 		static void WriteLog(XmlDocument LogFile, XmlNode PartNode, string LabelName, string Comment)
 		{
-			XmlNode n1 = LogFile.CreateNode(XmlNodeType.Element, "Label", null);
-			PartNode.AppendChild(n1);
+			XmlNode LabelNode = LogFile.CreateNode(XmlNodeType.Element, "Label", null);
+			PartNode.AppendChild(LabelNode);
 
-			XmlNode n2 = LogFile.CreateNode(XmlNodeType.Attribute, "Name", null);
-			n2.Value = LabelName;
-			n1.Attributes.SetNamedItem(n2);
+			XmlNode NameAttr = LogFile.CreateNode(XmlNodeType.Attribute, "Name", null);
+			NameAttr.Value = LabelName;
+			LabelNode.Attributes.SetNamedItem(NameAttr);
 
-			XmlNode n3 = LogFile.CreateNode(XmlNodeType.Attribute, "Comment", null);
-			n3.Value = Comment;
-			n1.Attributes.SetNamedItem(n3);
+			XmlNode CommentAttr = LogFile.CreateNode(XmlNodeType.Attribute, "Comment", null);
+			CommentAttr.Value = Comment;
+			LabelNode.Attributes.SetNamedItem(CommentAttr);
 		}
 		/// <summary>
 		/// DTC pass. A label DataLink matches a Device whose DeviceRecord OdxRef, minus its first
