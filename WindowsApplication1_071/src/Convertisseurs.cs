@@ -1047,48 +1047,48 @@ namespace WindowsApplication1
 			}
 			else
 			{
-				XmlDocument ReadXmlFile = new XmlDocument();
+				XmlDocument xmlGenericLabel = new XmlDocument();
 				// The generic template file name is built from the type chosen in
 				// GenericLabelType, whose entries were stripped from "Label_ALL_SFT_<type>.xml" in
 				// ConfigList_Click.
-				string parcFile = RepertoireSource.Text + "\\" + "Label_ALL_SFT_" + GenericLabelType.SelectedItem.ToString() + ".xml";
-				ReadXmlFile.Load(parcFile);
-				XmlElement ReadoldElem = ReadXmlFile.DocumentElement;
-				GenericReadableList = ReadoldElem.SelectNodes("Labels/Readable/Label");
-				GenericWritableList = ReadoldElem.SelectNodes("Labels/Writable/Label");
-				GenericIOList = ReadoldElem.SelectNodes("Labels/IOControl/Label");
-				GenericRoutList = ReadoldElem.SelectNodes("Labels/Routine/Label");
-				GenericSnapshotList = ReadoldElem.SelectNodes("Labels/Snapshot/Label");
-				GenericExtendedList = ReadoldElem.SelectNodes("Labels/Extended/Label");
-				GenericFaultList = ReadoldElem.SelectNodes("Labels/Fault/Label");
-				GenericScriptsList = ReadoldElem.SelectNodes("Labels/Scripts/Label");
-				GenericDCALList = ReadoldElem.SelectNodes("Labels/DCAL/Label");
-				GenericDataSavingList = ReadoldElem.SelectNodes("Labels/DataSaving/Label");
+				string GenericLabelFile = RepertoireSource.Text + "\\" + "Label_ALL_SFT_" + GenericLabelType.SelectedItem.ToString() + ".xml";
+				xmlGenericLabel.Load(GenericLabelFile);
+				XmlElement elemGenericLabel = xmlGenericLabel.DocumentElement;
+				GenericReadableList = elemGenericLabel.SelectNodes("Labels/Readable/Label");
+				GenericWritableList = elemGenericLabel.SelectNodes("Labels/Writable/Label");
+				GenericIOList = elemGenericLabel.SelectNodes("Labels/IOControl/Label");
+				GenericRoutList = elemGenericLabel.SelectNodes("Labels/Routine/Label");
+				GenericSnapshotList = elemGenericLabel.SelectNodes("Labels/Snapshot/Label");
+				GenericExtendedList = elemGenericLabel.SelectNodes("Labels/Extended/Label");
+				GenericFaultList = elemGenericLabel.SelectNodes("Labels/Fault/Label");
+				GenericScriptsList = elemGenericLabel.SelectNodes("Labels/Scripts/Label");
+				GenericDCALList = elemGenericLabel.SelectNodes("Labels/DCAL/Label");
+				GenericDataSavingList = elemGenericLabel.SelectNodes("Labels/DataSaving/Label");
 
-				XmlDocument ReadXmlFile1 = new XmlDocument();
-				string parFile1 = "" ;
+				XmlDocument xmlFunctionnalLabel = new XmlDocument();
+				string TA = "" ;
 				string FunctionnalFile = "" ;
 				Boolean GenericFunction = false ;
 				// The functional file is searched only when a functional label type is chosen. An
 				// item text that starts with "0" is not searched, so FunctionnalFile stays empty
 				// and no functional lists load.
 				if ( CB_FunctionnalGenericLabel.Items.Count > 0 && CB_FunctionnalGenericLabel.SelectedItem != null  ) {
-					parFile1 = lvFiles.SelectedItems[0].Text ;
-					if ( parFile1.Substring(0,1) != "0" )
+					TA = lvFiles.SelectedItems[0].Text ;
+					if ( TA.Substring(0,1) != "0" )
 					{
 						// Each '&'-separated part after '|' starts with a 4-character code. For
 						// example, "ABC|12AB[DDT] &" gives "12AB", and the file tried is
 						// "0x12AB_GenericLabel_<type>.xml". The first file found is used. A part
 						// shorter than 4 characters, such as the empty one after the last '&', is
 						// skipped.
-						string[] Name = parFile1.Split('|');
-						string[] Tabs = Name[1].Split('&');
-						foreach ( string tab in Tabs ) 
+						string[] ArrayFct = TA.Split('|');
+						string[] ArrayTA = ArrayFct[1].Split('&');
+						foreach ( string TA_Fct in ArrayTA ) 
 						{
-							if ( tab.Length < 4 )
+							if ( TA_Fct.Length < 4 )
 								continue ;
-							string tab1 = tab.Substring(0,4);
-							FunctionnalFile = RepertoireSource.Text + "\\" + "0x" + tab1 + "_GenericLabel_" + CB_FunctionnalGenericLabel.SelectedItem.ToString() + ".xml";
+							string SubTa = TA_Fct.Substring(0,4);
+							FunctionnalFile = RepertoireSource.Text + "\\" + "0x" + SubTa + "_GenericLabel_" + CB_FunctionnalGenericLabel.SelectedItem.ToString() + ".xml";
 							if ( File.Exists(FunctionnalFile) )
 							{
 								break ;
@@ -1096,7 +1096,7 @@ namespace WindowsApplication1
 						}
 					}
 					else
-						parFile1 = parFile1.Substring(0,4);
+						TA = TA.Substring(0,4);
 				}
 					// The functional lists are cleared on every run so templates from a previous
 					// selection never leak in. GenericFunction becomes true only if the file
@@ -1114,23 +1114,21 @@ namespace WindowsApplication1
 					FunctionnalDataSavingList = null ;
 					if ( File.Exists(FunctionnalFile) ) 
 					{
-						ReadXmlFile1.Load(FunctionnalFile);
-						XmlElement ReadoldElem1 = ReadXmlFile1.DocumentElement;
-						FunctionnalReadableList = ReadoldElem1.SelectNodes("Labels/Readable/Label");
-						FunctionnalWritableList = ReadoldElem1.SelectNodes("Labels/Writable/Label");
-						FunctionnalIOList = ReadoldElem1.SelectNodes("Labels/IOControl/Label");
-						FunctionnalRoutList = ReadoldElem1.SelectNodes("Labels/Routine/Label");
-						FunctionnalSnapshotList = ReadoldElem1.SelectNodes("Labels/Snapshot/Label");
-						FunctionnalExtendedList = ReadoldElem1.SelectNodes("Labels/Extended/Label");
-						FunctionnalFaultList = ReadoldElem1.SelectNodes("Labels/Fault/Label");
-						FunctionnalScriptsList = ReadoldElem1.SelectNodes("Labels/Scripts/Label");
-						FunctionnalDCALList = ReadoldElem1.SelectNodes("Labels/DCAL/Label");
-						FunctionnalDataSavingList = ReadoldElem1.SelectNodes("Labels/DataSaving/Label");
+						xmlFunctionnalLabel.Load(FunctionnalFile);
+						XmlElement elemFunctionnalLabel = xmlFunctionnalLabel.DocumentElement;
+						FunctionnalReadableList = elemFunctionnalLabel.SelectNodes("Labels/Readable/Label");
+						FunctionnalWritableList = elemFunctionnalLabel.SelectNodes("Labels/Writable/Label");
+						FunctionnalIOList = elemFunctionnalLabel.SelectNodes("Labels/IOControl/Label");
+						FunctionnalRoutList = elemFunctionnalLabel.SelectNodes("Labels/Routine/Label");
+						FunctionnalSnapshotList = elemFunctionnalLabel.SelectNodes("Labels/Snapshot/Label");
+						FunctionnalExtendedList = elemFunctionnalLabel.SelectNodes("Labels/Extended/Label");
+						FunctionnalFaultList = elemFunctionnalLabel.SelectNodes("Labels/Fault/Label");
+						FunctionnalScriptsList = elemFunctionnalLabel.SelectNodes("Labels/Scripts/Label");
+						FunctionnalDCALList = elemFunctionnalLabel.SelectNodes("Labels/DCAL/Label");
+						FunctionnalDataSavingList = elemFunctionnalLabel.SelectNodes("Labels/DataSaving/Label");
 						GenericFunction = true ;
 					}
 				
-				String lvText = lvFiles.SelectedItems[0].Text;
-
 				// One file per variant is written to the process current directory, not to the
 				// project folder.
 				String SourceDestination = "Label_" + DDTVariant.Text + ".xml" ;
@@ -1335,20 +1333,18 @@ namespace WindowsApplication1
 					// Only top-level .xml files whose root is SFT_Label are processed. Other XML
 					// files are loaded and then ignored.
 					if ( File.Exists(f) && Path.GetExtension(f) == ".xml" ) { 
-						XmlDocument parFile = new XmlDocument() ;
-						parFile.Load(f);
+						XmlDocument xmlInput = new XmlDocument() ;
+						xmlInput.Load(f);
 						string fileNameNoExt = Path.GetFileNameWithoutExtension(f) ;
-						XmlElement oldElem = parFile.DocumentElement;
-						if ( oldElem.Name == "SFT_Label" ) 
+						XmlElement rootElement = xmlInput.DocumentElement;
+						if ( rootElement.Name == "SFT_Label" ) 
 						{
 							int Status = 0 ;
 							LogBox.Items.Add(Path.GetFileName(f));
-							XmlNodeList DiagResourcesList = oldElem.SelectNodes("DiagResources");
-							XmlNodeList VariablesDTCList = oldElem.SelectNodes("VariablesDTC");
-							XmlNodeList DiagnosticMethodsList = oldElem.SelectNodes("DiagnosticMethods");
-							XmlNodeList GenericInformationsList = oldElem.SelectNodes("GenericInformations");
-
-							String lvText1 = lvFiles.SelectedItems[0].Text;
+							XmlNodeList DiagResourcesList = rootElement.SelectNodes("DiagResources");
+							XmlNodeList VariablesDTCList = rootElement.SelectNodes("VariablesDTC");
+							XmlNodeList DiagnosticMethodsList = rootElement.SelectNodes("DiagnosticMethods");
+							XmlNodeList GenericInformationsList = rootElement.SelectNodes("GenericInformations");
 
 							// The results are combined, so Status tells whether any section of
 							// this file matched.
@@ -1415,16 +1411,16 @@ namespace WindowsApplication1
 				// one. Each call queries the database with the same LabelName.
 				Description = ChercherDescriptionDansBaseLabel(LabelName, Description);
 				if ( tmpName == LabelName ) {
-					XmlNode nv = LabelRead1.Clone() ;
-					nv.Attributes.GetNamedItem("Description").Value = Description ;
+					XmlNode CloneAdd = LabelRead1.Clone() ;
+					CloneAdd.Attributes.GetNamedItem("Description").Value = Description ;
 					// Every template must hold a VariantLink with a DDTVariant attribute, or the
 					// attribute access throws. The generic branch searches any depth below
 					// Variants and uses the text box value.
-					XmlNode nv1 = nv.SelectSingleNode("Variants//VariantLink");
-					nv1.Attributes.GetNamedItem("DDTVariant").Value = DDTVariant.Text;
+					XmlNode CloneVariant = CloneAdd.SelectSingleNode("Variants//VariantLink");
+					CloneVariant.Attributes.GetNamedItem("DDTVariant").Value = DDTVariant.Text;
 					// The clone belongs to the template document, so it must be imported before it
 					// can be appended to the output document.
-					Element.AppendChild(LabelFile.ImportNode(nv,true));
+					Element.AppendChild(LabelFile.ImportNode(CloneAdd,true));
 					FlagFound = true ;
 					break ;
 				}
@@ -1438,13 +1434,13 @@ namespace WindowsApplication1
 					Description = LabelRead2.Attributes.GetNamedItem("Description").Value ;
 					Description = ChercherDescriptionDansBaseLabel(LabelName, Description);
 					if ( tmpName == LabelName ) {
-						XmlNode nv = LabelRead2.Clone() ;
-						nv.Attributes.GetNamedItem("Description").Value = Description ;
+						XmlNode CloneAdd = LabelRead2.Clone() ;
+						CloneAdd.Attributes.GetNamedItem("Description").Value = Description ;
 						// The functional branch needs VariantLink as a direct child of Variants
 						// and uses the VariantName argument.
-						XmlNode nv1 = nv.SelectSingleNode("Variants/VariantLink");
-						nv1.Attributes.GetNamedItem("DDTVariant").Value = VariantName;
-						Element.AppendChild(LabelFile.ImportNode(nv,true));
+						XmlNode CloneVariant = CloneAdd.SelectSingleNode("Variants/VariantLink");
+						CloneVariant.Attributes.GetNamedItem("DDTVariant").Value = VariantName;
+						Element.AppendChild(LabelFile.ImportNode(CloneAdd,true));
 						FlagFound = true ;
 						break ;
 					}
@@ -2386,9 +2382,9 @@ namespace WindowsApplication1
 		/// skipped.
 		/// </summary>
 		private string TraiteListe ( XmlNodeList NodeList , XmlNodeList FunctionList , string FichierSFT , string LastName ) {
-			foreach ( XmlNode nodelist in NodeList ){
+			foreach ( XmlNode noeud in NodeList ){
 				String ecuname = "" ; 
-				ecuname = nodelist.SelectSingleNode("ECU").InnerText.ToUpper(); 
+				ecuname = noeud.SelectSingleNode("ECU").InnerText.ToUpper(); 
 				// LastName is matched on whole names between its " | " separators.
 				if (!(LastName + " |").Contains(" | " + ecuname + " |") && ecuname != "ECU" && ecuname != "X" ) 
 					{
@@ -2396,7 +2392,7 @@ namespace WindowsApplication1
 					// attribute. An extra "??" row is always added as well, and LastName is
 					// extended, so later sections add no rows again.
 					if (ecuname.Contains("00")) {
-						String camou = "" ;
+						String strFunction = "" ;
 						foreach ( XmlNode Functionnt in FunctionList ) {
 							if (Functionnt.Attributes.GetNamedItem("TA").Value == ecuname) {
 								string llstConfigListTA = Functionnt.Attributes.GetNamedItem("TA").Value ;
@@ -2404,26 +2400,26 @@ namespace WindowsApplication1
 								string llstConfigListDDT = Functionnt.Attributes.GetNamedItem("DDTName").Value ;
 								// Row text is "TA|Fct[DDT] &". TraiteLabel compares its prefix
 								// before '|' with the ECU, and StartSave reads codes after '|'.
-								camou = llstConfigListFct + "[" + llstConfigListDDT + "] &" ;
-								string tagg = llstConfigListTA + "|" + camou ;
-								var lstt = lvFiles.Items.Add(tagg);
-								lstt.SubItems.AddRange(new [] { "[" + Functionnt.Attributes.GetNamedItem("DDTName").Value + "]" } );	
+								strFunction = llstConfigListFct + "[" + llstConfigListDDT + "] &" ;
+								string ItemText = llstConfigListTA + "|" + strFunction ;
+								var ItemFct = lvFiles.Items.Add(ItemText);
+								ItemFct.SubItems.AddRange(new [] { "[" + Functionnt.Attributes.GetNamedItem("DDTName").Value + "]" } );	
 
 							} 
 						}
-						if ( camou == "" )
-							camou = "??" ;
+						if ( strFunction == "" )
+							strFunction = "??" ;
 						//Dummy value pour la foncion
-						string llstConfigListTAt = "??" ;
-						string tagg1 = ecuname + "|" + camou ;
-						var lstt1 = lvFiles.Items.Add(tagg1);
-						lstt1.SubItems.AddRange(new [] { "[" + llstConfigListTAt + "]" } );	
+						string UnknownDDT = "??" ;
+						string ItemTextAll = ecuname + "|" + strFunction ;
+						var ItemAll = lvFiles.Items.Add(ItemTextAll);
+						ItemAll.SubItems.AddRange(new [] { "[" + UnknownDDT + "]" } );	
 						LastName += " | " + ecuname ;
 
 					}
 					else {
-						String camou = "" ;
-						int flag = 0 ;
+						String strFunction = "" ;
+						int FindFct = 0 ;
 						foreach ( XmlNode Functionnt in FunctionList ) {
 							String NameActuel = Functionnt.Attributes.GetNamedItem("Name").Value.ToUpper() ;
 							String ecunameActuel = ecuname.ToUpper() ;
@@ -2433,23 +2429,23 @@ namespace WindowsApplication1
 								string llstConfigListTA = Functionnt.Attributes.GetNamedItem("TA").Value ;
 								string llstConfigListDDT = Functionnt.Attributes.GetNamedItem("DDTName").Value ;
 								string llstConfigListFct = Functionnt.Attributes.GetNamedItem("Name").Value ;
-								camou = llstConfigListTA + "[" + llstConfigListDDT + "] &" ;
-								string tagg = ecuname + "|" + camou ;
-								var lstt = lvFiles.Items.Add(tagg);
-								lstt.SubItems.AddRange(new [] { llstConfigListTA , llstConfigListDDT , llstConfigListFct } );	
-								flag = 1 ;
+								strFunction = llstConfigListTA + "[" + llstConfigListDDT + "] &" ;
+								string ItemText = ecuname + "|" + strFunction ;
+								var ItemFct = lvFiles.Items.Add(ItemText);
+								ItemFct.SubItems.AddRange(new [] { llstConfigListTA , llstConfigListDDT , llstConfigListFct } );	
+								FindFct = 1 ;
 								// Appended for every matching function, so one ECU matched by
 								// several functions is listed once per function but skipped in
 								// later sections.
 								LastName += " | " + ecuname ;
 							} 
 						}
-						if (flag == 0) 
+						if (FindFct == 0) 
 						{
 							LogBox.Items.Add("SFT file : " + Path.GetFileNameWithoutExtension(FichierSFT) + " Function not found : " + ecuname);
 						}
-						if ( camou == "" )
-							camou = "??" ;
+						if ( strFunction == "" )
+							strFunction = "??" ;
 					}
 				}
 			}
@@ -2467,20 +2463,19 @@ namespace WindowsApplication1
 
 				// Strips the "Project : " prefix that the directory listings put in front of each
 				// path.
-				string DirectName1 = ConfigList.SelectedItem.ToString().Substring(10) ;
-				if (File.Exists(DirectName1 + "\\" + "FunctionECU.xml"))
+				string SelectProject = ConfigList.SelectedItem.ToString().Substring(10) ;
+				if (File.Exists(SelectProject + "\\" + "FunctionECU.xml"))
 				{
 					lvFiles.Items.Clear();
 					CB_RFQ.Items.Clear() ;
 
 					RepertoireSource.Text = ConfigList.SelectedItem.ToString().Substring(10) ;
-					XmlDocument XmlConfig1 = new XmlDocument() ;
-					XmlConfig1.Load(RepertoireSource.Text + "\\FunctionECU.xml");
-					XmlElement root1 = XmlConfig1.DocumentElement;
-					XmlNodeList Functionnt1 = root1.SelectNodes("Function");
-					int Functiom = RepertoireSource.Text.LastIndexOf("\\") + 1 ;
-					String ZeDirect = RepertoireSource.Text.Substring(Functiom);
-					String Project = ZeDirect ;
+					XmlDocument xmlFunction = new XmlDocument() ;
+					xmlFunction.Load(RepertoireSource.Text + "\\FunctionECU.xml");
+					XmlElement RootFunction = xmlFunction.DocumentElement;
+					XmlNodeList NodeFunction = RootFunction.SelectNodes("Function");
+					int ProjectNameStart = RepertoireSource.Text.LastIndexOf("\\") + 1 ;
+					String Project = RepertoireSource.Text.Substring(ProjectNameStart);
 					Result.ForeColor = System.Drawing.Color.Green ;
 					Result.Text = Project + " Select Function" ;
 					String[] QFichiers = Directory. GetFiles(RepertoireSource.Text) ;
@@ -2494,25 +2489,25 @@ namespace WindowsApplication1
 						// throw.
 						String dirnametext = dirname.Substring(0,2) ;
 						if ( File.Exists(fichier) && Path.GetExtension(fichier) == ".xml" && dirnametext != "0x" ) { 
-							XmlDocument parFile = new XmlDocument() ;
-							parFile.Load(fichier);
-							XmlElement oldElem = parFile.DocumentElement;
-							if ( oldElem.Name == "SFT_Label" ) {
-								XmlNodeList DiagResourcesList = oldElem.SelectNodes("DiagResources");
-								XmlNodeList VariablesDTCList = oldElem.SelectNodes("VariablesDTC");
-								XmlNodeList DiagnosticMethodsList = oldElem.SelectNodes("DiagnosticMethods");
-								XmlNodeList GenericInformationsList = oldElem.SelectNodes("GenericInformations");
+							XmlDocument xmlInput = new XmlDocument() ;
+							xmlInput.Load(fichier);
+							XmlElement rootElement = xmlInput.DocumentElement;
+							if ( rootElement.Name == "SFT_Label" ) {
+								XmlNodeList DiagResourcesList = rootElement.SelectNodes("DiagResources");
+								XmlNodeList VariablesDTCList = rootElement.SelectNodes("VariablesDTC");
+								XmlNodeList DiagnosticMethodsList = rootElement.SelectNodes("DiagnosticMethods");
+								XmlNodeList GenericInformationsList = rootElement.SelectNodes("GenericInformations");
 								if ( DiagResourcesList.Count > 0 ) {
-									StringConfig = TraiteListe (DiagResourcesList , Functionnt1, fichier , StringConfig) ;
+									StringConfig = TraiteListe (DiagResourcesList , NodeFunction, fichier , StringConfig) ;
 								}
 								if ( VariablesDTCList.Count > 0 ) {
-									StringConfig = TraiteListe (VariablesDTCList , Functionnt1, fichier , StringConfig) ;
+									StringConfig = TraiteListe (VariablesDTCList , NodeFunction, fichier , StringConfig) ;
 								}
 								if ( DiagnosticMethodsList.Count > 0 ) {
-									StringConfig = TraiteListe (DiagnosticMethodsList , Functionnt1, fichier , StringConfig) ;
+									StringConfig = TraiteListe (DiagnosticMethodsList , NodeFunction, fichier , StringConfig) ;
 								}
 								if ( GenericInformationsList.Count > 0 ) {
-									StringConfig = TraiteListe (GenericInformationsList , Functionnt1, fichier , StringConfig) ;
+									StringConfig = TraiteListe (GenericInformationsList , NodeFunction, fichier , StringConfig) ;
 								}
 							}
 						}
@@ -2538,20 +2533,20 @@ namespace WindowsApplication1
 				}
 
 				//Generic Label Type
-					String SortieText = "" ;
+					String RFQTemplateName = "" ;
 					// The RFQ list is reloaded even when the project was empty, emptied first.
 					if ( BtLocal.Checked )
-						SortieText = System.Configuration.ConfigurationManager.AppSettings["TemplatesLocalFile"] ?? "C:\\DDT2000Data\\OdxSpecFiles\\Templates\\TemplatesLocations.xml";
+						RFQTemplateName = System.Configuration.ConfigurationManager.AppSettings["TemplatesLocalFile"] ?? "C:\\DDT2000Data\\OdxSpecFiles\\Templates\\TemplatesLocations.xml";
 					else
-						SortieText = System.Configuration.ConfigurationManager.AppSettings["TemplatesServerFile"] ?? "\\\\sftserver.example\\ODXTemplate\\TemplatesLocations.xml";
-					if ( File.Exists(SortieText) ) {
-						XmlDocument ReadXmlFile = new XmlDocument();
-						ReadXmlFile.Load(SortieText );
-						XmlElement ReadoldElem = ReadXmlFile.DocumentElement;
-						XmlNode rules = ReadoldElem.SelectSingleNode("RFQS");
-						XmlNodeList projectName = rules.SelectNodes("RFQ");
+						RFQTemplateName = System.Configuration.ConfigurationManager.AppSettings["TemplatesServerFile"] ?? "\\\\sftserver.example\\ODXTemplate\\TemplatesLocations.xml";
+					if ( File.Exists(RFQTemplateName) ) {
+						XmlDocument xmlRFQ = new XmlDocument();
+						xmlRFQ.Load(RFQTemplateName );
+						XmlElement elemTemplateLocations = xmlRFQ.DocumentElement;
+						XmlNode elemRelease = elemTemplateLocations.SelectSingleNode("RFQS");
+						XmlNodeList NodeRFQ = elemRelease.SelectNodes("RFQ");
 						CB_RFQ.Items.Clear() ;
-						foreach (XmlNode proj in projectName)
+						foreach (XmlNode proj in NodeRFQ)
 						{
 							CB_RFQ.Items.Add(proj.Attributes.GetNamedItem("Release").Value);
 						}
@@ -2559,15 +2554,15 @@ namespace WindowsApplication1
 			}
 			else if ( ConfigListState.Text == "FILE" && ConfigList.SelectedItem != null ) {
 				CB_FunctionnalGenericLabel.Items.Clear() ;
-				string machin = ConfigList.SelectedItem.ToString(); 
-				string[] Name = machin.Split('|');
-				string[] Tabs = Name[1].Split('&');
-				string tab1 = "" ;
-				foreach ( string tab in Tabs ) 
+				string SelectProject = ConfigList.SelectedItem.ToString(); 
+				string[] ArrayFct = SelectProject.Split('|');
+				string[] ArrayTA = ArrayFct[1].Split('&');
+				string SubTa = "" ;
+				foreach ( string TA_Fct in ArrayTA ) 
 				{
-					if ( tab.Length > 4 ) {
-						tab1 = tab.Substring(0,4);
-						String[] QFichiers2 = Directory. GetFiles(RepertoireSource.Text, "0x"+tab1+"_GenericLabel_*.xml") ;
+					if ( TA_Fct.Length > 4 ) {
+						SubTa = TA_Fct.Substring(0,4);
+						String[] QFichiers2 = Directory. GetFiles(RepertoireSource.Text, "0x"+SubTa+"_GenericLabel_*.xml") ;
 						foreach ( String fichier2 in QFichiers2 ) {
 							String dirname2 = System.IO. Path. GetFileName(fichier2) ;
 							// Cuts "0x" plus the 4-character code plus "_GenericLabel_", which is
@@ -2659,20 +2654,20 @@ namespace WindowsApplication1
 			CB_FunctionnalGenericLabel.Items.Clear();
 			if ( lvFiles.SelectedItems.Count == 0 )
 				return ;
-			String t1 = lvFiles.SelectedItems[0].Text ;
-			t1 = t1.Substring(0,t1.IndexOf("|"));
-			Result.Text = t1 + " --> Select Generic Type" ;
+			String TA = lvFiles.SelectedItems[0].Text ;
+			TA = TA.Substring(0,TA.IndexOf("|"));
+			Result.Text = TA + " --> Select Generic Type" ;
 			String CB_FunctionnalGenericLabelText = lvFiles.SelectedItems[0].Text;
 		
-					string machin = lvFiles.SelectedItems[0].Text; 
-					string[] Name = machin.Split('|');
-					string[] Tabs = Name[1].Split('&');
-					string tab1 = "" ;
-					foreach ( string tab in Tabs ) 
+					string LVItems = lvFiles.SelectedItems[0].Text; 
+					string[] ArrayFct = LVItems.Split('|');
+					string[] ArrayTA = ArrayFct[1].Split('&');
+					string SubTa = "" ;
+					foreach ( string TA_Fct in ArrayTA ) 
 					{
-						if ( tab.Length > 4 ) {
-							tab1 = tab.Substring(0,4);
-							String[] QFichiers = Directory. GetFiles(RepertoireSource.Text, "0x" + tab1 + "_GenericLabel_*.xml" ) ;
+						if ( TA_Fct.Length > 4 ) {
+							SubTa = TA_Fct.Substring(0,4);
+							String[] QFichiers = Directory. GetFiles(RepertoireSource.Text, "0x" + SubTa + "_GenericLabel_*.xml" ) ;
 							foreach ( String fichier in QFichiers ) {
 								String dirname = System.IO. Path. GetFileName(fichier) ;
 								dirname = dirname.Substring(20);
@@ -2696,18 +2691,18 @@ namespace WindowsApplication1
 		private void CB_RFQ_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			String RFQName = CB_RFQ.SelectedItem.ToString() ;
-			String SortieText = "" ;
+			String RFQTemplateName = "" ;
 			if ( BtLocal.Checked )
-				SortieText = System.Configuration.ConfigurationManager.AppSettings["TemplatesLocalFile"] ?? "C:\\DDT2000Data\\OdxSpecFiles\\Templates\\TemplatesLocations.xml";
+				RFQTemplateName = System.Configuration.ConfigurationManager.AppSettings["TemplatesLocalFile"] ?? "C:\\DDT2000Data\\OdxSpecFiles\\Templates\\TemplatesLocations.xml";
 			else
-				SortieText = System.Configuration.ConfigurationManager.AppSettings["TemplatesServerFile"] ?? "\\\\sftserver.example\\ODXTemplate\\TemplatesLocations.xml";
-			if ( File.Exists(SortieText) ) {
-				XmlDocument ReadXmlFile = new XmlDocument();
-				ReadXmlFile.Load(SortieText );
-				XmlElement ReadoldElem = ReadXmlFile.DocumentElement;
-				XmlNode rules = ReadoldElem.SelectSingleNode("RFQS");
-				XmlNodeList projectName = rules.SelectNodes("RFQ");
-				foreach (XmlNode proj in projectName)
+				RFQTemplateName = System.Configuration.ConfigurationManager.AppSettings["TemplatesServerFile"] ?? "\\\\sftserver.example\\ODXTemplate\\TemplatesLocations.xml";
+			if ( File.Exists(RFQTemplateName) ) {
+				XmlDocument xmlRFQ = new XmlDocument();
+				xmlRFQ.Load(RFQTemplateName );
+				XmlElement elemTemplateLocations = xmlRFQ.DocumentElement;
+				XmlNode elemRelease = elemTemplateLocations.SelectSingleNode("RFQS");
+				XmlNodeList NodeRFQ = elemRelease.SelectNodes("RFQ");
+				foreach (XmlNode proj in NodeRFQ)
 				{
 					if ( proj.Attributes.GetNamedItem("Release").Value == RFQName ) 
 					{
