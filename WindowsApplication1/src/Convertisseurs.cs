@@ -1006,7 +1006,6 @@ namespace WindowsApplication1
         void Process_Start()
         {
             if (RepertoireSource.Text == "") return;
-            string Source = RepertoireSource.Text;
 
             String[] subdirectoryEntries = Directory.GetDirectories(RepertoireSource.Text);
             String[] Fichierdirectory = Directory.GetFiles(RepertoireSource.Text);
@@ -1173,7 +1172,6 @@ namespace WindowsApplication1
                 //---------------------------------
                 // Creation du fichier Label
                 //---------------------------------
-                string NameFtcECU = lvFiles.SelectedItems[0].Text;
                 string NameFctLabel = "Label_" + DDTVariant.Text + ".xml";
                 XmlDocument xmlLabelCreate = new XmlDocument();
 
