@@ -35,94 +35,94 @@ namespace LorvoFen
                 case BaseLabels.BaseLabelModes.OnLine:
                     // The central-mode text opens with the on-line banner, followed by an empty
                     // line added through AddLineFeed.
-                    string tStringDisplay = Properties.Resources.tbBaseLabelOnLine;
-                    tStringDisplay = TString.Messages.AddLineFeed(tStringDisplay, "\n");
+                    string onLineReport = Properties.Resources.tbBaseLabelOnLine;
+                    onLineReport = TString.Messages.AddLineFeed(onLineReport, "\n");
                     // Check if there is problem with Base labels
                     if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.LabelError))
                     {
-                        MessageBox.Show(TString.Messages.AddLineFeed(tStringDisplay,_baseLabels.DisplayWrongsLabels), Properties.Resources.msbTitError);
+                        MessageBox.Show(TString.Messages.AddLineFeed(onLineReport,_baseLabels.DisplayWrongsLabels), Properties.Resources.msbTitError);
                     }
                     else if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.LabelDuplicated))
                     {
-                        MessageBox.Show(TString.Messages.AddLineFeed(tStringDisplay,_baseLabels.DisplayDuplicatedLabels), Properties.Resources.msbTitError);
+                        MessageBox.Show(TString.Messages.AddLineFeed(onLineReport,_baseLabels.DisplayDuplicatedLabels), Properties.Resources.msbTitError);
                     }
                     else if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.EcuError))
                     {
-                        MessageBox.Show(TString.Messages.AddLineFeed(tStringDisplay,_baseLabels.DisplayWrongsEcus), Properties.Resources.msbTitError);
+                        MessageBox.Show(TString.Messages.AddLineFeed(onLineReport,_baseLabels.DisplayWrongsEcus), Properties.Resources.msbTitError);
                     }
                     else if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.EcuDuplicated))
                     {
-                        MessageBox.Show(TString.Messages.AddLineFeed(tStringDisplay, _baseLabels.DisplayDuplicatedEcus), Properties.Resources.msbTitError);
+                        MessageBox.Show(TString.Messages.AddLineFeed(onLineReport, _baseLabels.DisplayDuplicatedEcus), Properties.Resources.msbTitError);
                     }
                     else
                     {
                         // Here the no-problem text is appended directly to the banner, while the
                         // local branch appends it through AddLineFeed, so the two reports are laid
                         // out differently.
-                        tStringDisplay += Properties.Resources.msbMsgBaseLabelsNoProblem;
+                        onLineReport += Properties.Resources.msbMsgBaseLabelsNoProblem;
                         // Access times appear only in central mode. The local branch has no
                         // equivalent lines.
-                        tStringDisplay = TString.Messages.AddLineFeed(tStringDisplay,string.Format(Properties.Resources.msbMsgBaseLabelDownLoadTime, _baseLabels.LabelBaseAccessTimeMs));
-                        tStringDisplay = TString.Messages.AddLineFeed(tStringDisplay, string.Format(Properties.Resources.msbMsgBaseEcuDownLoadTime, _baseLabels.EcuTableAccessTimeMs));
+                        onLineReport = TString.Messages.AddLineFeed(onLineReport,string.Format(Properties.Resources.msbMsgBaseLabelDownLoadTime, _baseLabels.LabelBaseAccessTimeMs));
+                        onLineReport = TString.Messages.AddLineFeed(onLineReport, string.Format(Properties.Resources.msbMsgBaseEcuDownLoadTime, _baseLabels.EcuTableAccessTimeMs));
                         // A label whose Category carries several flags is counted in each of them,
                         // so the category counts can add up to more than RefLabels.Count. Each
                         // count walks the whole RefLabels list once.
-                        tStringDisplay = TString.Messages.AddLineFeed(tStringDisplay, string.Format(Properties.Resources.msbMsgNbLabel, "Readable", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Readable)).Count()));
-                        tStringDisplay = TString.Messages.AddLineFeed(tStringDisplay, string.Format(Properties.Resources.msbMsgNbLabel, "Writable", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Writable)).Count()));
-                        tStringDisplay = TString.Messages.AddLineFeed(tStringDisplay, string.Format(Properties.Resources.msbMsgNbLabel, "IOControl", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.IOControl)).Count()));
-                        tStringDisplay = TString.Messages.AddLineFeed(tStringDisplay, string.Format(Properties.Resources.msbMsgNbLabel, "Routine", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Routine)).Count()));
-                        tStringDisplay = TString.Messages.AddLineFeed(tStringDisplay, string.Format(Properties.Resources.msbMsgNbLabel, "Scripts", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Scripts)).Count()));
-                        tStringDisplay = TString.Messages.AddLineFeed(tStringDisplay, string.Format(Properties.Resources.msbMsgNbLabel, "Snapshot", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Snapshot)).Count()));
-                        tStringDisplay = TString.Messages.AddLineFeed(tStringDisplay, string.Format(Properties.Resources.msbMsgNbLabel, "Extended", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Extended)).Count()));
-                        tStringDisplay = TString.Messages.AddLineFeed(tStringDisplay, string.Format(Properties.Resources.msbMsgNbLabel, "Fault", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Fault)).Count()));
-                        tStringDisplay = TString.Messages.AddLineFeed(tStringDisplay, string.Format(Properties.Resources.msbMsgNbLabel, "DCAL", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.DCAL)).Count()));
-                        tStringDisplay = TString.Messages.AddLineFeed(tStringDisplay, string.Format(Properties.Resources.msbMsgNbLabel, "DataSaving", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.DataSaving)).Count()));
+                        onLineReport = TString.Messages.AddLineFeed(onLineReport, string.Format(Properties.Resources.msbMsgNbLabel, "Readable", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Readable)).Count()));
+                        onLineReport = TString.Messages.AddLineFeed(onLineReport, string.Format(Properties.Resources.msbMsgNbLabel, "Writable", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Writable)).Count()));
+                        onLineReport = TString.Messages.AddLineFeed(onLineReport, string.Format(Properties.Resources.msbMsgNbLabel, "IOControl", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.IOControl)).Count()));
+                        onLineReport = TString.Messages.AddLineFeed(onLineReport, string.Format(Properties.Resources.msbMsgNbLabel, "Routine", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Routine)).Count()));
+                        onLineReport = TString.Messages.AddLineFeed(onLineReport, string.Format(Properties.Resources.msbMsgNbLabel, "Scripts", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Scripts)).Count()));
+                        onLineReport = TString.Messages.AddLineFeed(onLineReport, string.Format(Properties.Resources.msbMsgNbLabel, "Snapshot", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Snapshot)).Count()));
+                        onLineReport = TString.Messages.AddLineFeed(onLineReport, string.Format(Properties.Resources.msbMsgNbLabel, "Extended", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Extended)).Count()));
+                        onLineReport = TString.Messages.AddLineFeed(onLineReport, string.Format(Properties.Resources.msbMsgNbLabel, "Fault", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Fault)).Count()));
+                        onLineReport = TString.Messages.AddLineFeed(onLineReport, string.Format(Properties.Resources.msbMsgNbLabel, "DCAL", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.DCAL)).Count()));
+                        onLineReport = TString.Messages.AddLineFeed(onLineReport, string.Format(Properties.Resources.msbMsgNbLabel, "DataSaving", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.DataSaving)).Count()));
                         // A central base with no problems is reported with the info title. The
                         // same outcome in local mode uses the warning title.
-                        MessageBox.Show(tStringDisplay, Properties.Resources.msbTitInfo);
+                        MessageBox.Show(onLineReport, Properties.Resources.msbTitInfo);
                     }
                     break;
                 case BaseLabels.BaseLabelModes.OffLine:
                     // Local mode has the same flag order and category list as the central branch.
                     // A change to one branch has to be repeated in the other to keep the reports
                     // aligned.
-                    string tStringDisplay2 = Properties.Resources.tbBaseLabelOffLine;
-                    tStringDisplay2 = TString.Messages.AddLineFeed(tStringDisplay2, "\n");
+                    string offLineReport = Properties.Resources.tbBaseLabelOffLine;
+                    offLineReport = TString.Messages.AddLineFeed(offLineReport, "\n");
                     // Check if there is problem with Base labels
                     if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.LabelError))
                     {
-                        MessageBox.Show(TString.Messages.AddLineFeed(tStringDisplay2, _baseLabels.DisplayWrongsLabels), Properties.Resources.msbTitError);
+                        MessageBox.Show(TString.Messages.AddLineFeed(offLineReport, _baseLabels.DisplayWrongsLabels), Properties.Resources.msbTitError);
                     }
                     else if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.LabelDuplicated))
                     {
-                        MessageBox.Show(TString.Messages.AddLineFeed(tStringDisplay2, _baseLabels.DisplayDuplicatedLabels), Properties.Resources.msbTitError);
+                        MessageBox.Show(TString.Messages.AddLineFeed(offLineReport, _baseLabels.DisplayDuplicatedLabels), Properties.Resources.msbTitError);
                     }
                     else if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.EcuError))
                     {
-                        MessageBox.Show(TString.Messages.AddLineFeed(tStringDisplay2, _baseLabels.DisplayWrongsEcus), Properties.Resources.msbTitError);
+                        MessageBox.Show(TString.Messages.AddLineFeed(offLineReport, _baseLabels.DisplayWrongsEcus), Properties.Resources.msbTitError);
                     }
                     else if (_baseLabels.Status.HasFlag(BaseLabels.StatusValues.EcuDuplicated))
                     {
-                        MessageBox.Show(TString.Messages.AddLineFeed(tStringDisplay2, _baseLabels.DisplayDuplicatedEcus), Properties.Resources.msbTitError);
+                        MessageBox.Show(TString.Messages.AddLineFeed(offLineReport, _baseLabels.DisplayDuplicatedEcus), Properties.Resources.msbTitError);
                     }
                     else
                     {
-                        tStringDisplay2 = TString.Messages.AddLineFeed(tStringDisplay2, Properties.Resources.msbMsgBaseLabelsNoProblem);
-                        tStringDisplay2 = TString.Messages.AddLineFeed(tStringDisplay2, string.Format(Properties.Resources.msbMsgNbLabel, "Readable", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Readable)).Count()));
-                        tStringDisplay2 = TString.Messages.AddLineFeed(tStringDisplay2, string.Format(Properties.Resources.msbMsgNbLabel, "Writable", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Writable)).Count()));
-                        tStringDisplay2 = TString.Messages.AddLineFeed(tStringDisplay2, string.Format(Properties.Resources.msbMsgNbLabel, "IOControl", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.IOControl)).Count()));
-                        tStringDisplay2 = TString.Messages.AddLineFeed(tStringDisplay2, string.Format(Properties.Resources.msbMsgNbLabel, "Routine", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Routine)).Count()));
-                        tStringDisplay2 = TString.Messages.AddLineFeed(tStringDisplay2, string.Format(Properties.Resources.msbMsgNbLabel, "Scripts", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Scripts)).Count()));
-                        tStringDisplay2 = TString.Messages.AddLineFeed(tStringDisplay2, string.Format(Properties.Resources.msbMsgNbLabel, "Snapshot", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Snapshot)).Count()));
-                        tStringDisplay2 = TString.Messages.AddLineFeed(tStringDisplay2, string.Format(Properties.Resources.msbMsgNbLabel, "Extended", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Extended)).Count()));
-                        tStringDisplay2 = TString.Messages.AddLineFeed(tStringDisplay2, string.Format(Properties.Resources.msbMsgNbLabel, "Fault", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Fault)).Count()));
-                        tStringDisplay2 = TString.Messages.AddLineFeed(tStringDisplay2, string.Format(Properties.Resources.msbMsgNbLabel, "DCAL", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.DCAL)).Count()));
-                        tStringDisplay2 = TString.Messages.AddLineFeed(tStringDisplay2, string.Format(Properties.Resources.msbMsgNbLabel, "DataSaving", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.DataSaving)).Count()));
+                        offLineReport = TString.Messages.AddLineFeed(offLineReport, Properties.Resources.msbMsgBaseLabelsNoProblem);
+                        offLineReport = TString.Messages.AddLineFeed(offLineReport, string.Format(Properties.Resources.msbMsgNbLabel, "Readable", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Readable)).Count()));
+                        offLineReport = TString.Messages.AddLineFeed(offLineReport, string.Format(Properties.Resources.msbMsgNbLabel, "Writable", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Writable)).Count()));
+                        offLineReport = TString.Messages.AddLineFeed(offLineReport, string.Format(Properties.Resources.msbMsgNbLabel, "IOControl", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.IOControl)).Count()));
+                        offLineReport = TString.Messages.AddLineFeed(offLineReport, string.Format(Properties.Resources.msbMsgNbLabel, "Routine", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Routine)).Count()));
+                        offLineReport = TString.Messages.AddLineFeed(offLineReport, string.Format(Properties.Resources.msbMsgNbLabel, "Scripts", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Scripts)).Count()));
+                        offLineReport = TString.Messages.AddLineFeed(offLineReport, string.Format(Properties.Resources.msbMsgNbLabel, "Snapshot", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Snapshot)).Count()));
+                        offLineReport = TString.Messages.AddLineFeed(offLineReport, string.Format(Properties.Resources.msbMsgNbLabel, "Extended", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Extended)).Count()));
+                        offLineReport = TString.Messages.AddLineFeed(offLineReport, string.Format(Properties.Resources.msbMsgNbLabel, "Fault", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.Fault)).Count()));
+                        offLineReport = TString.Messages.AddLineFeed(offLineReport, string.Format(Properties.Resources.msbMsgNbLabel, "DCAL", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.DCAL)).Count()));
+                        offLineReport = TString.Messages.AddLineFeed(offLineReport, string.Format(Properties.Resources.msbMsgNbLabel, "DataSaving", _baseLabels.RefLabels.Where(x => x.Category.HasFlag(RefLabel.Categories.DataSaving)).Count()));
                         // Even a clean local base is shown under the warning title.
-                        MessageBox.Show(tStringDisplay2, Properties.Resources.msbTitWarning);
+                        MessageBox.Show(offLineReport, Properties.Resources.msbTitWarning);
                     }
                     break;
-                // Any mode other than Central or Local is treated as a disconnected central base.
+                // Any mode other than OnLine or OffLine is treated as a disconnected central base.
                 default:
                     MessageBox.Show(Properties.Resources.ERR_centralBaseLabelDisconnected, Properties.Resources.msbTitError);
                     break;

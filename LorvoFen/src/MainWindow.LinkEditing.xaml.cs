@@ -139,7 +139,7 @@ namespace LorvoFen
                 // needs a selection in both the DDT grid and the link grid.
                 case Labels.Categories.Write:
                 case Labels.Categories.Io:
-                case Labels.Categories.Routine: // 3
+                case Labels.Categories.Routine:
                 case Labels.Categories.Extended:
                     // Clearing first stops entries from an earlier opening, or another category,
                     // from piling up.
@@ -168,14 +168,14 @@ namespace LorvoFen
                     msLblDdtAddNew.Click += new RoutedEventHandler(Mni_AddItem);
                     msLblDdtAddNew.IsEnabled = false;
                     _sortDdtFileLinkSelection.ContextMenu.Items.Add(msLblDdtAddNew);
-                    MenuItem msLblDdtUpDate = new MenuItem() { Header = Properties.Resources.mnihdUpdate, Tag = MenuItems.Tags.Update };
-                    msLblDdtUpDate.Click += new RoutedEventHandler(Mni_UpdateItem);
-                    msLblDdtUpDate.IsEnabled = false;
-                    _sortDdtFileLinkSelection.ContextMenu.Items.Add(msLblDdtUpDate);
-                    MenuItem msLblDynIdIns = new MenuItem() { Header = Properties.Resources.mnihdInsert, Tag = MenuItems.Tags.Insert };
-                    msLblDynIdIns.Click += new RoutedEventHandler(Mni_InsertItem);
-                    msLblDynIdIns.IsEnabled = false;
-                    _sortDdtFileLinkSelection.ContextMenu.Items.Add(msLblDynIdIns);
+                    MenuItem msLblDdtRefresh = new MenuItem() { Header = Properties.Resources.mnihdUpdate, Tag = MenuItems.Tags.Update };
+                    msLblDdtRefresh.Click += new RoutedEventHandler(Mni_UpdateItem);
+                    msLblDdtRefresh.IsEnabled = false;
+                    _sortDdtFileLinkSelection.ContextMenu.Items.Add(msLblDdtRefresh);
+                    MenuItem msLblDdtIns = new MenuItem() { Header = Properties.Resources.mnihdInsert, Tag = MenuItems.Tags.Insert };
+                    msLblDdtIns.Click += new RoutedEventHandler(Mni_InsertItem);
+                    msLblDdtIns.IsEnabled = false;
+                    _sortDdtFileLinkSelection.ContextMenu.Items.Add(msLblDdtIns);
 
                     // Check secondary grid selection
                     if (_sortDdtFileLinkSelection.SelectedItem != null)
@@ -183,7 +183,7 @@ namespace LorvoFen
                         msLblDdtAddNew.IsEnabled = true;
                         if (_sortLblFileLinkSelection.SelectedItem != null)
                         {
-                            msLblDdtUpDate.IsEnabled = true;
+                            msLblDdtRefresh.IsEnabled = true;
                             // Insert places the new link at the selected link's position. That
                             // position is only meaningful when the grid is shown in link order,
                             // ascending. With any other sort, the row the user picked would not
@@ -191,23 +191,23 @@ namespace LorvoFen
                             if (_sortLblFileLinkSelection.SortSelection == ColumnsLblLinks.Tags.Common.Order
                             && _sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                             {
-                                msLblDynIdIns.IsEnabled = true;
+                                msLblDdtIns.IsEnabled = true;
                             }
                         }
                     }
                     break;
                 // Dynamic diagnostic sessions offer Add and Insert but no Update here. Insert
                 // follows the same order rule as above.
-                case Labels.Categories.DataCalibration: // 8
+                case Labels.Categories.DataCalibration:
                     _sortDdtFileLinkSelection.ContextMenu.Items.Clear();
                     MenuItem msLblDynIdAdd = new MenuItem() { Header = Properties.Resources.mnihdAdd, Tag = MenuItems.Tags.Add };
                     msLblDynIdAdd.Click += new RoutedEventHandler(Mni_AddItem);
                     msLblDynIdAdd.IsEnabled = false;
                     _sortDdtFileLinkSelection.ContextMenu.Items.Add(msLblDynIdAdd);
-                    MenuItem msLblDynIdIs = new MenuItem() { Header = Properties.Resources.mnihdInsert, Tag = MenuItems.Tags.Insert };
-                    msLblDynIdIs.Click += new RoutedEventHandler(Mni_InsertItem);
-                    msLblDynIdIs.IsEnabled = false;
-                    _sortDdtFileLinkSelection.ContextMenu.Items.Add(msLblDynIdIs);
+                    MenuItem msLblDynIdIns = new MenuItem() { Header = Properties.Resources.mnihdInsert, Tag = MenuItems.Tags.Insert };
+                    msLblDynIdIns.Click += new RoutedEventHandler(Mni_InsertItem);
+                    msLblDynIdIns.IsEnabled = false;
+                    _sortDdtFileLinkSelection.ContextMenu.Items.Add(msLblDynIdIns);
                     // Check secondary grid selection
                     if (_sortDdtFileLinkSelection.SelectedItem != null)
                     {
@@ -216,7 +216,7 @@ namespace LorvoFen
                         && _sortLblFileLinkSelection.SortSelection == ColumnsLblLinks.Tags.Common.Order
                         && _sortLblFileLinkSelection.Direction == ListSortDirection.Ascending)
                         {
-                            msLblDynIdIs.IsEnabled = true;
+                            msLblDynIdIns.IsEnabled = true;
                         }
                     }
                     break;

@@ -53,7 +53,7 @@ namespace LorvoFen
                     btnAdd.IsEnabled = false;
                     btnDel.IsEnabled = false;
 
-                    List<DDT_DisplayServiceData> tabDid;
+                    List<DDT_DisplayServiceData> unlinkedItems;
                     // Parameter and State labels are offered only the matching subset of read
                     // services. Every other type is offered the full read list.
                     switch (selectedLabel.LabelType)
@@ -61,15 +61,15 @@ namespace LorvoFen
                         case Labels.Types.Parameter:
                             // Work on a copy, so that removing linked items never changes the
                             // database's own collection.
-                            tabDid = new List<DDT_DisplayServiceData>(_labelFile.DdtFile.Services.DisplayServiceDataReadParams);
+                            unlinkedItems = new List<DDT_DisplayServiceData>(_labelFile.DdtFile.Services.DisplayServiceDataReadParams);
                             break;
 
                         case Labels.Types.State:
-                            tabDid = new List<DDT_DisplayServiceData>(_labelFile.DdtFile.Services.DisplayServiceDataReadStates);
+                            unlinkedItems = new List<DDT_DisplayServiceData>(_labelFile.DdtFile.Services.DisplayServiceDataReadStates);
                             break;
 
                         default:
-                            tabDid = new List<DDT_DisplayServiceData>(_labelFile.DdtFile.Services.DisplayServiceDataReadAll);
+                            unlinkedItems = new List<DDT_DisplayServiceData>(_labelFile.DdtFile.Services.DisplayServiceDataReadAll);
                             break;
                     }
                     foreach (DataLink_Rd dataLink in selectedLabel.DataLinks)
@@ -77,15 +77,15 @@ namespace LorvoFen
                         // Find plus Remove hides one database entry per link. If the database
                         // holds the same data and service pair twice, one copy stays listed as
                         // still available.
-                        var foundItem = tabDid.Find(x => x.DataName == dataLink.DDTLink && x.ServiceName == dataLink.DDTRQLink);
+                        var foundItem = unlinkedItems.Find(x => x.DataName == dataLink.DDTLink && x.ServiceName == dataLink.DDTRQLink);
                         if(foundItem != null)
                         {
-                            tabDid.Remove(foundItem);
+                            unlinkedItems.Remove(foundItem);
                         }
                     }
                     // The list view reads its item count from this new source, so the check below
                     // reflects the filtered list.
-                    _sortDdtFileLinkSelection.ItemsSource = tabDid;
+                    _sortDdtFileLinkSelection.ItemsSource = unlinkedItems;
 
                     // Add needs at least one unlinked item. With an empty list the context menu is
                     // hidden as well, so there is nothing to sort or pick.
@@ -140,16 +140,16 @@ namespace LorvoFen
                     btnDel.IsEnabled = false;
 
                     // Write data has no type split. Every write service is a candidate.
-                    var tabDid = new List<DDT_DisplayServiceData>(_labelFile.DdtFile.Services.DisplayServiceDataWriteAll);
+                    var unlinkedItems = new List<DDT_DisplayServiceData>(_labelFile.DdtFile.Services.DisplayServiceDataWriteAll);
                     foreach (DataLink_Wt dataLink in selectedLabel.DataLinks)
                     {
-                        var foundItem = tabDid.Find(x => x.DataName == dataLink.DDTLink && x.ServiceName == dataLink.DDTRQLink);
+                        var foundItem = unlinkedItems.Find(x => x.DataName == dataLink.DDTLink && x.ServiceName == dataLink.DDTRQLink);
                         if (foundItem != null)
                         {
-                            tabDid.Remove(foundItem);
+                            unlinkedItems.Remove(foundItem);
                         }
                     }
-                    _sortDdtFileLinkSelection.ItemsSource = tabDid;
+                    _sortDdtFileLinkSelection.ItemsSource = unlinkedItems;
 
                     if (0 < _sortDdtFileLinkSelection.ListView.Items.Count)
                     {
@@ -185,7 +185,7 @@ namespace LorvoFen
                     btnAdd.IsEnabled = false;
                     btnDel.IsEnabled = false;
 
-                    var tabDid = new List<DDT_DisplayService>(_labelFile.DdtFile.Services.DisplayServiceIo);
+                    var unlinkedItems = new List<DDT_DisplayService>(_labelFile.DdtFile.Services.DisplayServiceIo);
                     foreach (DataLink_Io dataLink in selectedLabel.DataLinks)
                     {
                         // Only links with an empty DDTLink are compared here. Such a link is
@@ -193,15 +193,15 @@ namespace LorvoFen
                         // never remove anything from the candidate list.
                         if (string.Empty == dataLink.DDTLink)
                         {
-                            var foundItem = tabDid.Find(x => x.ServiceName == dataLink.DDTRQLink);
+                            var foundItem = unlinkedItems.Find(x => x.ServiceName == dataLink.DDTRQLink);
                             if (foundItem != null)
                             {
-                                tabDid.Remove(foundItem);
+                                unlinkedItems.Remove(foundItem);
                             }
                         }
 
                     }
-                    _sortDdtFileLinkSelection.ItemsSource = tabDid;
+                    _sortDdtFileLinkSelection.ItemsSource = unlinkedItems;
 
                     if (0 < _sortDdtFileLinkSelection.ListView.Items.Count)
                     {
@@ -237,22 +237,22 @@ namespace LorvoFen
                     btnAdd.IsEnabled = false;
                     btnDel.IsEnabled = false;
 
-                    var tabDid = new List<DDT_DisplayService>(_labelFile.DdtFile.Services.DisplayServiceRoutine);
+                    var unlinkedItems = new List<DDT_DisplayService>(_labelFile.DdtFile.Services.DisplayServiceRoutine);
                     foreach (DataLink_Rt dataLink in selectedLabel.DataLinks)
                     {
                         // As with I/O, only links with an empty DDTLink are compared, by request
                         // name alone.
                         if (string.Empty == dataLink.DDTLink)
                         {
-                            var foundItem = tabDid.Find(x => x.ServiceName == dataLink.DDTRQLink);
+                            var foundItem = unlinkedItems.Find(x => x.ServiceName == dataLink.DDTRQLink);
                             if (foundItem != null)
                             {
-                                tabDid.Remove(foundItem);
+                                unlinkedItems.Remove(foundItem);
                             }
                         }
 
                     }
-                    _sortDdtFileLinkSelection.ItemsSource = tabDid;
+                    _sortDdtFileLinkSelection.ItemsSource = unlinkedItems;
 
                     if (0 < _sortDdtFileLinkSelection.ListView.Items.Count)
                     {
@@ -290,8 +290,8 @@ namespace LorvoFen
 
                     // Scripts are not filtered against the existing links, so every script in the
                     // database stays offered even if it is already linked.
-                    var tabDid = new List<DDT_DisplayService>(_labelFile.DdtFile.Services.DisplayServiceScripts);
-                    _sortDdtFileLinkSelection.ItemsSource = tabDid;
+                    var unlinkedItems = new List<DDT_DisplayService>(_labelFile.DdtFile.Services.DisplayServiceScripts);
+                    _sortDdtFileLinkSelection.ItemsSource = unlinkedItems;
 
                     if (0 < _sortDdtFileLinkSelection.ListView.Items.Count)
                     {
@@ -335,32 +335,32 @@ namespace LorvoFen
                     btnAdd.IsEnabled = false;
                     btnDel.IsEnabled = false;
 
-                    List<DDT_DisplayServiceData> tabDid;
+                    List<DDT_DisplayServiceData> unlinkedItems;
                     // Security labels draw from the same read tables as read-data labels and are
                     // split the same way by label type.
                     switch (selectedLabel.LabelType)
                     {
                         case Labels.Types.Parameter:
-                            tabDid = new List<DDT_DisplayServiceData>(_labelFile.DdtFile.Services.DisplayServiceDataReadParams);
+                            unlinkedItems = new List<DDT_DisplayServiceData>(_labelFile.DdtFile.Services.DisplayServiceDataReadParams);
                             break;
 
                         case Labels.Types.State:
-                            tabDid = new List<DDT_DisplayServiceData>(_labelFile.DdtFile.Services.DisplayServiceDataReadStates);
+                            unlinkedItems = new List<DDT_DisplayServiceData>(_labelFile.DdtFile.Services.DisplayServiceDataReadStates);
                             break;
 
                         default:
-                            tabDid = new List<DDT_DisplayServiceData>(_labelFile.DdtFile.Services.DisplayServiceDataReadAll);
+                            unlinkedItems = new List<DDT_DisplayServiceData>(_labelFile.DdtFile.Services.DisplayServiceDataReadAll);
                             break;
                     }
                     foreach (DataLink_Sr dataLink in selectedLabel.DataLinks)
                     {
-                        var foundItem = tabDid.Find(x => x.DataName == dataLink.DDTLink && x.ServiceName == dataLink.DDTRQLink);
+                        var foundItem = unlinkedItems.Find(x => x.DataName == dataLink.DDTLink && x.ServiceName == dataLink.DDTRQLink);
                         if (foundItem != null)
                         {
-                            tabDid.Remove(foundItem);
+                            unlinkedItems.Remove(foundItem);
                         }
                     }
-                    _sortDdtFileLinkSelection.ItemsSource = tabDid;
+                    _sortDdtFileLinkSelection.ItemsSource = unlinkedItems;
 
                     if (0 < _sortDdtFileLinkSelection.ListView.Items.Count)
                     {
@@ -403,16 +403,16 @@ namespace LorvoFen
                     btnAdd.IsEnabled = false;
                     btnDel.IsEnabled = false;
 
-                    var tabDid = new List<DDT_DisplayServiceData>(_labelFile.DdtFile.Services.DisplayServiceDataExtendeds);
+                    var unlinkedItems = new List<DDT_DisplayServiceData>(_labelFile.DdtFile.Services.DisplayServiceDataExtendeds);
                     foreach (DataLink_Ex dataLink in selectedLabel.DataLinks)
                     {
-                        var foundItem = tabDid.Find(x => x.DataName == dataLink.DDTLink && x.ServiceName == dataLink.DDTRQLink);
+                        var foundItem = unlinkedItems.Find(x => x.DataName == dataLink.DDTLink && x.ServiceName == dataLink.DDTRQLink);
                         if (foundItem != null)
                         {
-                            tabDid.Remove(foundItem);
+                            unlinkedItems.Remove(foundItem);
                         }
                     }
-                    _sortDdtFileLinkSelection.ItemsSource = tabDid;
+                    _sortDdtFileLinkSelection.ItemsSource = unlinkedItems;
 
                     if (0 < _sortDdtFileLinkSelection.ListView.Items.Count)
                     {
@@ -450,7 +450,7 @@ namespace LorvoFen
                     btnAdd.IsEnabled = false;
                     btnDel.IsEnabled = false;
 
-                    var tabDid = new List<DDT_DisplayDevice>(_labelFile.DdtFile.Devices.DTCs);
+                    var unlinkedItems = new List<DDT_DisplayDevice>(_labelFile.DdtFile.Devices.DTCs);
                     // The linked fault codes come from the label file's Fault section, not from
                     // the selected label's DataLinks. A database code is hidden only when both its
                     // device value and its failure type match.
@@ -458,13 +458,13 @@ namespace LorvoFen
                     {
                         // Find returns the first match only, so each linked code hides at most one
                         // database entry, even if the database lists that pair twice.
-                        var foundItem = tabDid.Find(x => x.DeviceValue == dtcInfo.DTC_ID && x.FailureTypeValue == dtcInfo.DTC_FT);
+                        var foundItem = unlinkedItems.Find(x => x.DeviceValue == dtcInfo.DTC_ID && x.FailureTypeValue == dtcInfo.DTC_FT);
                         if (foundItem != null)
                         {
-                            tabDid.Remove(foundItem);
+                            unlinkedItems.Remove(foundItem);
                         }
                     }
-                    _sortDdtFileLinkSelection.ItemsSource = tabDid;
+                    _sortDdtFileLinkSelection.ItemsSource = unlinkedItems;
 
                     if (0 < _sortDdtFileLinkSelection.ListView.Items.Count)
                     {
@@ -507,30 +507,30 @@ namespace LorvoFen
                     btnAdd.IsEnabled = false;
                     btnDel.IsEnabled = false;
 
-                    List<DDT_DID> tabDid;
+                    List<DDT_DID> unlinkedItems;
                     // Complex calibration labels use the complex identifier table. All other types
                     // use the simple one.
                     if (Labels.Types.DcalComplex == selectedLabel.LabelType)
                     {
-                        tabDid = new List<DDT_DID>(_labelFile.DdtFile.Services.DisplatDidDCALComplexe);
+                        unlinkedItems = new List<DDT_DID>(_labelFile.DdtFile.Services.DisplatDidDCALComplexe);
                     }
                     else
                     {
-                        tabDid = new List<DDT_DID>(_labelFile.DdtFile.Services.DisplayDidDCALSimple);
+                        unlinkedItems = new List<DDT_DID>(_labelFile.DdtFile.Services.DisplayDidDCALSimple);
                     }
                     // Walk the list backwards so that RemoveAt does not shift the items still to
                     // be checked. Every calibration identifier whose Value equals the LbdValue of
                     // any of this label's links is dropped, so one link can remove several entries
                     // that share a value.
-                    for (var index = tabDid.Count() - 1; 0 <= index; index--)
+                    for (var index = unlinkedItems.Count() - 1; 0 <= index; index--)
                     {
-                        if (0 < selectedLabel.DataLinks.Cast<DataLink_Dc>().Where(x => x.LbdValue == tabDid.ElementAt(index).Value).Count())
+                        if (0 < selectedLabel.DataLinks.Cast<DataLink_Dc>().Where(x => x.LbdValue == unlinkedItems.ElementAt(index).Value).Count())
                         {
-                            tabDid.RemoveAt(index);
+                            unlinkedItems.RemoveAt(index);
                         }
                     }
 
-                    _sortDdtFileLinkSelection.ItemsSource = tabDid;
+                    _sortDdtFileLinkSelection.ItemsSource = unlinkedItems;
 
                     if (0 < _sortDdtFileLinkSelection.ListView.Items.Count)
                     {
@@ -573,19 +573,19 @@ namespace LorvoFen
                     btnAdd.IsEnabled = false;
                     btnDel.IsEnabled = false;
 
-                    var tabDid = new List<DDT_DID>(_labelFile.DdtFile.Services.DisplayDidDataSaving);
+                    var unlinkedItems = new List<DDT_DID>(_labelFile.DdtFile.Services.DisplayDidDataSaving);
                     foreach (DataLink_Ds dataLink in selectedLabel.DataLinks)
                     {
                         // A database identifier counts as already linked if either its value or
                         // its name matches the link. This is looser than the other categories,
                         // where both fields must match.
-                        var foundItem = tabDid.Find(x => x.Value == dataLink.DIDValue || x.Name == dataLink.DDTRQLink);
+                        var foundItem = unlinkedItems.Find(x => x.Value == dataLink.DIDValue || x.Name == dataLink.DDTRQLink);
                         if (foundItem != null)
                         {
-                            tabDid.Remove(foundItem);
+                            unlinkedItems.Remove(foundItem);
                         }
                     }
-                    _sortDdtFileLinkSelection.ItemsSource = tabDid;
+                    _sortDdtFileLinkSelection.ItemsSource = unlinkedItems;
 
                     if (0 < _sortDdtFileLinkSelection.ListView.Items.Count)
                     {
