@@ -54,7 +54,7 @@ namespace LorvoFen
 
       // Avoid two displays for each selection
       if ((selectedValue != null) && (_mouseState != MouseStates.None))
-        DisplayDcalLinKInformation(selectedValue);
+        DisplayDcalLinkInformation(selectedValue);
     }
 
     /// <summary>
@@ -67,7 +67,7 @@ namespace LorvoFen
 
       // Avoid two displays for each selection
       if ((selectedValue != null) && (_mouseState != MouseStates.None))
-        DisplayDataSavingLinqInformation(selectedValue);
+        DisplayDataSavingLinkInformation(selectedValue);
     }
 
     /// <summary>
@@ -215,12 +215,12 @@ namespace LorvoFen
       tbLinkDataCalSnRead.Text = string.Empty;
       tbLinkDataCalSnWrite.Text = string.Empty;
       // The data calibration confirm buttons start hidden on each display; only
-      // DisplayDcalLinKInformation shows them again.
+      // DisplayDcalLinkInformation shows them again.
       btDcalDataLinkConfirmAdd.Visibility = Visibility.Collapsed;
       btDcalDataLinkConfirmUpd.Visibility = Visibility.Collapsed;
       // DCAL Remove DID functionality
       btDcalDataLinkConfirmDid.Visibility = Visibility.Collapsed;
-      // IsEnabled is set back to true because DisplayDcalLinKInformation turns it off when the DID
+      // IsEnabled is set back to true because DisplayDcalLinkInformation turns it off when the DID
       // has one data name or fewer.
       btDcalDataLinkConfirmDid.IsEnabled = true;
       tbLinkDataSavingShortName.Text = string.Empty;
@@ -599,24 +599,24 @@ namespace LorvoFen
       gdDataLinkInfo.Visibility = Visibility.Visible;
     }
 
-    private void DisplayRqLinkScriptsInformation(LabelFileLibrary.RqLink_Sc rqLinq)
+    private void DisplayRqLinkScriptsInformation(LabelFileLibrary.RqLink_Sc rqLink)
     {
       //** Clear old display
       ClearDataLinkInformation();
 
-      tbSelectedDataLink.Text = rqLinq.LinkReference;
-      tbLinkScriptShortName.Text = rqLinq.ShortName;
-      tbSelectedDataLinkStatus.Text = Tools.Strings.TString.Messages.RemoveLineFeed(rqLinq.StatusMessage);
+      tbSelectedDataLink.Text = rqLink.LinkReference;
+      tbLinkScriptShortName.Text = rqLink.ShortName;
+      tbSelectedDataLinkStatus.Text = Tools.Strings.TString.Messages.RemoveLineFeed(rqLink.StatusMessage);
 
       // Any status other than Ok shows the message in red; an Ok status stays green from the
       // clear.
-      if (rqLinq.Status != LabelFileLibrary.RqLink_Sc.StatusValues.Ok)
+      if (rqLink.Status != LabelFileLibrary.RqLink_Sc.StatusValues.Ok)
       {
         tbSelectedDataLinkStatus.Foreground = Brushes.Red;
       }
 
       //** Update displayed time in the timer tab
-      _selectedTimeValue = rqLinq.Time;
+      _selectedTimeValue = rqLink.Time;
 
       gdLinkScripts.Visibility = Visibility.Visible;
     }
@@ -638,7 +638,7 @@ namespace LorvoFen
       gdLinkFault.Visibility = Visibility.Visible;
     }
 
-    private void DisplayDcalLinKInformation(LabelFileLibrary.DataLink_Dc dcalLink)
+    private void DisplayDcalLinkInformation(LabelFileLibrary.DataLink_Dc dcalLink)
     {
       //** Clear old display
       ClearDataLinkInformation();
@@ -688,7 +688,7 @@ namespace LorvoFen
       gdLinkDataCal.Visibility = Visibility.Visible;
     }
 
-    private void DisplayDataSavingLinqInformation(LabelFileLibrary.DataLink_Ds dataSavingLink)
+    private void DisplayDataSavingLinkInformation(LabelFileLibrary.DataLink_Ds dataSavingLink)
     {
       //** Clear old display
       ClearDataLinkInformation();
