@@ -630,7 +630,7 @@ namespace WindowsApplication1
 			String LabelFormula = "" ;
 			string LabelType = "" ;
 			int result = 0 ;
-			Boolean flag ;
+			Boolean FindLabel ;
 			foreach ( XmlNode diag in DiagList ) {
 				string ecu = "" ;
 				// Each row must have an ECU child, or SelectSingleNode returns null and InnerText
@@ -657,7 +657,7 @@ namespace WindowsApplication1
 						LogBox.Items.Add("ERROR --> Label : '" + LabelName + "' Not accepted lenght not correct " + LabelName.Length.ToString() + " Only 6 Characters"  );
 						continue ;
 					}
-					flag = false ;
+					FindLabel = false ;
 					LabelRsc = "" ;
 					LabelDDTRsc = "" ;
 					LabelFormula = "" ;
@@ -679,8 +679,8 @@ namespace WindowsApplication1
 									ListLabelDefault += " | " + LabelName ;
 									// A generic or functional template is copied first. A label is
 									// built from scratch only when no template has that name.
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , FaultElem , GenericFaultList , FunctionnalFaultList ) ;
-									if ( flag == false )
+									FindLabel = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , FaultElem , GenericFaultList , FunctionnalFaultList ) ;
+									if ( FindLabel == false )
 									{
 										TraiteDefaut(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,LabelFormula,DDTVariant.Text,ListLabelRead);
 									}
@@ -702,8 +702,8 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "ID" ) 
 								{
 									ListLabelRead += " | " + LabelName ;
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , ReadableElem , GenericReadableList , FunctionnalReadableList );
-									if ( flag == false )
+									FindLabel = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , ReadableElem , GenericReadableList , FunctionnalReadableList );
+									if ( FindLabel == false )
 									{
 										TraiteRead(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelRead);
 									}
@@ -725,8 +725,8 @@ namespace WindowsApplication1
 								{
 									ListLabelIO += " | " + LabelName ;
 									// "IO" and "AC" types both accept only AC prefixes.
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , IOControlElem , GenericIOList , FunctionnalIOList );
-									if ( flag == false )
+									FindLabel = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , IOControlElem , GenericIOList , FunctionnalIOList );
+									if ( FindLabel == false )
 									{
 								TraiteIO(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelIO);
 									}
@@ -750,8 +750,8 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "VP" || LabelName.Substring(0,2) == "SC" || LabelName.Substring(0,2) == "AC" )
 								{
 									ListLabelRout += " | " + LabelName ;
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , RoutineElem , GenericRoutList , FunctionnalRoutList );
-									if ( flag == false )
+									FindLabel = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , RoutineElem , GenericRoutList , FunctionnalRoutList );
+									if ( FindLabel == false )
 									{
 								TraiteRoutine(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelRout);
 									}
@@ -773,8 +773,8 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "VP" ) 
 								{
 									ListLabelWrite += " | " + LabelName ;
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , WritableElem , GenericWritableList , FunctionnalWritableList );
-									if ( flag == false )
+									FindLabel = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , WritableElem , GenericWritableList , FunctionnalWritableList );
+									if ( FindLabel == false )
 									{
 								TraiteWriteCF(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelWrite);
 									}
@@ -793,8 +793,8 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "RZ" ) 
 								{
 									ListLabelWrite += " | " + LabelName ;
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , WritableElem , GenericWritableList , FunctionnalWritableList );
-									if ( flag == false )
+									FindLabel = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , WritableElem , GenericWritableList , FunctionnalWritableList );
+									if ( FindLabel == false )
 									{
 								TraiteWriteRZ(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelWrite);
 									}
@@ -815,8 +815,8 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "VP" || LabelName.Substring(0,2) == "RZ" ) 
 								{
 									ListLabelWrite += " | " + LabelName ;
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , WritableElem , GenericWritableList , FunctionnalWritableList );
-									if ( flag == false )
+									FindLabel = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , WritableElem , GenericWritableList , FunctionnalWritableList );
+									if ( FindLabel == false )
 									{
 								TraiteWrite(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelWrite);
 									}
@@ -836,8 +836,8 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "PR" ) 
 								{
 									ListLabelExtended += " | " + LabelName ;
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , ExtendedElem , GenericExtendedList , FunctionnalExtendedList );
-									if ( flag == false )
+									FindLabel = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , ExtendedElem , GenericExtendedList , FunctionnalExtendedList );
+									if ( FindLabel == false )
 									{
 								TraiteExtended(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelExtended);
 									}
@@ -859,8 +859,8 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "ET" || LabelName.Substring(0,2) == "PR" || LabelName.Substring(0,2) == "ID" ) 
 								{
 									ListLabelSnapshot += " | " + LabelName ;
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , SnapshotElem , GenericSnapshotList , FunctionnalSnapshotList );
-									if ( flag == false )
+									FindLabel = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , SnapshotElem , GenericSnapshotList , FunctionnalSnapshotList );
+									if ( FindLabel == false )
 									{
 								TraiteSnapShot(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelSnapshot);
 									}
@@ -881,8 +881,8 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "ET" || LabelName.Substring(0,2) == "PR" || LabelName.Substring(0,2) == "ID" ) 
 								{
 									ListLabelRead += " | " + LabelName ;
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , ReadableElem , GenericReadableList , FunctionnalReadableList );
-									if ( flag == false )
+									FindLabel = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , ReadableElem , GenericReadableList , FunctionnalReadableList );
+									if ( FindLabel == false )
 									{
 								TraiteRead(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelRead);
 									}
@@ -902,8 +902,8 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "VP" || LabelName.Substring(0,2) == "SC" || LabelName.Substring(0,2) == "RZ" ) 
 								{
 									ListLabelScripts += " | " + LabelName ;
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , ScriptsElem , GenericScriptsList , FunctionnalScriptsList );
-									if ( flag == false )
+									FindLabel = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , ScriptsElem , GenericScriptsList , FunctionnalScriptsList );
+									if ( FindLabel == false )
 									{
 										TraiteScripts(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelScripts);
 									}
@@ -927,8 +927,8 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "DC"	 )
 								{
 									ListLabelDCAL += " | " + LabelName ;
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , DCALElem , GenericDCALList , FunctionnalDCALList );
-									if ( flag == false )
+									FindLabel = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , DCALElem , GenericDCALList , FunctionnalDCALList );
+									if ( FindLabel == false )
 									{
 										TraiteDCAL(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelDCAL);
 									}
@@ -953,8 +953,8 @@ namespace WindowsApplication1
 								if ( LabelName.Substring(0,2) == "DO" || LabelName.Substring(0,2) == "DM" ) 
 								{
 									ListLabelDataSaving += " | " + LabelName ;
-									flag = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , DataSavingElem , GenericDataSavingList , FunctionnalDataSavingList );
-									if ( flag == false )
+									FindLabel = FindLabelGen( DDTVariant.Text , LabelName , GenericFunction , LabelFile , DataSavingElem , GenericDataSavingList , FunctionnalDataSavingList );
+									if ( FindLabel == false )
 									{
 										TraiteDataSaving(LabelFile,LabelName,LabelCom,LabelRsc,LabelDDTRsc,DDTVariant.Text,ListLabelDataSaving);
 									}
