@@ -136,7 +136,7 @@ namespace WindowsApplication1
 			
 			//create BaseLabels
 
-			BaseLabelsConnectAndSatus();
+			BaseLabelsConnectAndStatus();
 
 				switch ( _centralDataBase.Status )
 				{
@@ -1385,10 +1385,10 @@ namespace WindowsApplication1
 		/// </summary>
 		public string ChercherDescriptionDansBaseLabel(string LabelName, string Description)
 		{
-			IList<RefLabel> GetCompleteDescription = _centralDataBase.GetLabelById(LabelName);
-			if (GetCompleteDescription.Count == 1)
+			IList<RefLabel> LabelsWithId = _centralDataBase.GetLabelById(LabelName);
+			if (LabelsWithId.Count == 1)
 			{
-				Description = GetCompleteDescription[0].FullName;
+				Description = LabelsWithId[0].FullName;
 			}
 			return Description;
 		}
@@ -1405,12 +1405,12 @@ namespace WindowsApplication1
 			
 			foreach ( XmlNode LabelRead1 in GenericList )
 			{
-				string tmpName = LabelRead1.Attributes.GetNamedItem("Name").Value ;
+				string GId_Label = LabelRead1.Attributes.GetNamedItem("Name").Value ;
 				Description = LabelRead1.Attributes.GetNamedItem("Description").Value ;
 				// The description lookup runs for every template visited, not only the matching
 				// one. Each call queries the database with the same LabelName.
 				Description = ChercherDescriptionDansBaseLabel(LabelName, Description);
-				if ( tmpName == LabelName ) {
+				if ( GId_Label == LabelName ) {
 					XmlNode CloneAdd = LabelRead1.Clone() ;
 					CloneAdd.Attributes.GetNamedItem("Description").Value = Description ;
 					// Every template must hold a VariantLink with a DDTVariant attribute, or the
@@ -1430,10 +1430,10 @@ namespace WindowsApplication1
 			{
 				foreach ( XmlNode LabelRead2 in FunctionnalList )
 				{
-					string tmpName = LabelRead2.Attributes.GetNamedItem("Name").Value ;
+					string GId_Label = LabelRead2.Attributes.GetNamedItem("Name").Value ;
 					Description = LabelRead2.Attributes.GetNamedItem("Description").Value ;
 					Description = ChercherDescriptionDansBaseLabel(LabelName, Description);
-					if ( tmpName == LabelName ) {
+					if ( GId_Label == LabelName ) {
 						XmlNode CloneAdd = LabelRead2.Clone() ;
 						CloneAdd.Attributes.GetNamedItem("Description").Value = Description ;
 						// The functional branch needs VariantLink as a direct child of Variants
@@ -2727,14 +2727,14 @@ namespace WindowsApplication1
 
 		private void BaselabelConnect_Click(object sender, System.EventArgs e)
 		{
-			BaseLabelsConnectAndSatus();
+			BaseLabelsConnectAndStatus();
 		}
 
 		/// <summary>
 		/// Opens a fresh database connection on every call and shows its status. For status values
 		/// not listed, the previous colours and texts stay.
 		/// </summary>
-		public void BaseLabelsConnectAndSatus()
+		public void BaseLabelsConnectAndStatus()
 		{
 			_centralDataBase = new BaseLabels();
 			switch (_centralDataBase.Status)
@@ -2773,17 +2773,17 @@ namespace WindowsApplication1
 		private void B_BaseLabel_Click(object sender, System.EventArgs e)
 		{
 
-			BaseLabelsConnectAndSatus();
+			BaseLabelsConnectAndStatus();
 		}
 
 		private void RB_BaseLabel_CheckedChanged(object sender, System.EventArgs e)
 		{
-			BaseLabelsConnectAndSatus();
+			BaseLabelsConnectAndStatus();
 		}
 
 		private void RB_BaseLabel_Click(object sender, System.EventArgs e)
 		{
-			BaseLabelsConnectAndSatus();
+			BaseLabelsConnectAndStatus();
 
 		}
 
